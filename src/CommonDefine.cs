@@ -1,0 +1,333 @@
+using UnityEngine;
+
+public class CommonDefine
+{
+    public CommonDefine()
+    {
+    }
+
+    public static GameDefine.BigInteger GetEnemyHPPoint(int x)
+    {
+        return StaticData.StageInfoTable.Instance.GetEnemyHP(x);
+    }
+
+    public static GameDefine.BigInteger GetEnemyCoin(int x, int enemyCount, int magType1, int magPoint1, int magType2, int magPoint2)
+    {
+        GameDefine.BigInteger integer = (GameDefine.BigInteger)StaticData.StageInfoTable.Instance.GetEnemyCoin(x);
+        // The relic point is divided by 100 with integer division, so values below 100 add
+        // nothing. Example: 250 adds 2%.
+        int point = StaticData.RelicTable.Instance.GetPoint(4) / 100;
+        // Only one enchantment slot counts. If slot 1 has type 5, slot 2 is ignored even if it
+        // also has type 5. The same rule holds for every magType check in this class.
+        if (magType1 == 5)
+        {
+            point += magPoint1;
+        }
+        else if (magType2 == 5)
+        {
+            point += magPoint2;
+        }
+        if (point > 0)
+        {
+            // The bonus is applied as a percent in integer math. Example: 1000 coins with point 15
+            // gives 1000 + 150 = 1150.
+            integer += (integer * (GameDefine.BigInteger)point) / (GameDefine.BigInteger)100;
+        }
+        // A paid boost doubles the coins after the percent bonus. A non-zero remaining time marks
+        // it active.
+        if (GameDefine.Define._paidBufLastTime.At(1) != 0L)
+        {
+            integer *= (GameDefine.BigInteger)2;
+        }
+        return integer;
+    }
+
+    public static void UpdateEnergyTime()
+    {
+        int num = GameDefine.Define._energyPoint.Int;
+        int lastMaxEnergyPoint = CommonDefine.GetLastMaxEnergyPoint();
+        // Regeneration only runs below the cap and while a timer is active (non-zero
+        // _materialTime).
+        if ((num < lastMaxEnergyPoint) && (GameDefine.Define._materialTime != 0L))
+        {
+            long dateData = System.DateTime.Now.ToBinary();
+            float lastEnergyTime = CommonDefine.GetLastEnergyTime();
+            double totalSeconds = GameDefine.Define.Instance.DeltaTime(GameDefine.Define._materialTime, dateData).TotalSeconds;
+            if (totalSeconds >= lastEnergyTime)
+            {
+                // Each loop pass turns one full regen interval into one energy point. The loop
+                // stops at the cap. Example: a 60s interval with 150s elapsed gives +2 points and
+                // leaves 30s carried over.
+                while (totalSeconds >= lastEnergyTime)
+                {
+                    totalSeconds -= lastEnergyTime;
+                    num++;
+                    if (num >= lastMaxEnergyPoint)
+                    {
+                        num = lastMaxEnergyPoint;
+                        break;
+                    }
+                }
+                // The leftover seconds are kept by moving the timestamp back, so partial progress
+                // toward the next point survives. A zero timestamp means energy is full and no
+                // timer runs.
+                GameDefine.Define._materialTime = (num >= lastMaxEnergyPoint) ? 0L : System.DateTime.Now.AddSeconds(-totalSeconds).ToBinary();
+                GameDefine.Define._energyPoint.Int = num;
+                GameDefine.Define.Instance.save_information("Bj", false);
+            }
+            // This save runs whenever the timer is active, even if no point was gained this call.
+            GameDefine.Define.Instance.save_information("Bh", false);
+        }
+    }
+
+    public static float GetLastEnergyTime()
+    {
+        float num = 60f;
+        int point = 0;
+        point += StaticData.RelicTable.Instance.GetPoint(5);
+        if (point > 0)
+        {
+            // Each relic point cuts the interval by 1ms. Example: 5000 points gives 55s. Nothing
+            // clamps the result, so a large enough point can drive it to zero or below.
+            num -= point * 0.001f;
+        }
+        return num;
+    }
+
+    public static int GetLastMaxEnergyPoint()
+    {
+        int num = 10;
+        int point = StaticData.RelicTable.Instance.GetPoint(7);
+        if (point > 0)
+        {
+            num += point;
+        }
+        return num;
+    }
+
+    public static int GetLastMaxRepairCount()
+    {
+        return 3;
+    }
+
+    public static int GetLastAttProb(int magType1, int magPoint1, int magType2, int magPoint2)
+    {
+        int num = StaticData.RelicTable.Instance.GetPoint(0) / 100;
+        if (magType1 == 1)
+        {
+            num += magPoint1;
+        }
+        else if (magType2 == 1)
+        {
+            num += magPoint2;
+        }
+        return num;
+    }
+
+    public static long GetLastAttPoint(long p, int magType1, int magPoint1, int magType2, int magPoint2)
+    {
+        int num = CommonDefine.GetLastAttProb(magType1, magPoint1, magType2, magPoint2);
+        if (num > 0)
+        {
+            // The percent bonus is truncated toward zero by the long cast. Example: p=999 with 10%
+            // gives 999 + 99.
+            p += (long)(p * (num * 0.01));
+        }
+        if (GameDefine.Define._paidBufLastTime.At(0) != 0L)
+        {
+            p *= 2L;
+        }
+        return p;
+    }
+
+    public static int GetLastCriticalProb(bool isEnableSkill, int magType1, int magPoint1, int magType2, int magPoint2)
+    {
+        int num = 5;
+        num += StaticData.RelicTable.Instance.GetPoint(1) / 100;
+        if (isEnableSkill)
+        {
+            // The skill table is indexed by level - 1, so level 1 reads entry 0.
+            num += StaticData.SkillTable.Instance.GetInfo[3].Point.At(StaticData.SkillTable.Instance.GetLv(3) - 1);
+        }
+        if (magType1 == 2)
+        {
+            num += magPoint1;
+        }
+        else if (magType2 == 2)
+        {
+            num += magPoint2;
+        }
+        return num;
+    }
+
+    public static float GetLastCriticalDamagePoint(bool isSkillEnable, int magType1, int magPoint1, int magType2, int magPoint2)
+    {
+        float num = 200f;
+        num += StaticData.RelicTable.Instance.GetPoint(2) / 100;
+        if (isSkillEnable)
+        {
+            num += StaticData.SkillTable.Instance.GetInfo[4].Point.At(StaticData.SkillTable.Instance.GetLv(4) - 1);
+        }
+        if (magType1 == 3)
+        {
+            num += magPoint1;
+        }
+        else if (magType2 == 3)
+        {
+            num += magPoint2;
+        }
+        // The value is returned as a multiplier. The base 200 gives 2.0x, and 250 gives 2.5x.
+        return (num * 0.01f);
+    }
+
+    public static int GetLastSwordMoveSpeed(int magType1, int magPoint1, int magType2, int magPoint2)
+    {
+        int num = 0;
+        num += StaticData.RelicTable.Instance.GetPoint(3) / 100;
+        if (magType1 == 4)
+        {
+            num += magPoint1;
+        }
+        else if (magType2 == 4)
+        {
+            num += magPoint2;
+        }
+        return num;
+    }
+
+    public static long GetLastDefPoint(long p, int magType1, int magPoint1, int magType2, int magPoint2)
+    {
+        int num = 0;
+        if (num > 0)
+        {
+            p += (long)(p * (num * 0.01));
+        }
+        return p;
+    }
+
+    public static int GetLastMaxManaPoint()
+    {
+        int num = 50;
+        int point = StaticData.RelicTable.Instance.GetPoint(9);
+        if (point > 0)
+        {
+            num += point;
+        }
+        return num;
+    }
+
+    public static float GetLastManaRestoreProb()
+    {
+        float num = 10f;
+        int point = StaticData.RelicTable.Instance.GetPoint(10);
+        if (point > 0)
+        {
+            num += point * 0.01f;
+        }
+        return num;
+    }
+
+    public static float GetLastSwordWaitTime()
+    {
+        float num = 3f;
+        int point = StaticData.RelicTable.Instance.GetPoint(8);
+        if (point > 0)
+        {
+            num -= point * 0.001f;
+        }
+        return num;
+    }
+
+    public static float GetLastReinforceProb(int index)
+    {
+        float num2 = 0f;
+        float num3 = 2f;
+        int reinforceFailCount = StaticData.iWeapon.GetReinforceFailCount(index);
+        for (int i = 0; i < reinforceFailCount; i++)
+        {
+            num2 += num3;
+            num3++;
+            if (num2 >= 65f)
+            {
+                num3 = 65f;
+            }
+        }
+        int idnr = StaticData.iWeapon.GetIdnr(index);
+        if (idnr < GameDefine.Define._weaponOpenLv.Int)
+        {
+            // Weapons below the open level get +5 per level of gap.
+            num2 += (GameDefine.Define._weaponOpenLv.Int - idnr) * 5;
+        }
+        int point = StaticData.RelicTable.Instance.GetPoint(11);
+        if (point > 0)
+        {
+            // Relic points add at 0.01 each, so 150 points adds 1.5.
+            num2 += point * 0.01f;
+        }
+        return num2;
+    }
+
+    public static int GetLastDiscountReinforceCost()
+    {
+        return (StaticData.RelicTable.Instance.GetPoint(6) / 100);
+    }
+
+    public static float GetLastMaterialDoubleHitProb()
+    {
+        float num = 5f;
+        int point = StaticData.RelicTable.Instance.GetPoint(12);
+        if (point > 0)
+        {
+            num += point * 0.01f;
+        }
+        return num;
+    }
+
+    public static float GetLastAbilityKeeptime(StaticData.iWeapon.eMagic type, int magType1, int magPoint1, int magType2, int magPoint2)
+    {
+        float num = 20f;
+        int point = 0;
+        if (magType1 == ((int)type))
+        {
+            point += magPoint1;
+        }
+        else if (magType2 == ((int)type))
+        {
+            point += magPoint2;
+        }
+        if (point > 0)
+        {
+            // The keep time scales by a percent of the 20s base. Example: 30 gives 26s.
+            num += num * (point * 0.01f);
+        }
+        return num;
+    }
+
+    public static int GetLastLightningStormProb(int attCount, int magType1, int magPoint1, int magType2, int magPoint2)
+    {
+        int num = 0;
+        if (attCount >= 20)
+        {
+            // Storm and meteor chance only fire on multiples of 10 from 20 upward. Example: 20→10,
+            // 30→20, 50→40. The enchantment parameters are not read.
+            if ((attCount % 10) == 0)
+            {
+                num += (attCount - 20) + 10;
+            }
+        }
+        return num;
+    }
+
+    public static int GetLastMeteoProb(int attCount, int magType1, int magPoint1, int magType2, int magPoint2)
+    {
+        int num = 0;
+        if (attCount >= 20)
+        {
+            if ((attCount % 10) == 0)
+            {
+                num += (attCount - 20) + 10;
+            }
+        }
+        return num;
+    }
+}
