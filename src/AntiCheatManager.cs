@@ -17,6 +17,8 @@ public class AntiCheatManager : MonoBehaviour {
 	
 	void Start()
 	{
+		DontDestroyOnLoad(gameObject);
+		CodeStage.AntiCheat.ObscuredTypes.ObscuredCheatingDetector.StartDetection(OnHackDetected);
 	}
 	
 	public void OnHackDetected() {

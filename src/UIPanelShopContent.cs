@@ -171,8 +171,10 @@ public class UIPanelShopContent : MonoBehaviour
         }
         else
         {
-            // Once the cooldown has passed, Initialize redraws the row; the stored time itself is
-            // not cleared here.
+            // Once the cooldown has passed, the stored time is cleared (saved Bt) so that Initialize
+            // redraws the row as ready.
+            GameDefine.Define._videoLastTime.SetAt(m_index, 0L);
+            GameDefine.Define.Instance.save_information("Bt");
             Initialize(m_index);
         }
     }

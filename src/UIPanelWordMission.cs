@@ -50,7 +50,7 @@ public class UIPanelWordMission : UIPanelBasic {
 		string state = "Going";
 		StaticData.iMission info = StaticData.MissionTable.Instance.GetInfo[(int)StaticData.MissionTable.EventType.WORD];
 		// A reward that was already claimed takes priority over a complete word.
-		if(info.GetState() >= (int)StaticData.MissionTable.State.GET_REWARD)
+		if((int)info.GetState() >= (int)StaticData.MissionTable.State.GET_REWARD)
 		{
 			state = "RewardComplete";
 		}
@@ -123,7 +123,7 @@ public class UIPanelWordMission : UIPanelBasic {
 
 		// The count was just increased. If the state is back to NONE, a new word is drawn and
 		// saved.
-		if(info.GetState() == (int)StaticData.MissionTable.State.NONE)
+		if((int)info.GetState() == (int)StaticData.MissionTable.State.NONE)
 		{
 			StaticData.WordMission.Instance.SelectNewWord();
 			GameDefine.Define.Instance.save_information("Bz", false);

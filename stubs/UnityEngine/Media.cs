@@ -1,0 +1,192 @@
+// Stands in for the Unity engine's media parts: Texture2D, GUITexture, AudioClip/AudioSource, Animation/AnimationClip, ParticleSystem.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+
+namespace UnityEngine
+{
+	public enum TextureFormat { Alpha8, RGB24, RGBA32, ARGB32 }
+	public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
+
+	public class Texture : Object
+	{
+		public virtual int width { get; protected set; }
+		public virtual int height { get; protected set; }
+	}
+
+	public class Texture2D : Texture
+	{
+		Color[] pixels;
+		public Texture2D(int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; }
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
+		public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = c; }
+		public void Apply() { }
+		/// <summary>No screen is drawn here: the read area becomes opaque black.</summary>
+		public void ReadPixels(Rect source, int destX, int destY)
+		{
+			for (int y = 0; y < (int)source.height; y++)
+				for (int x = 0; x < (int)source.width; x++) SetPixel(destX + x, destY + y, Color.black);
+		}
+
+		/// <summary>A real PNG (RGBA, 8 bit) of the pixels.</summary>
+		public byte[] EncodeToPNG()
+		{
+			MemoryStream raw = new MemoryStream();
+			using (ZLibStream z = new ZLibStream(raw, CompressionLevel.Optimal, true))
+				for (int y = height - 1; y >= 0; y--)
+				{
+					z.WriteByte(0);
+					for (int x = 0; x < width; x++)
+					{
+						Color c = pixels[y * width + x];
+						foreach (float f in new[] { c.r, c.g, c.b, c.a }) z.WriteByte((byte)Math.Clamp((int)Math.Round(f * 255), 0, 255));
+					}
+				}
+			MemoryStream png = new MemoryStream();
+			png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
+			byte[] ihdr = new byte[13];
+			Be(ihdr, 0, width); Be(ihdr, 4, height);
+			ihdr[8] = 8; ihdr[9] = 6;
+			Chunk(png, "IHDR", ihdr);
+			Chunk(png, "IDAT", raw.ToArray());
+			Chunk(png, "IEND", new byte[0]);
+			return png.ToArray();
+		}
+		static void Be(byte[] b, int i, int v) { b[i] = (byte)(v >> 24); b[i + 1] = (byte)(v >> 16); b[i + 2] = (byte)(v >> 8); b[i + 3] = (byte)v; }
+		static void Chunk(Stream s, string type, byte[] data)
+		{
+			byte[] head = new byte[8];
+			Be(head, 0, data.Length);
+			for (int i = 0; i < 4; i++) head[4 + i] = (byte)type[i];
+			uint crc = 0xFFFFFFFF;
+			for (int i = 4; i < 8 + data.Length; i++)
+			{
+				crc ^= i < 8 ? head[i] : data[i - 8];
+				for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
+			}
+			crc ^= 0xFFFFFFFF;
+			byte[] tail = new byte[4];
+			Be(tail, 0, (int)crc);
+			s.Write(head); s.Write(data); s.Write(tail);
+		}
+	}
+
+	public class GUITexture : Behaviour
+	{
+		public Texture texture;
+		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
+	}
+
+	public class ParticleSystem : Component
+	{
+		public float startSize = 1f;
+		public bool isPlaying { get; private set; }
+		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
+	}
+
+	public class ParticleSystemRenderer : Component
+	{
+		public float lengthScale = 2f, velocityScale;
+	}
+
+	public class AudioClip : Object
+	{
+		public float length = 1f;
+	}
+
+	/// <summary>Keeps what plays (nothing is heard).</summary>
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float volume = 1f, time;
+		public bool loop, mute;
+		public bool isPlaying { get; private set; }
+		bool paused;
+		public void Play() { isPlaying = clip != null; time = 0; paused = false; }
+		public void Stop() { isPlaying = false; paused = false; }
+		public void Pause() { paused = isPlaying; isPlaying = false; }
+		public void UnPause() { if (paused) isPlaying = true; paused = false; }
+		public void PlayOneShot(AudioClip c, float volumeScale = 1f) { }
+		internal override void Tick(float dt)
+		{
+			if (!isPlaying) return;
+			time += dt;
+			if (time >= clip.length) { if (loop) time -= clip.length; else isPlaying = false; }
+		}
+	}
+
+	/// <summary>A clip has a length and events; no curves are kept (SampleAnimation changes nothing).
+	/// Events: AddEvent(time, functionName[, parameter]) - sent with SendMessage to the playing object when passed.</summary>
+	public class AnimationClip : Object
+	{
+		public float length = 1f;
+		public WrapMode wrapMode = WrapMode.Once;
+		internal readonly List<KeyValuePair<float, string>> events = new List<KeyValuePair<float, string>>();
+		internal readonly List<object> eventArgs = new List<object>();
+		public void AddEvent(float time, string functionName, object parameter = null)
+		{
+			events.Add(new KeyValuePair<float, string>(time, functionName));
+			eventArgs.Add(parameter);
+		}
+		public void SampleAnimation(GameObject go, float time) { }
+	}
+
+	/// <summary>Legacy Animation: clips by name; the playing clip advances each frame, sends its events and stops at its end (loops with WrapMode.Loop).</summary>
+	public class Animation : Behaviour
+	{
+		public AnimationClip clip;
+		List<string> names = new List<string>();
+		List<AnimationClip> clips = new List<AnimationClip>();
+		string current;
+		float time, fired;
+		bool playing;
+
+		public void AddClip(AnimationClip c, string name)
+		{
+			int i = names.IndexOf(name);
+			if (i >= 0) { clips[i] = c; return; }
+			names.Add(name); clips.Add(c);
+			if (string.IsNullOrEmpty(c.name)) c.name = name;
+			if (clip == null) clip = c;
+		}
+		public AnimationClip GetClip(string name) { int i = names.IndexOf(name); return i >= 0 ? clips[i] : null; }
+		public bool isPlaying { get { return playing; } }
+		public bool IsPlaying(string name) { return playing && current == name; }
+		public bool Play()
+		{
+			if (clip == null) return false;
+			if (!clips.Contains(clip)) AddClip(clip, clip.name);
+			return Play(names[clips.IndexOf(clip)]);
+		}
+		public bool Play(string name)
+		{
+			if (GetClip(name) == null) return false;
+			current = name; time = 0; fired = -1; playing = true;
+			return true;
+		}
+		public void Stop() { playing = false; }
+		public void Stop(string name) { if (current == name) playing = false; }
+
+		internal override void Tick(float dt)
+		{
+			if (!playing) return;
+			AnimationClip c = GetClip(current);
+			if (c == null) { playing = false; return; }
+			time += dt;
+			float end = Math.Min(time, c.length);
+			for (int i = 0; i < c.events.Count && playing; i++)
+			{
+				float t = c.events[i].Key;
+				if (t > fired && t <= end) gameObject.SendMessage(c.events[i].Value, c.eventArgs[i], SendMessageOptions.DontRequireReceiver);
+			}
+			fired = end;
+			if (time >= c.length && playing)
+			{
+				if (c.wrapMode == WrapMode.Loop) { time -= c.length; fired = -1; }
+				else playing = false;
+			}
+		}
+	}
+}
