@@ -25,19 +25,12 @@ public static class Host
 	static UnityEngine.Object Resolve(string path, Type type)
 	{
 		string last = path.Substring(path.LastIndexOf('/') + 1);
-		if(type != null && typeof(UnityEngine.Object).IsAssignableFrom(type) && !typeof(Component).IsAssignableFrom(type)
-			&& type != typeof(GameObject) && type != typeof(UnityEngine.Object) && type.GetConstructor(Type.EmptyTypes) != null)
-		{
-			UnityEngine.Object asset = (UnityEngine.Object)Activator.CreateInstance(type);
-			asset.name = last;
-			return asset;
-		}
+		if(type == typeof(AudioClip))
+			return new AudioClip { name = last };
 		GameObject go = new GameObject(last);
 		Type panel = path.StartsWith("Prefabs/UI/") ? game.GetType("UI" + last) : null;
 		if(panel != null && typeof(Component).IsAssignableFrom(panel))
 			Fill(go.AddComponent(panel));
-		if(type != null && typeof(Component).IsAssignableFrom(type))
-			return go.GetComponent(type) ?? go.AddComponent(type);
 		return go;
 	}
 

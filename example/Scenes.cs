@@ -59,11 +59,13 @@ public static partial class Scenes
 		fly.AddClip(drift, "FlyWordMission00");
 		fly.AddClip(caught, "FlyWordMission01");
 
-		// Two paid buff icons (2x attack, 2x gold) and six ability slots, each knowing its index.
+		// Two paid buff icons (2x attack, 2x gold), six ability slots (each knowing its index), five letters.
 		UIBuff[] buff = Field<UIBuff[]>(play, "m_buff");
 		UIAbility[] ability = Field<UIAbility[]>(play, "m_obAbility");
 		for(int i = 0; i < buff.Length; i++)
 		{
+			Field<UILabel[]>(play, "m_strWordEnable")[i].transform.parent.gameObject.SetActive(i < 5);
+			Field<UILabel[]>(play, "m_strWordDisable")[i].transform.parent.gameObject.SetActive(i < 5);
 			set(buff[i], "m_index", i < 2 ? i : 0);
 			buff[i].gameObject.AddComponent<UISprite>().spriteName = i == 0 ? "buff_att2x" : "buff_gold2x";
 			buff[i].transform.parent.gameObject.SetActive(i < 2);

@@ -22,11 +22,13 @@ public class AudioManager : MonoBehaviour
 		m_sfx = gameObject.AddComponent<AudioSource>();
 		m_bga = gameObject.AddComponent<AudioSource>();
 		m_bga.loop = true;
+		m_bga.clip = Resources.Load("Sound/bgm", typeof(AudioClip)) as AudioClip;
+		m_bga.Play();
 	}
 
 	public void PlayWave(string strName, float volume)
 	{
-		PlayAudioClip(Resources.Load("Sound/" + strName) as AudioClip, volume);
+		PlayAudioClip(Resources.Load("Sound/" + strName, typeof(AudioClip)) as AudioClip, volume);
 	}
 
 	public void PlayAudioClip(AudioClip clip, float volume = 1f)

@@ -20,6 +20,7 @@ public class UIAbility : MonoBehaviour
 	void Awake ()
 	{
 		GameDefine.Define.Instance.AddClickEventListener(m_btnAbility, onClickAbility);
+		m_sprRunTime.fillAmount = 0.0f;
 	}
 	
 	void Update ()

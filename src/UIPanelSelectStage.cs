@@ -212,9 +212,10 @@ public class UIPanelSelectStage : UIPanelBasic
 				// Stages are grouped 1000 per world, so stage 2150 is in world 2. The landscape is
 				// rebuilt only when the world changes.
 				if(UIPanelPlayBack._SelectWorld != m_selectStage / 1000) {
-					UpdateLabel();
-					
+					// The label reads _SelectWorld, which ChangeLandscape sets, so it is updated after.
 					GamePlay.Instance.panelPlayBack.ChangeLandscape(m_selectStage / 1000);
+					
+					UpdateLabel();
 				}
 			}
 			else {

@@ -215,6 +215,7 @@ public class UIPanelShopContent : MonoBehaviour
         GameDefine.Define._videoLastTime.SetAt(0, System.DateTime.Now.ToBinary());
         GameDefine.Define.Instance.save_information("Bt");
         GameDefine.Define.Instance.save_information("Bd");
+        UIPanelLobby._UpdateLabel = true;
         Initialize(m_index);
 
         GameLobby.Instance.ShowOneButtonMessagebox(Localization.Get("ReceiveVideo"));
@@ -296,6 +297,7 @@ public class UIPanelShopContent : MonoBehaviour
             GameDefine.Define.Instance.save_information("Bd");
         }
 
+        UIPanelLobby._UpdateLabel = true;
         GameLobby.Instance.play_wave("upgrade");
         // Reopening the shop tab redraws every row so prices and button states match the new
         // balances.

@@ -44,12 +44,218 @@ public class BattleTests
 		Do("wait 1");
 	}
 
+	static void Start(int button)
+	{
+		Do("click " + Select + "m_obContentFrame/" + button.ToString("D4"), "click " + Select + "m_btnBattleFrame/m_btnBattle");
+	}
+
+	// Slots 0..count-1 hold weapon idnr (10 kills any enemy below stage ~120 in one hit).
+	static void Arm(int idnr, int count)
+	{
+		Define._weaponCount.Int = count;
+		for(int i = 0; i < count; i++)
+			iWeapon.SetIdnr(i, idnr);
+	}
+
+	// Taps every sword (rows of five from 120,260) once, then waits for them to be ready again.
+	static void Attack(int swords)
+	{
+		for(int i = 0; i < swords; i++)
+			Do("tap " + (120 + i % 5 * 120) + " " + (260 - i / 5 * 200));
+		Do("wait 3.2");
+	}
+
 	[Fact]
-	public void Explore()
+	public void Battle_StageSelectButtonsCover10Then20Stages()
 	{
 		ToBattle();
-		System.Console.WriteLine(Do("show"));
+		Assert.Equal("41", Text(Select + "m_obContentFrame/0004/m_strNoFrame/m_strNo"));
+		Assert.Null(EngineHost.Find(Select + "m_obContentFrame/0005"));
+
+		Define._stageNo.Int = 100;
+		ToBattle();
+		Assert.Equal("91", Text(Select + "m_obContentFrame/0009/m_strNoFrame/m_strNo"));
+		Assert.Equal("101", Text(Select + "m_obContentFrame/0010/m_strNoFrame/m_strNo"));
+		Assert.Equal("141", Text(Select + "m_obContentFrame/0012/m_strNoFrame/m_strNo"));
+		Assert.Null(EngineHost.Find(Select + "m_obContentFrame/0013"));
+	}
+
+	[Fact]
+	public void Battle_StageRewardClaimedOnce()
+	{
+		iReward reward = RewardTable.Instance.GetInfo.Find(r => r.StageNo < 100 ? r.StageNo % 10 == 0 : (r.StageNo - 100) % 20 == 0);
+		Assert.True(reward != null, "no reward on a stage button's first stage");
+		int stage = reward.StageNo;
+		Define._stageNo.Int = stage;
+		ToBattle();
+		string row = Select + "m_obContentFrame/" + (stage < 100 ? stage / 10 : 10 + (stage - 100) / 20).ToString("D4") + "/";
+		int gem = Define._gemCount.Int, stone = Define._stoneCount.Int;
+		BigInteger coin = Define._coin;
+		Do("click " + row + "m_btnGetFrame/m_btnGet");
+		BigInteger got = reward.GetRewardType() == 0 ? Define._coin - coin : reward.GetRewardType() == 1 ? Define._gemCount.Int - gem : Define._stoneCount.Int - stone;
+		Assert.True(got == reward.GetRewardCoin());
+		Assert.Null(EngineHost.Find(row + "m_btnGetFrame/m_btnGet"));
+		Assert.NotNull(EngineHost.Find(row + "m_strRewardCompleteFrame/m_strRewardComplete"));
+		Assert.True(RewardTable.Instance.isReceived(reward.ID - 1));
+	}
+
+	[Fact]
+	public void Battle_WorldChangeSwapsBackground()
+	{
+		Define._stageNo.Int = 1000;
+		ToBattle();
+		const string back = "UI/m_panelPlayBackFrame/m_panelPlayBack/";
+		// The stage select opens on the best stage's button: stage 1000 is world 1.
+		Assert.NotNull(EngineHost.Find(back + "Landscape01(Clone)"));
+		Assert.Null(EngineHost.Find(back + "Landscape00(Clone)"));
+		Assert.Equal("Dark Forest", Text(Select + "m_strFieldNameFrame/m_strFieldName"));
+		Do("click " + Select + "m_obContentFrame/0000");
+		Assert.NotNull(EngineHost.Find(back + "Landscape00(Clone)"));
+		Assert.Null(EngineHost.Find(back + "Landscape01(Clone)"));
+		Assert.Equal("Green Plains", Text(Select + "m_strFieldNameFrame/m_strFieldName"));
+	}
+
+	[Fact]
+	public void Battle_BattleButtonStartsTheRun()
+	{
+		Arm(1, 2);
+		ToBattle();
+		Assert.Null(EngineHost.Find(Hud));
 		Do("click " + Select + "m_btnBattleFrame/m_btnBattle");
-		System.Console.WriteLine(Do("show"));
+		Assert.Null(EngineHost.Find(Select));
+		Assert.True(GamePlay.Instance.isStarted);
+		Assert.Equal("STAGE 1", Text(Hud + "m_strStageNoFrame/m_strStageNo"));
+		Assert.NotNull(EngineHost.Find("UI/Sword0"));
+		Assert.NotNull(EngineHost.Find("UI/Sword1"));
+		Assert.Equal("HP 30", Text("UI/Enemy0"));
+	}
+
+	[Fact]
+	public void Battle_TapReadySwordKillsEnemiesForCoinAndStages()
+	{
+		Random.InitState(1);
+		ToBattle();
+		Start(0);
+		Do("tap 120 260", "wait 0.5");
+		string hp = Text("UI/Enemy0");
+		Assert.NotEqual("HP 30", hp);
+		// Not ready yet: the second tap does nothing; a miss beside the sword neither.
+		Do("tap 120 260", "tap 300 260", "wait 0.5");
+		Assert.Equal(hp, Text("UI/Enemy0"));
+		for(int i = 0; i < 4 && GamePlay.Instance.stageNo == 0; i++)
+			Attack(1);
+		Assert.Equal(1, GamePlay.Instance.stageNo);
+		Assert.Equal(1, GamePlay.Instance.GetKillMobCount);
+		Assert.True(Define._coin == 5 && GamePlay.Instance.GetCoin == 5);
+		Assert.Equal("5", PlayerPrefs.GetString("Bb"));
+		Assert.Equal("HP 32", Text("UI/Enemy1"));
+	}
+
+	[Fact]
+	public void Battle_HudLabelsFollow()
+	{
+		Arm(10, 1);
+		ToBattle();
+		Start(0);
+		Do("wait 3");
+		UISprite timer = EngineHost.Find(Hud + "m_progressAutoFrame/m_progressAuto").GetComponent<UISprite>();
+		Assert.InRange(timer.fillAmount, 0.1f, 0.11f);
+		Attack(1);
+		Assert.Equal("STAGE 2", Text(Hud + "m_strStageNoFrame/m_strStageNo"));
+		Assert.Equal("5", Text(Hud + "m_strCoinFrame/m_strCoin"));
+		// The stage timer restarted at the kill, 0.3 s after the tap.
+		Assert.InRange(timer.fillAmount, 0.09f, 0.1f);
+		Define._coin = 1234;
+		Define._manaPoint.Int = 20;
+		Do("wait 0.2");
+		Assert.Equal("1.23K", Text(Hud + "m_strCoinFrame/m_strCoin"));
+		Assert.Equal("20/50", Text(Hud + "m_strManaPointFrame/m_strManaPoint"));
+	}
+
+	[Fact]
+	public void Battle_SkillShowHideRemembered()
+	{
+		ToBattle();
+		Start(0);
+		const string ability = Hud + "m_obAbility0Frame/m_obAbility0";
+		Assert.NotNull(EngineHost.Find(ability));
+		Do("click " + Hud + "m_btnSkillHideFrame/m_btnSkillHide");
+		Assert.Null(EngineHost.Find(ability));
+		ToBattle();
+		Start(0);
+		Assert.Null(EngineHost.Find(ability));
+		Assert.NotNull(EngineHost.Find(Hud + "m_btnSkillShowFrame/m_btnSkillShow"));
+		Do("click " + Hud + "m_btnSkillShowFrame/m_btnSkillShow");
+		Assert.NotNull(EngineHost.Find(ability));
+		Assert.Equal(1, PlayerPrefs.GetInt("isShowAbility", -1));
+	}
+
+	[Fact]
+	public void Battle_FlyingLetterCaughtIntoWord()
+	{
+		Random.InitState(2);
+		Arm(10, 1);
+		ToBattle();
+		Start(0);
+		const string letter = Hud + "m_animFlyWordFrame/obWordMission";
+		// A letter may fly by after each minute of the run.
+		for(int i = 0; i < 150 && EngineHost.Find(letter) == null; i++)
+			Attack(1);
+		Assert.NotNull(EngineHost.Find(letter));
+		// Its one-time tutorial pauses the game until Next.
+		Do("wait 2");
+		Assert.Equal(Localization.Get("Tutorial20"), Text("UI/UIPanelTutorial/m_obWindow/m_strText"));
+		Assert.True(Define._isPause);
+		Do("click UI/UIPanelTutorial/m_obWindow/m_btnNext");
+		Assert.False(Define._isPause);
+		Assert.Equal(1, UIPanelTutorial.Instance.GetTutorialEnableOfIndex(1));
+		Do("click " + letter, "wait 1");
+		Assert.Null(EngineHost.Find(letter));
+		Assert.Equal("1/5 letters", Text(Hud + "m_strWordQuestProgressFrame/m_strWordQuestProgress"));
+		Assert.Equal(1, WordMission.Instance.GetCurrentWordEnableCount());
+	}
+
+	[Fact]
+	public void Battle_ExitAsksThenReturnsToLobby()
+	{
+		ToBattle();
+		Start(0);
+		Do("click " + Hud + "m_btnExitFrame/m_btnExit");
+		Assert.Equal("Leave the battle?", Text("UI/PanelMessagebox(Clone)/m_strContentFrame/m_strContent"));
+		Do("click UI/PanelMessagebox(Clone)/m_btnOKFrame/m_btnOK", "wait 2");
+		Assert.Equal("GameLobby", EngineHost.CurrentSceneName);
+	}
+
+	[Fact]
+	public void Battle_TimerOutShowsResultSavesBestAndSendsSave()
+	{
+		string file = System.IO.Path.Combine(System.IO.Directory.GetCurrentDirectory(), "ServerSave_BestSword_guest.txt");
+		System.IO.File.Delete(file);
+		Define._stageNo.Int = 99;
+		Arm(10, 5);
+		ToBattle();
+		Start(9);
+		Attack(5);
+		Attack(5);
+		Assert.Equal(100, GamePlay.Instance.stageNo);
+		Do("wait 31");
+		Assert.False(GamePlay.Instance.isStarted);
+		Assert.Equal("100", Text(Result + "m_strLastStageFrame/m_strLastStage"));
+		Assert.Equal("10", Text(Result + "m_strKillMobCountFrame/m_strKillMobCount"));
+		Assert.Equal(100, Define._stageNo.Int);
+		Assert.Equal(100, PlayerPrefs.GetInt("Bi"));
+		Assert.Equal(100, Prime31.PlayGameServices.LastSubmittedScore);
+		Assert.Equal(Define.GetCompressed(UIPanelOption.onDataSaveToServe()), Server.Instance.LoadGameData("BestSword", ""));
+		Assert.Contains("Bi=100", UIPanelOption.onDataSaveToServe());
+	}
+
+	[Fact]
+	public void Battle_ResultExitReturnsToLobby()
+	{
+		ToBattle();
+		Start(0);
+		Do("wait 31");
+		Do("click " + Result + "m_btnExitFrame/m_btnExit", "wait 2");
+		Assert.Equal("GameLobby", EngineHost.CurrentSceneName);
 	}
 }

@@ -9,6 +9,7 @@ public class ShopTests : IDisposable
 {
 	const string Row = "UI/m_panelLobbyFrame/m_panelLobby/m_panelShopFrame/m_panelShop/m_obContentFrame/";
 	const string Box = "UI/PanelMessagebox(Clone)/";
+	const string Gems = "UI/m_panelLobbyFrame/m_panelLobby/m_strGemFrame/m_strGem";
 	const string Tool = "cn.maocai.gamekiller";
 
 	public ShopTests()
@@ -67,6 +68,7 @@ public class ShopTests : IDisposable
 		string timer = Row + "00/m_strRemainVideoTimeFrame/m_strRemainVideoTime";
 		Do("wait 1.1");
 		Assert.Matches("^(10:00|09:5[0-9])$", Text(timer));
+		Assert.Equal(Define._gemCount.Int.ToString(), Text(Gems));
 		int gems = Define._gemCount.Int;
 		Click(0, "FreeVideo");
 		Assert.Equal(gems, Define._gemCount.Int);
@@ -93,13 +95,16 @@ public class ShopTests : IDisposable
 	public void GemRows_SpendGemsForGoldStonesAndBuffs()
 	{
 		ToShop(150);
+		BigInteger gold = CommonDefine.GetEnemyCoin(Define._stageNo.Int, 1, 0, 0, 0, 0) * 1000;
 		for(int row = 2; row <= 5; row++)
 		{
 			Click(row, "BuyStone");
 			Do("click " + Box + "m_btnOKFrame/m_btnOK");
 		}
 		Assert.Equal(0, Define._gemCount.Int);
-		Assert.Equal(CommonDefine.GetEnemyCoin(Define._stageNo.Int, 1, 0, 0, 0, 0) * 1000, Define._coin);
+		Do("wait 0.5");
+		Assert.Equal("0", Text(Gems));
+		Assert.Equal(gold, Define._coin);
 		Assert.Equal(3, Define._stoneCount.Int);
 		Assert.NotEqual(0L, Define._paidBufLastTime.At(0));
 		Assert.NotEqual(0L, Define._paidBufLastTime.At(1));

@@ -158,7 +158,8 @@ namespace GameDefine
 		}
 
 		/// <summary>
-		/// Reads every saved code back; a code never saved (or unreadable) gets the new player's value.
+		/// Reads every saved code back; a code never saved (or unreadable) gets the new player's value,
+		/// which is saved at once.
 		/// </summary>
 		public void load_information()
 		{
@@ -177,6 +178,7 @@ namespace GameDefine
 				if(!saved)
 				{
 					SetNewPlayerValue(code);
+					save_information(code, false);
 				}
 			}
 		}

@@ -1,4 +1,4 @@
-// Stands in for the Unity engine's player loop: scenes, frames, messages, timers, coroutines, Instantiate.
+// Stands in for the Unity engine's player loop: scenes, frames (FixedUpdate once per frame, before Update), messages, timers, coroutines, Instantiate.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,12 +16,14 @@ namespace UnityEngine
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<Behaviour> pendingAwake = new List<Behaviour>();
 		static readonly List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
-		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		internal static bool makingTemplate, building, inFrame;
 		static int pendingScene = -1;
 
 		public static Func<string, Type, Object> PrefabResolver;
 		public static bool QuitRequested;
+		/// <summary>While set, Application.internetReachability is NotReachable (tests of offline branches).</summary>
+		public static bool Offline;
 		public static int CurrentSceneIndex = -1;
 		public static string CurrentSceneName { get { return CurrentSceneIndex < 0 ? null : scenes[CurrentSceneIndex].Key; } }
 		internal static int FrameCount;
@@ -62,7 +64,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject g in roots.ToArray()) DestroyNow(g);
 			roots.Clear(); pendingDestroy.Clear(); invokes.Clear(); coroutines.Clear(); pendingAwake.Clear();
-			pendingScene = -1; CurrentSceneIndex = -1; QuitRequested = false; FrameCount = 0;
+			pendingScene = -1; CurrentSceneIndex = -1; QuitRequested = Offline = false; FrameCount = 0;
 			Time.time = 0; Time.deltaTime = 1f / 30f;
 			Input.pressed = Input.wasPressed = false;
 			Resources.cache.Clear();
@@ -87,9 +89,9 @@ namespace UnityEngine
 			{
 				List<Behaviour> live = Live();
 				foreach (Behaviour b in live)
-					if (Alive(b) && !b.started) { b.started = true; if (b is MonoBehaviour) Call(b, "Start", null, false); }
+					if (Alive(b) && !b.started) { b.started = true; if (b is MonoBehaviour) Call(b, "Start"); }
 				foreach (Behaviour b in live)
-					if (Alive(b) && b.started) { if (b is MonoBehaviour) Call(b, "Update", null, false); else b.Tick(dt); }
+					if (Alive(b) && b.started) { if (b is MonoBehaviour) { Call(b, "FixedUpdate"); Call(b, "Update"); } else b.Tick(dt); }
 				foreach (Timer t in invokes.ToArray())
 				{
 					int guard = 0;
@@ -97,18 +99,14 @@ namespace UnityEngine
 					{
 						if (t.owner.destroyed) { invokes.Remove(t); break; }
 						if (t.rate > 0) t.due += t.rate; else invokes.Remove(t);
-						Call(t.owner, t.method, null, false);
+						Call(t.owner, t.method);
 					}
 				}
 				Resume(false);
-				foreach (Behaviour b in Live()) if (b.started && Alive(b) && b is MonoBehaviour) Call(b, "LateUpdate", null, false);
+				foreach (Behaviour b in Live()) if (b.started && Alive(b) && b is MonoBehaviour) Call(b, "LateUpdate");
 				Resume(true);
-				while (pendingDestroy.Count > 0)
-				{
-					Object o = pendingDestroy[0];
-					pendingDestroy.RemoveAt(0);
-					DestroyNow(o);
-				}
+				for (int i = 0; i < pendingDestroy.Count; i++) DestroyNow(pendingDestroy[i]);
+				pendingDestroy.Clear();
 			}
 			finally { inFrame = false; }
 			coroutines.RemoveAll(c => c.done);
@@ -120,19 +118,19 @@ namespace UnityEngine
 		static List<Behaviour> Live()
 		{
 			List<Behaviour> l = new List<Behaviour>();
-			foreach (GameObject g in AllObjects(false))
+			foreach (GameObject g in AllObjects())
 				foreach (Component c in g.components) if (c is Behaviour b) l.Add(b);
 			return l;
 		}
 
-		internal static IEnumerable<GameObject> AllObjects(bool includeInactive)
+		internal static IEnumerable<GameObject> AllObjects()
 		{
 			Stack<GameObject> st = new Stack<GameObject>();
 			for (int i = roots.Count - 1; i >= 0; i--) st.Push(roots[i]);
 			while (st.Count > 0)
 			{
 				GameObject g = st.Pop();
-				if (g.destroyed || (!includeInactive && !g.activeSelf)) continue;
+				if (g.destroyed || !g.activeSelf) continue;
 				yield return g;
 				List<Transform> ch = g.transform.children;
 				for (int i = ch.Count - 1; i >= 0; i--) st.Push(ch[i].gameObject);
@@ -165,17 +163,16 @@ namespace UnityEngine
 		// ---- messages ----
 		internal static MethodInfo Method(Type type, string name)
 		{
-			string key = type.FullName + ":" + name;
-			if (methods.TryGetValue(key, out MethodInfo m)) return m;
+			if (methods.TryGetValue((type, name), out MethodInfo m)) return m;
 			for (Type t = type; t != null && m == null && t != typeof(MonoBehaviour); t = t.BaseType)
 				foreach (MethodInfo mi in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					if (mi.Name == name && mi.GetParameters().Length <= 1 && !mi.ContainsGenericParameters) { m = mi; break; }
-			methods[key] = m;
+			methods[(type, name)] = m;
 			return m;
 		}
 
 		/// <summary>Calls a message method by name (private too); returns false if the component has none.</summary>
-		internal static bool Call(Component c, string name, object arg, bool withArg)
+		internal static bool Call(Component c, string name, object arg = null)
 		{
 			MethodInfo m = Method(c.GetType(), name);
 			if (m == null) return false;
@@ -195,11 +192,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		static void Fail(Exception e)
-		{
-			Errors.Add(e);
-			Debug.LogException(e);
-		}
+		static void Fail(Exception e) { Errors.Add(e); Debug.LogException(e); }
 
 		internal static void Added(Component c)
 		{
@@ -211,8 +204,8 @@ namespace UnityEngine
 		internal static void Awaken(Behaviour b)
 		{
 			b.awoken = true;
-			Call(b, "Awake", null, false);
-			if (!b.destroyed && b.enabled && b.gameObject.activeInHierarchy) Call(b, "OnEnable", null, false);
+			Call(b, "Awake");
+			if (!b.destroyed && b.enabled && b.gameObject.activeInHierarchy) Call(b, "OnEnable");
 		}
 
 		internal static void ActiveChanged(GameObject go, bool nowActive)
@@ -221,10 +214,10 @@ namespace UnityEngine
 			foreach (Component c in go.components.ToArray())
 			{
 				if (!(c is Behaviour b) || b.destroyed) continue;
-				if (nowActive) { if (!b.awoken) Awaken(b); else if (b.enabled) Call(b, "OnEnable", null, false); }
+				if (nowActive) { if (!b.awoken) Awaken(b); else if (b.enabled) Call(b, "OnEnable"); }
 				else if (b.awoken)
 				{
-					if (b.enabled) Call(b, "OnDisable", null, false);
+					if (b.enabled) Call(b, "OnDisable");
 					if (b is MonoBehaviour mb) StopCoroutines(mb);
 				}
 			}
@@ -248,8 +241,8 @@ namespace UnityEngine
 				if (c is Transform) return;
 				if (c is Behaviour b && b.awoken)
 				{
-					if (b.enabled && c.gameObject.activeInHierarchy) Call(b, "OnDisable", null, false);
-					Call(b, "OnDestroy", null, false);
+					if (b.enabled && c.gameObject.activeInHierarchy) Call(b, "OnDisable");
+					Call(b, "OnDestroy");
 				}
 				c.destroyed = true;
 				c.gameObject.components.Remove(c);
@@ -262,7 +255,7 @@ namespace UnityEngine
 		{
 			foreach (Transform ch in g.transform.children.ToArray()) Kill(ch.gameObject);
 			foreach (Component c in g.components.ToArray())
-				if (c is Behaviour b && b.awoken) Call(b, "OnDestroy", null, false);
+				if (c is Behaviour b && b.awoken) Call(b, "OnDestroy");
 			foreach (Component c in g.components)
 			{
 				c.destroyed = true;
@@ -372,7 +365,7 @@ namespace UnityEngine
 			for (Type t = from.GetType(); t != typeof(Component) && t != null; t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+					if (f.IsDefined(typeof(NonSerializedAttribute)) || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
 					if (t.Assembly != engine && !f.IsPublic && !f.IsDefined(typeof(SerializeField))) continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
 				}

@@ -116,20 +116,20 @@ namespace UnityEngine
 		{
 			bool found = false;
 			foreach (Component c in components.ToArray())
-				if (!c.destroyed && c is MonoBehaviour && EngineHost.Call(c, method, value, true)) found = true;
+				if (!c.destroyed && c is MonoBehaviour && EngineHost.Call(c, method, value)) found = true;
 			if (!found && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + method + " has no receiver! (" + name + ")");
 		}
 
 		public static GameObject FindWithTag(string tag)
 		{
-			foreach (GameObject g in EngineHost.AllObjects(false)) if (g.tag == tag) return g;
+			foreach (GameObject g in EngineHost.AllObjects()) if (g.tag == tag) return g;
 			return null;
 		}
 		public static GameObject Find(string name)
 		{
 			if (name.Contains("/")) return EngineHost.Find(name.TrimStart('/'));
-			foreach (GameObject g in EngineHost.AllObjects(false)) if (g.name == name) return g;
+			foreach (GameObject g in EngineHost.AllObjects()) if (g.name == name) return g;
 			return null;
 		}
 	}
@@ -167,7 +167,7 @@ namespace UnityEngine
 			{
 				if (on == value) return;
 				on = value;
-				if (awoken && gameObject.activeInHierarchy) EngineHost.Call(this, value ? "OnEnable" : "OnDisable", null, false);
+				if (awoken && gameObject.activeInHierarchy) EngineHost.Call(this, value ? "OnEnable" : "OnDisable");
 			}
 		}
 	}

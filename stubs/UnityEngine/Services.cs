@@ -52,7 +52,7 @@ namespace UnityEngine
 	}
 
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-	public enum SystemLanguage { Chinese, English, French, German, Japanese, Korean, Spanish }
+	public enum SystemLanguage { Chinese, English, French, German, Japanese, Korean, Spanish, Unknown }
 
 	public static class Application
 	{
@@ -69,7 +69,7 @@ namespace UnityEngine
 			{
 				try
 				{
-					foreach (NetworkInterface n in NetworkInterface.GetAllNetworkInterfaces())
+					if (!EngineHost.Offline) foreach (NetworkInterface n in NetworkInterface.GetAllNetworkInterfaces())
 						if (n.OperationalStatus == OperationalStatus.Up && n.NetworkInterfaceType != NetworkInterfaceType.Loopback)
 							return NetworkReachability.ReachableViaLocalAreaNetwork;
 				}
@@ -78,20 +78,13 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>From this machine's UI culture; languages not listed are English.</summary>
 		public static SystemLanguage systemLanguage
 		{
 			get
 			{
-				switch (CultureInfo.CurrentUICulture.TwoLetterISOLanguageName)
-				{
-					case "ko": return SystemLanguage.Korean;
-					case "ja": return SystemLanguage.Japanese;
-					case "zh": return SystemLanguage.Chinese;
-					case "fr": return SystemLanguage.French;
-					case "de": return SystemLanguage.German;
-					case "es": return SystemLanguage.Spanish;
-					default: return SystemLanguage.English;
-				}
+				string n = CultureInfo.CurrentUICulture.EnglishName.Split(' ')[0];
+				return Enum.TryParse(n, out SystemLanguage l) ? l : SystemLanguage.English;
 			}
 		}
 	}
@@ -127,7 +120,7 @@ namespace UnityEngine
 					r = new TextAsset { text = System.Text.Encoding.UTF8.GetString(b).TrimStart('\uFEFF'), bytes = b, name = Path.GetFileName(path) };
 					break;
 				}
-			if (r == null && EngineHost.PrefabResolver != null)
+			if (r == null && EngineHost.PrefabResolver != null && type != typeof(TextAsset))
 			{
 				bool was = EngineHost.makingTemplate;
 				EngineHost.makingTemplate = true;
