@@ -1,3 +1,4 @@
+// Twitter Kit's own interface, moved here from src/: the Twitter stand-in (Twitter.cs) runs through LocalTwitter, which implements it.
 namespace TwitterKit.Internal
 {
 	/// <summary>
