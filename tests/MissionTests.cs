@@ -100,13 +100,13 @@ public class MissionTests
 		ToLobby();
 		string word = OpenWord();
 		Assert.Equal(WordMission.Instance.GetCurrentWord(), word);
-		WordMission.Instance.SetCollectWord(word[3]);
+		WordMission.Instance.SetCollectWord(word[0]);
 		WordMission.Instance.SetCollectWord('#');
 		Define.Instance.load_information();
 		Assert.Equal(word, OpenWord());
 		Assert.Equal("1/5 letters", Text(W + "m_strGoingPointFrame/m_strGoingPoint"));
-		Assert.True(EngineHost.Find(W + "m_strTodayWordEnable3Frame/m_strTodayWordEnable3") != null);
-		Assert.True(EngineHost.Find(W + "m_strTodayWordDisable3Frame/m_strTodayWordDisable3") == null);
+		Assert.True(EngineHost.Find(W + "m_strTodayWordEnable0Frame/m_strTodayWordEnable0") != null);
+		Assert.True(EngineHost.Find(W + "m_strTodayWordDisable0Frame/m_strTodayWordDisable0") == null);
 		Assert.Equal(1, WordMission.Instance.GetCurrentWordEnableCount());
 	}
 
