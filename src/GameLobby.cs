@@ -44,8 +44,8 @@ public class GameLobby : GameBasic
 	#region Purchase
 	// Store product ids of the money rows 6-12 of the shop table (row - 6).
 	private static readonly string[] m_productIDs = {
-		"bestsword_package01", "bestsword_package02",
-		"bestsword_gem01", "bestsword_gem02", "bestsword_gem03", "bestsword_gem04", "bestsword_gem05" };
+		"shop_package01", "shop_package02",
+		"shop_gem01", "shop_gem02", "shop_gem03", "shop_gem04", "shop_gem05" };
 	// Gems of the rows 8-12, as ShopDesc08-12 say.
 	private static readonly int[] m_productGems = { 100, 320, 550, 1200, 2600 };
 

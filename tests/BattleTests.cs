@@ -229,8 +229,8 @@ public class BattleTests
 	[Fact]
 	public void Battle_TimerOutShowsResultSavesBestAndSendsSave()
 	{
-		string file = System.IO.Path.Combine(System.IO.Directory.GetCurrentDirectory(), "ServerSave_BestSword_guest.txt");
-		System.IO.File.Delete(file);
+		foreach(string old in System.IO.Directory.GetFiles(".", "ServerSave_*_guest.txt"))
+			System.IO.File.Delete(old);
 		Define._stageNo.Int = 99;
 		Arm(10, 5);
 		ToBattle();
@@ -245,7 +245,9 @@ public class BattleTests
 		Assert.Equal(100, Define._stageNo.Int);
 		Assert.Equal(100, PlayerPrefs.GetInt("Bi"));
 		Assert.Equal(100, Prime31.PlayGameServices.LastSubmittedScore);
-		Assert.Equal(Define.GetCompressed(UIPanelOption.onDataSaveToServe()), Server.Instance.LoadGameData("BestSword", ""));
+		string[] sent = System.IO.Directory.GetFiles(".", "ServerSave_*_guest.txt");
+		Assert.Single(sent);
+		Assert.Equal(Define.GetCompressed(UIPanelOption.onDataSaveToServe()), System.IO.File.ReadAllText(sent[0]));
 		Assert.Contains("Bi=100", UIPanelOption.onDataSaveToServe());
 	}
 

@@ -164,8 +164,8 @@ public class ShopTests : IDisposable
 		Do("click UI/PanelShopPackage(Clone)/m_btnBuyFrame/m_btnBuy");
 		Click(8, "BuyDollar");
 		listener.SetActive(true);
-		Prime31.GoogleIAB.consumeProduct("bestsword_package01");
-		Prime31.GoogleIAB.consumeProduct("bestsword_gem01");
+		Prime31.GoogleIAB.consumeProduct("shop_package01");
+		Prime31.GoogleIAB.consumeProduct("shop_gem01");
 
 		Define.Instance.load_information();
 		Assert.Equal(600 + 100, Define._gemCount.Int);

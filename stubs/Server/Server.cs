@@ -36,13 +36,6 @@ public class Server
 			callback(ok, code, response);
 	}
 
-	/// <summary>The server's read side: the data last saved for this app and user, or null.</summary>
-	public string LoadGameData(string appName, string userId)
-	{
-		string path = PathOf(appName, userId);
-		return File.Exists(path) ? File.ReadAllText(path) : null;
-	}
-
 	static string PathOf(string appName, string userId)
 	{
 		string name = "ServerSave_" + appName + "_" + (string.IsNullOrEmpty(userId) ? "guest" : userId) + ".txt";
