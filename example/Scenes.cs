@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>The scene builders (one per scene, in build order). Each scene's helper fills its own.</summary>
-public static partial class Scenes
+public static class Scenes
 {
 	/// <summary>UI (GameState: GameTitle loads tables and player data) / UIPanelTitle, and the managers that live across scenes.</summary>
 	public static void BuildTitle()

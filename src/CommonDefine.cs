@@ -80,28 +80,6 @@ public class CommonDefine
         }
     }
 
-    // How long a paid buff (slot 0: 2x attack, slot 1: 2x gold) lasts from its purchase; ShopDesc04/05
-    // say it.
-    public const int PAID_BUFF_SECONDS = 30 * 60;
-
-    /// <summary>
-    /// Ends each paid buff whose time is over: its slot goes back to 0 (saved Bu). Both scenes call
-    /// it every frame.
-    /// </summary>
-    public static void UpdatePaidBuffTime()
-    {
-        long now = System.DateTime.Now.ToBinary();
-        for (int i = 0; i < GameDefine.Define._paidBufLastTime.GetSize(); i++)
-        {
-            long start = GameDefine.Define._paidBufLastTime.At(i);
-            if (start != 0L && GameDefine.Define.Instance.DeltaTime(start, now).TotalSeconds >= PAID_BUFF_SECONDS)
-            {
-                GameDefine.Define._paidBufLastTime.SetAt(i, 0L);
-                GameDefine.Define.Instance.save_information("Bu", false);
-            }
-        }
-    }
-
     public static float GetLastEnergyTime()
     {
         float num = 60f;

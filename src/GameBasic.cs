@@ -42,19 +42,33 @@ public class GameBasic : MonoBehaviour
 		return m_panels.TryGetValue(strName, out go) && go != null && go.activeSelf;
 	}
 
+	/// <summary>
+	/// A box asked for while the box is showing (as from its OK callback, after which it hides
+	/// itself) is a new one, and the old one goes.
+	/// </summary>
+	private UIPanelMessagebox Messagebox()
+	{
+		if(isPanelEnable("PanelMessagebox"))
+		{
+			Destroy(m_panels["PanelMessagebox"]);
+			m_panels.Remove("PanelMessagebox");
+		}
+		return GetPanel<UIPanelMessagebox>("PanelMessagebox");
+	}
+
 	public void ShowOneButtonMessagebox(string strText, Define.voidDelegate callback = null)
 	{
-		GetPanel<UIPanelMessagebox>("PanelMessagebox").Show(UIPanelMessagebox.eType.OneButto, strText, callback);
+		Messagebox().Show(UIPanelMessagebox.eType.OneButto, strText, callback);
 	}
 
 	public void ShowTwoButtonMessagebox(string strText, Define.voidDelegate OKcallback, Define.voidDelegate NOcallback = null)
 	{
-		GetPanel<UIPanelMessagebox>("PanelMessagebox").Show(UIPanelMessagebox.eType.TowButto, strText, OKcallback, NOcallback);
+		Messagebox().Show(UIPanelMessagebox.eType.TowButto, strText, OKcallback, NOcallback);
 	}
 
 	public void ShowNoticMessagebox(string strText)
 	{
-		GetPanel<UIPanelMessagebox>("PanelMessagebox").Show(UIPanelMessagebox.eType.Notic, strText);
+		Messagebox().Show(UIPanelMessagebox.eType.Notic, strText);
 	}
 
 	/// <summary>
@@ -69,5 +83,27 @@ public class GameBasic : MonoBehaviour
 			m_obLoading.AddComponent<UILabel>().text = "Loading...";
 		}
 		m_obLoading.SetActive(isShow);
+	}
+
+	// How long a paid buff (slot 0: 2x attack, slot 1: 2x gold) lasts from its purchase; ShopDesc04/05
+	// say it.
+	public const int PAID_BUFF_SECONDS = 30 * 60;
+
+	/// <summary>
+	/// Ends each paid buff whose time is over: its slot goes back to 0 (saved Bu). Both scenes'
+	/// Update call it.
+	/// </summary>
+	protected static void UpdatePaidBuffTime()
+	{
+		long now = System.DateTime.Now.ToBinary();
+		for (int i = 0; i < GameDefine.Define._paidBufLastTime.GetSize(); i++)
+		{
+			long start = GameDefine.Define._paidBufLastTime.At(i);
+			if (start != 0L && GameDefine.Define.Instance.DeltaTime(start, now).TotalSeconds >= PAID_BUFF_SECONDS)
+			{
+				GameDefine.Define._paidBufLastTime.SetAt(i, 0L);
+				GameDefine.Define.Instance.save_information("Bu", false);
+			}
+		}
 	}
 }

@@ -35,7 +35,7 @@ public class GameLobby : GameBasic
 			m_energyTimer = 1f;
 			int energy = Define._energyPoint.Int;
 			CommonDefine.UpdateEnergyTime();
-			CommonDefine.UpdatePaidBuffTime();
+			UpdatePaidBuffTime();
 			if(energy != Define._energyPoint.Int)
 				UIPanelLobby._UpdateLabel = true;
 		}
@@ -53,12 +53,14 @@ public class GameLobby : GameBasic
 	{
 		GoogleIABEventListener.PurchaseFailed += onPurchaseFailed;
 		GoogleIABEventListener.ConsumePurchaseSucceeded += onConsumePurchaseSucceeded;
+		GoogleIABEventListener.ConsumePurchaseFailed += onConsumePurchaseFailed;
 	}
 
 	void OnDisable()
 	{
 		GoogleIABEventListener.PurchaseFailed -= onPurchaseFailed;
 		GoogleIABEventListener.ConsumePurchaseSucceeded -= onConsumePurchaseSucceeded;
+		GoogleIABEventListener.ConsumePurchaseFailed -= onConsumePurchaseFailed;
 	}
 
 	/// <summary>Buys shop row index (6-12) through the store; the billing events answer.</summary>
@@ -76,6 +78,11 @@ public class GameLobby : GameBasic
 	{
 		ShowLoadingBar(false);
 		ShowOneButtonMessagebox(Localization.Get("PurchaseFailed", error));
+	}
+
+	void onConsumePurchaseFailed(string error)
+	{
+		onPurchaseFailed(error, 0);
 	}
 
 	void onConsumePurchaseSucceeded(Prime31.GooglePurchase purchase)

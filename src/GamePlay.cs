@@ -70,7 +70,7 @@ public class GamePlay : GameBasic
 	
 	void Update ()
 	{
-		CommonDefine.UpdatePaidBuffTime();
+		UpdatePaidBuffTime();
 		if(m_isStarted == false || GameDefine.Define._isPause == true) {
 			return;
 		}
@@ -170,6 +170,7 @@ public class GamePlay : GameBasic
 	{
 		m_arrClient.Remove(m_enemy);
 		m_killMobCount++;
+		MissionManager.Instance.IncreaseEventCount((int)StaticData.MissionTable.EventType.KILL);
 		
 		var coin = CommonDefine.GetEnemyCoin(m_stageNo, m_killMobCount, a, pa, b, pb);
 		m_coin += coin;

@@ -60,6 +60,7 @@ public class UIAbility : MonoBehaviour
 		m_timerRun = StaticData.SkillTable.Instance.GetInfo[m_index].Cooltime;
 		m_sprRunTime.fillAmount = 1.0f;
 		GamePlay.Instance.play_wave("skill", 1.0f);
+		MissionManager.Instance.IncreaseEventCount((int)StaticData.MissionTable.EventType.ABILITY);
 		GamePlay.Instance.panelPlay.ActivityAbilityButton();
 	}
 }

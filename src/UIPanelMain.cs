@@ -93,7 +93,7 @@ public class UIPanelMain : MonoBehaviour
         // so it reads as a percentage of base.
         int attPoint = CommonDefine.GetLastAttProb(0, 0, 0, 0) + 100;
         int criPoint = CommonDefine.GetLastCriticalProb(false, 0, 0, 0, 0);
-        int criDamage = (int)(CommonDefine.GetLastCriticalDamagePoint(false, 0, 0, 0, 0) * 100);
+        int criDamage = Mathf.RoundToInt(CommonDefine.GetLastCriticalDamagePoint(false, 0, 0, 0, 0) * 100);
         // The gold bonus label shows the owned weapon count directly.
         int goldPoint = Define._weaponCount.Int;
         int energyPoint = CommonDefine.GetLastMaxEnergyPoint();

@@ -187,7 +187,7 @@ public class UIPanelMakingDone : UIPanelBasic
 
         if (!bInstalled)
         {
-            GamePlay.Instance.ShowOneButtonMessagebox(Localization.Get("WarningMsg03"), null);
+            GameLobby.Instance.ShowOneButtonMessagebox(Localization.Get("WarningMsg03"), null);
             return;
         }
 

@@ -146,6 +146,7 @@ public class BattleTests
 			Attack(1);
 		Assert.Equal(1, GamePlay.Instance.stageNo);
 		Assert.Equal(1, GamePlay.Instance.GetKillMobCount);
+		Assert.Equal(1, StaticData.MissionTable.Instance.GetInfo[(int)StaticData.MissionTable.EventType.KILL].GetCount());
 		Assert.True(Define._coin == 5 && GamePlay.Instance.GetCoin == 5);
 		Assert.Equal("5", PlayerPrefs.GetString("Bb"));
 		Assert.Equal("HP 32", Text("UI/Enemy1"));
@@ -188,6 +189,12 @@ public class BattleTests
 		Do("click " + Hud + "m_btnSkillShowFrame/m_btnSkillShow");
 		Assert.NotNull(EngineHost.Find(ability));
 		Assert.Equal(1, PlayerPrefs.GetInt("isShowAbility", -1));
+
+		Define._manaPoint.Int = 50;
+		GamePlay.Instance.panelPlay.ActivityAbilityButton();
+		Do("click " + ability + "/m_btnAbilityFrame/m_btnAbility");
+		Assert.True(Define._manaPoint.Int < 50);
+		Assert.Equal(1, StaticData.MissionTable.Instance.GetInfo[(int)StaticData.MissionTable.EventType.ABILITY].GetCount());
 	}
 
 	[Fact]
@@ -227,7 +234,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void Battle_TimerOutShowsResultSavesBestAndSendsSave()
+	public void Battle_TimerOutShowsResultSavesBestSendsSaveAndExits()
 	{
 		foreach(string old in System.IO.Directory.GetFiles(".", "ServerSave_*_guest.txt"))
 			System.IO.File.Delete(old);
@@ -249,14 +256,7 @@ public class BattleTests
 		Assert.Single(sent);
 		Assert.Equal(Define.GetCompressed(UIPanelOption.onDataSaveToServe()), System.IO.File.ReadAllText(sent[0]));
 		Assert.Contains("Bi=100", UIPanelOption.onDataSaveToServe());
-	}
 
-	[Fact]
-	public void Battle_ResultExitReturnsToLobby()
-	{
-		ToBattle();
-		Start(0);
-		Do("wait 31");
 		Do("click " + Result + "m_btnExitFrame/m_btnExit", "wait 2");
 		Assert.Equal("GameLobby", EngineHost.CurrentSceneName);
 	}

@@ -70,7 +70,9 @@ public class MissionTests
 		Define._coin = 100000;
 		ToLobby();
 		Do("click " + L + "m_btnWeaponFrame/m_btnWeapon", "click " + Weapon + "m_btnEvolutionFrame/m_btnEvolution", "wait 4");
-		Assert.Contains("Twitter: tweet", Do("click UI/PanelMakingDone(Clone)/m_btnTwitterFrame/m_btnTwitter", "wait 1"));
+		Do("click UI/PanelMakingDone(Clone)/m_btnFacebookFrame/m_btnFacebook");
+		Assert.Equal(Localization.Get("WarningMsg03"), Text("UI/PanelMessagebox(Clone)/m_strContentFrame/m_strContent"));
+		Do("click UI/PanelMakingDone(Clone)/m_btnTwitterFrame/m_btnTwitter", "wait 1");
 		Assert.Equal("Shared!", Text("UI/PanelMessagebox(Clone)/m_strContentFrame/m_strContent"));
 		Random.InitState(7);
 		for(int i = 0; i < 40 && iWeapon.GetLv(0) == 0; i++)

@@ -100,6 +100,9 @@ public class ShopTests : IDisposable
 		{
 			Click(row, "BuyStone");
 			Do("click " + Box + "m_btnOKFrame/m_btnOK");
+			// The OK callback's own message stays on screen.
+			if(row == 3)
+				Assert.Equal(Localization.Get("VideoStoneGet"), Text(Box + "m_strContentFrame/m_strContent"));
 		}
 		Assert.Equal(0, Define._gemCount.Int);
 		Do("wait 0.5");
@@ -114,7 +117,7 @@ public class ShopTests : IDisposable
 	public void PaidBuffs_EndAfterTheirTimeInLobbyAndBattle()
 	{
 		ToShop(0);
-		int length = CommonDefine.PAID_BUFF_SECONDS;
+		int length = GameBasic.PAID_BUFF_SECONDS;
 		Define._paidBufLastTime.SetAt(0, Ago(length - 60));
 		Define._paidBufLastTime.SetAt(1, Ago(length + 1));
 		Do("wait 1.1");

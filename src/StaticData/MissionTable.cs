@@ -11,8 +11,8 @@ namespace StaticData
 			WORD = 0,
 			WEAPON = 1,
 			WEAPON_UP = 2,
-			MAGIC = 3,
-			RELIC = 4,
+			KILL = 3,		// GamePlay: an enemy killed
+			ABILITY = 4,	// UIAbility: an ability used
 			SHARE = 5,
 		}
 

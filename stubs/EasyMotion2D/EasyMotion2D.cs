@@ -3,12 +3,11 @@ using UnityEngine;
 
 namespace EasyMotion2D
 {
-	/// <summary>Keeps which clip plays; no frames are drawn.</summary>
+	/// <summary>Plays nothing: no frames are drawn.</summary>
 	public class SpriteAnimation : MonoBehaviour
 	{
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void StopAll() { isPlaying = false; }
+		public void Play() { }
+		public void StopAll() { }
 	}
 
 	public class SpriteRenderer : MonoBehaviour

@@ -8,20 +8,13 @@ namespace Facebook.Unity
 {
 	public delegate void FacebookDelegate<T>(T result) where T : IResult;
 
-	public interface IResult
-	{
-		string Error { get; }
-	}
+	public interface IResult { }
 
-	public interface ILoginResult : IResult
-	{
-		string AccessToken { get; }
-	}
+	public interface ILoginResult : IResult { }
 
 	class LoginResult : ILoginResult
 	{
 		public string Error { get; set; }
-		public string AccessToken { get; set; }
 	}
 
 	public static class FB
@@ -39,17 +32,12 @@ namespace Facebook.Unity
 		{
 			LoginResult result = new LoginResult();
 			if (NativeBinding.AppInstalled(AppPackage))
-				accessToken = result.AccessToken = System.Guid.NewGuid().ToString("N");
+				accessToken = System.Guid.NewGuid().ToString("N");
 			else
 				result.Error = "Facebook app is not installed on this host";
 			System.Console.WriteLine("Facebook: login " + (result.Error ?? "succeeded"));
 			if (callback != null)
 				callback(result);
-		}
-
-		public static void LogOut()
-		{
-			accessToken = null;
 		}
 	}
 }

@@ -1,7 +1,6 @@
 // Stand-in for the Google Mobile Ads (AdMob) plug-in (GoogleMobileAds.Api): no ad network here;
-// the ads print what they would show. A loaded interstitial reports IsLoaded, and closing a shown
-// one (CloseAd, as the user's close button would) raises OnAdClosed. The Last
-// properties and IsShown let tests see the ads.
+// the ads print what they would show. A loaded interstitial reports IsLoaded; no user closes it
+// here, so OnAdClosed is never raised. The Last properties and IsShown let tests see the ads.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -67,7 +66,7 @@ namespace GoogleMobileAds.Api
 	public class InterstitialAd
 	{
 		readonly string adUnitId;
-		bool loaded, shown;
+		bool loaded;
 
 		public event EventHandler<EventArgs> OnAdClosed;
 
@@ -96,23 +95,12 @@ namespace GoogleMobileAds.Api
 			if (!loaded)
 				return;
 			loaded = false;
-			shown = true;
 			Console.WriteLine("AdMob: interstitial " + adUnitId + " shown");
-		}
-
-		/// <summary>The user closes the shown interstitial.</summary>
-		public void CloseAd()
-		{
-			if (!shown)
-				return;
-			shown = false;
-			if (OnAdClosed != null)
-				OnAdClosed(this, EventArgs.Empty);
 		}
 
 		public void Destroy()
 		{
-			loaded = shown = false;
+			loaded = false;
 		}
 	}
 }

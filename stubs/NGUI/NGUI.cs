@@ -1,13 +1,11 @@
 // Stands in for the NGUI kit: widgets (UIWidget, UILabel, UISprite), UIGrid, UIScrollBar, UIButton, UIEventListener, Localization, NGUITools.Click.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
 {
 	public Color color = Color.white;
-	public float alpha { get { return color.a; } set { color.a = value; } }
 	public virtual void MakePixelPerfect() { }
 }
 

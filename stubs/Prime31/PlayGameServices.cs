@@ -4,12 +4,10 @@ namespace Prime31
 {
 	public static class PlayGameServices
 	{
-		public static string LastLeaderboardId;
 		public static long LastSubmittedScore;
 
 		public static void submitScore(string leaderboardId, long score, string scoreTag)
 		{
-			LastLeaderboardId = leaderboardId;
 			LastSubmittedScore = score;
 			System.Console.WriteLine("PlayGameServices: score " + score + " to " + leaderboardId);
 		}

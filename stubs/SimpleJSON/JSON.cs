@@ -1,7 +1,6 @@
-// Stand-in for SimpleJSON (JSON.Parse, JSONNode), handed on to System.Text.Json. A missing key or
-// index gives an empty node whose string value is null; text that is not JSON parses to such an
+// Stand-in for SimpleJSON (JSON.Parse, JSONNode), handed on to System.Text.Json. A missing key
+// gives an empty node whose string value is null; text that is not JSON parses to such an
 // empty node too.
-using System.Globalization;
 using System.Text.Json;
 
 namespace SimpleJSON
@@ -42,16 +41,6 @@ namespace SimpleJSON
 			}
 		}
 
-		public JSONNode this[int index]
-		{
-			get
-			{
-				if (element != null && element.Value.ValueKind == JsonValueKind.Array && index >= 0 && index < element.Value.GetArrayLength())
-					return new JSONNode(element.Value[index]);
-				return new JSONNode(null);
-			}
-		}
-
 		/// <summary>The text of a string, number or boolean ("true"/"false"); "null" for null; "" for
 		/// objects and arrays; null when missing.</summary>
 		public string Value
@@ -72,23 +61,9 @@ namespace SimpleJSON
 			}
 		}
 
-		public int AsInt
-		{
-			get
-			{
-				double d;
-				return double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? (int)d : 0;
-			}
-		}
-
 		public static implicit operator string(JSONNode node)
 		{
 			return node == null ? null : node.Value;
-		}
-
-		public override string ToString()
-		{
-			return element == null ? string.Empty : element.Value.GetRawText();
 		}
 	}
 }

@@ -20,7 +20,6 @@ namespace TwitterKit.Unity
 
 	public class ApiError
 	{
-		public int code;
 		public string message;
 	}
 

@@ -22,8 +22,6 @@ namespace UnityEngine
 
 		public static Func<string, Type, Object> PrefabResolver;
 		public static bool QuitRequested;
-		/// <summary>While set, Application.internetReachability is NotReachable (tests of offline branches).</summary>
-		public static bool Offline;
 		public static int CurrentSceneIndex = -1;
 		public static string CurrentSceneName { get { return CurrentSceneIndex < 0 ? null : scenes[CurrentSceneIndex].Key; } }
 		internal static int FrameCount;
@@ -64,9 +62,9 @@ namespace UnityEngine
 		{
 			foreach (GameObject g in roots.ToArray()) DestroyNow(g);
 			roots.Clear(); pendingDestroy.Clear(); invokes.Clear(); coroutines.Clear(); pendingAwake.Clear();
-			pendingScene = -1; CurrentSceneIndex = -1; QuitRequested = Offline = false; FrameCount = 0;
+			pendingScene = -1; CurrentSceneIndex = -1; QuitRequested = false; FrameCount = 0;
 			Time.time = 0; Time.deltaTime = 1f / 30f;
-			Input.pressed = Input.wasPressed = false;
+			Input.pressed = false;
 			Resources.cache.Clear();
 			Errors.Clear();
 		}
@@ -110,7 +108,6 @@ namespace UnityEngine
 			}
 			finally { inFrame = false; }
 			coroutines.RemoveAll(c => c.done);
-			Input.wasPressed = Input.pressed;
 			if (pendingScene >= 0) LoadScene(pendingScene);
 		}
 
@@ -285,7 +282,6 @@ namespace UnityEngine
 			object y = c.routine.Current;
 			c.frame = FrameCount;
 			if (y is IEnumerator e2) y = Start(c.owner, e2);
-			if (y is WaitForSeconds w) c.until = Time.time + w.seconds;
 			c.wait = y;
 		}
 
@@ -299,7 +295,6 @@ namespace UnityEngine
 				bool go;
 				if (w is WaitForEndOfFrame) go = endOfFrame;
 				else if (endOfFrame) go = false;
-				else if (w is WaitForSeconds) go = Time.time + 1e-5f >= c.until;
 				else if (w is WWW www) go = www.isDone;
 				else if (w is Coroutine inner) go = inner.done;
 				else go = FrameCount > c.frame;

@@ -6,8 +6,8 @@ using System.IO.Compression;
 
 namespace UnityEngine
 {
-	public enum TextureFormat { Alpha8, RGB24, RGBA32, ARGB32 }
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
+	public enum TextureFormat { RGB24 }
+	public enum WrapMode { Once = 1, Loop = 2 }
 
 	public class Texture : Object
 	{
@@ -81,9 +81,8 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		public float startSize = 1f;
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { }
+		public void Stop() { }
 	}
 
 	public class ParticleSystemRenderer : Component
@@ -91,30 +90,17 @@ namespace UnityEngine
 		public float lengthScale = 2f, velocityScale;
 	}
 
-	public class AudioClip : Object
-	{
-		public float length = 1f;
-	}
+	public class AudioClip : Object { }
 
-	/// <summary>Keeps what plays (nothing is heard).</summary>
+	/// <summary>Plays nothing (nothing is heard).</summary>
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f, time;
-		public bool loop, mute;
-		public bool isPlaying { get; private set; }
-		bool paused;
-		public void Play() { isPlaying = clip != null; time = 0; paused = false; }
-		public void Stop() { isPlaying = false; paused = false; }
-		public void Pause() { paused = isPlaying; isPlaying = false; }
-		public void UnPause() { if (paused) isPlaying = true; paused = false; }
+		public bool loop;
+		public void Play() { }
+		public void Pause() { }
+		public void UnPause() { }
 		public void PlayOneShot(AudioClip c, float volumeScale = 1f) { }
-		internal override void Tick(float dt)
-		{
-			if (!isPlaying) return;
-			time += dt;
-			if (time >= clip.length) { if (loop) time -= clip.length; else isPlaying = false; }
-		}
 	}
 
 	/// <summary>A clip has a length and events; no curves are kept (SampleAnimation changes nothing).
@@ -152,7 +138,6 @@ namespace UnityEngine
 			if (clip == null) clip = c;
 		}
 		public AnimationClip GetClip(string name) { int i = names.IndexOf(name); return i >= 0 ? clips[i] : null; }
-		public bool isPlaying { get { return playing; } }
 		public bool IsPlaying(string name) { return playing && current == name; }
 		public bool Play()
 		{
@@ -167,7 +152,6 @@ namespace UnityEngine
 			return true;
 		}
 		public void Stop() { playing = false; }
-		public void Stop(string name) { if (current == name) playing = false; }
 
 		internal override void Tick(float dt)
 		{

@@ -10,7 +10,6 @@ namespace UnityEngine
 	{
 		internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 		public void AddField(string name, string value) { fields.Add(new KeyValuePair<string, string>(name, value ?? "")); }
-		public void AddField(string name, int value) { AddField(name, value.ToString()); }
 		internal HttpContent Content() { return new FormUrlEncodedContent(fields); }
 	}
 
@@ -22,15 +21,14 @@ namespace UnityEngine
 		byte[] body;
 		string err;
 
-		public WWW(string url) : this(url, (HttpContent)null) { }
-		public WWW(string url, WWWForm form) : this(url, form.Content()) { }
-		WWW(string url, HttpContent content)
+		public WWW(string url, WWWForm form)
 		{
+			HttpContent content = form.Content();
 			task = Task.Run(async () =>
 			{
 				try
 				{
-					HttpResponseMessage r = content == null ? await client.GetAsync(url) : await client.PostAsync(url, content);
+					HttpResponseMessage r = await client.PostAsync(url, content);
 					body = await r.Content.ReadAsByteArrayAsync();
 					if (!r.IsSuccessStatusCode) err = (int)r.StatusCode + " " + r.ReasonPhrase;
 				}
@@ -40,17 +38,13 @@ namespace UnityEngine
 
 		public bool isDone { get { return task.IsCompleted; } }
 		public string error { get { task.Wait(); return err; } }
-		public byte[] bytes { get { task.Wait(); return body; } }
 		public string text { get { task.Wait(); return body == null ? "" : System.Text.Encoding.UTF8.GetString(body); } }
 	}
 
 	public class AndroidJavaObject
 	{
 		public AndroidJavaObject(string className, params object[] args) { }
-		public void Call(string method, params object[] args) { }
-		public T Call<T>(string method, params object[] args) { return default(T); }
 		public void CallStatic(string method, params object[] args) { }
-		public T CallStatic<T>(string method, params object[] args) { return default(T); }
 		public T GetStatic<T>(string field) { return default(T); }
 	}
 

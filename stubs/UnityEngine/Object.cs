@@ -48,7 +48,6 @@ namespace UnityEngine
 		internal bool active = true;
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -57,7 +56,6 @@ namespace UnityEngine
 			if (inScene) EngineHost.roots.Add(this);
 		}
 
-		public GameObject gameObject { get { return this; } }
 		public Transform transform { get { return (Transform)components[0]; } }
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
@@ -109,7 +107,6 @@ namespace UnityEngine
 				if (inactive || ch.gameObject.activeSelf) ch.gameObject.Collect(l, inactive, false);
 		}
 
-		public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string method, SendMessageOptions options) { SendMessage(method, null, options); }
 		public void SendMessage(string method, object value, SendMessageOptions options)
@@ -126,12 +123,6 @@ namespace UnityEngine
 			foreach (GameObject g in EngineHost.AllObjects()) if (g.tag == tag) return g;
 			return null;
 		}
-		public static GameObject Find(string name)
-		{
-			if (name.Contains("/")) return EngineHost.Find(name.TrimStart('/'));
-			foreach (GameObject g in EngineHost.AllObjects()) if (g.name == name) return g;
-			return null;
-		}
 	}
 
 	public class Component : Object
@@ -140,19 +131,8 @@ namespace UnityEngine
 		public GameObject gameObject { get { return go; } internal set { go = value; } }
 		public Transform transform { get { return go.transform; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public Component GetComponent(Type t) { return go.GetComponent(t); }
-		public Component GetComponent(string t) { return go.GetComponent(t); }
-		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-		public T GetComponentInChildren<T>(bool inactive) { return go.GetComponentInChildren<T>(inactive); }
-		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool inactive) { return go.GetComponentsInChildren<T>(inactive); }
-		public void SendMessage(string m) { go.SendMessage(m); }
-		public void SendMessage(string m, object v) { go.SendMessage(m, v); }
-		public void SendMessage(string m, object v, SendMessageOptions o) { go.SendMessage(m, v, o); }
-		public void SendMessage(string m, SendMessageOptions o) { go.SendMessage(m, o); }
 		internal virtual void Tick(float dt) { }
 	}
 
@@ -180,7 +160,6 @@ namespace UnityEngine
 			EngineHost.invokes.Add(new EngineHost.Timer { owner = this, method = method, due = Time.time + time, rate = repeatRate });
 		}
 		public void CancelInvoke() { EngineHost.invokes.RemoveAll(t => t.owner == (object)this); }
-		public void CancelInvoke(string method) { EngineHost.invokes.RemoveAll(t => t.owner == (object)this && t.method == method); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.Start(this, routine); }
 	}
@@ -206,18 +185,6 @@ namespace UnityEngine
 		}
 		public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
-		public Transform Find(string path)
-		{
-			Transform t = this;
-			foreach (string part in path.Split('/'))
-			{
-				Transform next = null;
-				foreach (Transform c in t.children) if (c.name == part) { next = c; break; }
-				if (next == null) return null;
-				t = next;
-			}
-			return t;
-		}
 
 		public Vector3 lossyScale { get { return parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale); } }
 		// World position: the parents' offsets and scales (rotation is not modelled).
@@ -240,9 +207,7 @@ namespace UnityEngine
 		internal bool done;
 		internal object wait;
 		internal int frame;
-		internal float until;
 	}
 	public class YieldInstruction { }
-	public class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float s) { seconds = s; } }
 	public class WaitForEndOfFrame : YieldInstruction { }
 }

@@ -41,22 +41,18 @@ namespace UnityEngine
 		static string Get(string key) { return Data().TryGetValue(key, out string v) ? v : null; }
 
 		public static void SetInt(string key, int v) { Set(key, v.ToString(CultureInfo.InvariantCulture)); }
-		public static void SetFloat(string key, float v) { Set(key, v.ToString("R", CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string v) { Set(key, v ?? ""); }
 		public static int GetInt(string key, int def = 0) { return int.TryParse(Get(key), NumberStyles.Integer, CultureInfo.InvariantCulture, out int v) ? v : def; }
-		public static float GetFloat(string key, float def = 0f) { return float.TryParse(Get(key), NumberStyles.Float, CultureInfo.InvariantCulture, out float v) ? v : def; }
 		public static string GetString(string key, string def = "") { return Get(key) ?? def; }
 		public static bool HasKey(string key) { return Data().ContainsKey(key); }
-		public static void DeleteKey(string key) { if (Data().Remove(key)) Save(); }
 		public static void DeleteAll() { data = new Dictionary<string, string>(); Save(); }
 	}
 
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-	public enum SystemLanguage { Chinese, English, French, German, Japanese, Korean, Spanish, Unknown }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
+	public enum SystemLanguage { Chinese, English, French, German, Japanese, Korean, Spanish }
 
 	public static class Application
 	{
-		public static string dataPath { get { return Directory.GetCurrentDirectory(); } }
 		public static string persistentDataPath { get { return Directory.GetCurrentDirectory(); } }
 
 		public static void Quit() { EngineHost.QuitRequested = true; Console.WriteLine("Application.Quit"); }
@@ -69,7 +65,7 @@ namespace UnityEngine
 			{
 				try
 				{
-					if (!EngineHost.Offline) foreach (NetworkInterface n in NetworkInterface.GetAllNetworkInterfaces())
+					foreach (NetworkInterface n in NetworkInterface.GetAllNetworkInterfaces())
 						if (n.OperationalStatus == OperationalStatus.Up && n.NetworkInterfaceType != NetworkInterfaceType.Loopback)
 							return NetworkReachability.ReachableViaLocalAreaNetwork;
 				}
@@ -98,14 +94,12 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public string text { get; internal set; }
-		public byte[] bytes { get; internal set; }
 	}
 
 	public static class Resources
 	{
 		internal static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		/// <summary>Text files under &lt;app&gt;/Resources/PATH[.xml|.txt|.json|.bytes] as TextAsset; else the host's PrefabResolver (templates, cached).</summary>
 		public static Object Load(string path, Type type)
@@ -117,7 +111,7 @@ namespace UnityEngine
 				if (File.Exists(basePath + ext) && (type == typeof(Object) || type == typeof(TextAsset)))
 				{
 					byte[] b = File.ReadAllBytes(basePath + ext);
-					r = new TextAsset { text = System.Text.Encoding.UTF8.GetString(b).TrimStart('\uFEFF'), bytes = b, name = Path.GetFileName(path) };
+					r = new TextAsset { text = System.Text.Encoding.UTF8.GetString(b).TrimStart('\uFEFF'), name = Path.GetFileName(path) };
 					break;
 				}
 			if (r == null && EngineHost.PrefabResolver != null && type != typeof(TextAsset))
@@ -134,18 +128,15 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		internal static bool pressed, wasPressed;
+		internal static bool pressed;
 		public static Vector3 mousePosition;
 		public static bool GetMouseButton(int b) { return b == 0 && pressed; }
-		public static bool GetMouseButtonDown(int b) { return b == 0 && pressed && !wasPressed; }
-		public static bool GetMouseButtonUp(int b) { return b == 0 && !pressed && wasPressed; }
 		public static int touchCount { get { return pressed ? 1 : 0; } }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object m) { Console.WriteLine(m); }
-		public static void LogWarning(object m) { Console.Error.WriteLine("Warning: " + m); }
 		public static void LogError(object m) { Console.Error.WriteLine("Error: " + m); }
 		public static void LogException(Exception e) { Console.Error.WriteLine("Exception: " + e); }
 	}
@@ -170,7 +161,6 @@ namespace UnityEngine.SceneManagement
 	public static class SceneManager
 	{
 		public static void LoadScene(int index) { EngineHost.LoadScene(index); }
-		public static void LoadScene(string name) { EngineHost.LoadScene(name); }
 	}
 }
 
@@ -179,8 +169,8 @@ namespace UnityEngine
 	public interface ILocalUser { bool authenticated { get; } string id { get; } }
 	class LocalUser : ILocalUser
 	{
-		public bool authenticated { get; set; }
-		public string id { get { return authenticated ? "local" : ""; } }
+		public bool authenticated { get { return false; } }
+		public string id { get { return ""; } }
 	}
 	/// <summary>No game service signs in here: the local user stays unauthenticated.</summary>
 	public static class Social
