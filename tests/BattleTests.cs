@@ -6,7 +6,7 @@ using Xunit;
 
 /// <summary>The battle scene (stage select, the run, the HUD, the result), driven like example/.</summary>
 [Collection("Game")]
-public class BattleTests
+public class BattleTests : GameDriver
 {
 	const string Select = "UI/PanelSelectStage(Clone)/";
 	const string Hud = "UI/m_panelPlayFrame/m_panelPlay/";
@@ -14,28 +14,8 @@ public class BattleTests
 
 	public BattleTests()
 	{
-		Host.Setup();
-		EngineHost.Reset();
-		PlayerPrefs.DeleteAll();
-		EngineHost.LoadScene("GameTitle");
-		EngineHost.Step();
 		UIPanelPlayBack._SelectWorld = 0;
 		typeof(UIPanelSelectStage).GetField("_LastSelectIndex", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
-	}
-
-	static string Do(params string[] lines)
-	{
-		string text = "";
-		foreach(string line in lines)
-			text += Host.Execute(line);
-		return text;
-	}
-
-	static string Text(string path)
-	{
-		GameObject go = EngineHost.Find(path);
-		Assert.True(go != null, "no active object " + path);
-		return go.GetComponent<UILabel>().text;
 	}
 
 	static void ToBattle()
@@ -228,8 +208,8 @@ public class BattleTests
 		ToBattle();
 		Start(0);
 		Do("click " + Hud + "m_btnExitFrame/m_btnExit");
-		Assert.Equal("Leave the battle?", Text("UI/PanelMessagebox(Clone)/m_strContentFrame/m_strContent"));
-		Do("click UI/PanelMessagebox(Clone)/m_btnOKFrame/m_btnOK", "wait 2");
+		Assert.Equal("Leave the battle?", Text(Message));
+		Do("click " + Box + "m_btnOKFrame/m_btnOK", "wait 2");
 		Assert.Equal("GameLobby", EngineHost.CurrentSceneName);
 	}
 

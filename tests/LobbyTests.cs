@@ -7,45 +7,9 @@ using Xunit;
 
 /// <summary>The title, the lobby and its tabs, the field, message boxes and anti-cheat, driven like example/.</summary>
 [Collection("Game")]
-public class LobbyTests
+public class LobbyTests : GameDriver
 {
-	const string L = "UI/m_panelLobbyFrame/m_panelLobby/";
-	const string Weapon = L + "m_panelWeaponFrame/m_panelWeapon/m_obContentFrame/";
 	const string Field = "UI/PanelField(Clone)/";
-
-	public LobbyTests()
-	{
-		Host.Setup();
-		EngineHost.Reset();
-		PlayerPrefs.DeleteAll();
-		EngineHost.LoadScene("GameTitle");
-		EngineHost.Step();
-	}
-
-	static void Do(params string[] lines)
-	{
-		foreach(string line in lines)
-			Host.Execute(line);
-		Assert.Empty(EngineHost.Errors);
-	}
-
-	static string Text(string path)
-	{
-		GameObject go = EngineHost.Find(path);
-		Assert.True(go != null, "no active object " + path);
-		return go.GetComponent<UILabel>().text;
-	}
-
-	static bool Active(string path)
-	{
-		return EngineHost.Find(path.TrimEnd('/')) != null;
-	}
-
-	static void ToLobby()
-	{
-		Do("click UI/UIPanelTitle/m_btnNextFrame/m_btnNext", "wait 2");
-		Assert.Equal("GameLobby", EngineHost.CurrentSceneName);
-	}
 
 	// A new start: the title loads the saved data again.
 	static void Restart()
@@ -53,11 +17,6 @@ public class LobbyTests
 		EngineHost.Reset();
 		EngineHost.LoadScene("GameTitle");
 		ToLobby();
-	}
-
-	static void Tab(string name)
-	{
-		Do("click " + L + "m_btn" + name + "Frame/m_btn" + name);
 	}
 
 	[Fact]
@@ -177,7 +136,7 @@ public class LobbyTests
 		Assert.Equal("Iron Sword", Text("UI/PanelMakingDone(Clone)/m_strNameFrame/m_strName"));
 		Assert.Equal("Iron Sword", Text(Weapon + "00/m_strNameFrame/m_strName"));
 		Do("click UI/PanelMakingDone(Clone)/m_btnExitFrame/m_btnExit");
-		Assert.Equal("A new material can be found in the field: Copper Ore", Text("UI/PanelMessagebox(Clone)/m_strContentFrame/m_strContent"));
+		Assert.Equal("A new material can be found in the field: Copper Ore", Text(Message));
 
 		Restart();
 		Assert.Equal(3, iWeapon.GetIdnr(0));
@@ -194,8 +153,8 @@ public class LobbyTests
 		ToLobby();
 		Tab("Weapon");
 		Do("click " + Weapon + "01/m_btnProductionFrame/m_btnProduction");
-		Assert.Equal(Localization.Get("WarningMsg01"), Text("UI/PanelMessagebox(Clone)/m_strContentFrame/m_strContent"));
-		Do("click UI/PanelMessagebox(Clone)/m_btnExitFrame/m_btnExit");
+		Assert.Equal(Localization.Get("WarningMsg01"), Text(Message));
+		Do("click " + Box + "m_btnExitFrame/m_btnExit");
 
 		Define._weaponCount.Int = 2;
 		Define.Instance.save_information("Cd");
@@ -311,9 +270,9 @@ public class LobbyTests
 		Assert.Equal("Wood " + wood, Text(Field + "m_strMaterial0Frame/m_strMaterial0"));
 		Assert.NotEqual(0L, Define._materialTime);
 		Do("click " + Field + "m_btnGatherFrame/m_btnGather");
-		Assert.Equal(Localization.Get("NotEnoughEnergy"), Text("UI/PanelMessagebox(Clone)/m_strContentFrame/m_strContent"));
+		Assert.Equal(Localization.Get("NotEnoughEnergy"), Text(Message));
 		Assert.Equal(wood, Define._materialCount.At(0));
-		Do("click UI/PanelMessagebox(Clone)/m_btnExitFrame/m_btnExit");
+		Do("click " + Box + "m_btnExitFrame/m_btnExit");
 
 		// Two energy intervals pass (the timer runs on the clock).
 		Define._materialTime = DateTime.Now.AddSeconds(-2 * CommonDefine.GetLastEnergyTime() - 1).ToBinary();
@@ -331,22 +290,21 @@ public class LobbyTests
 	public void Messagebox_NoticeOneAndTwoButtonsCallBack()
 	{
 		ToLobby();
-		string box = "UI/PanelMessagebox(Clone)/";
 		string called = "";
 		GameLobby.Instance.ShowTwoButtonMessagebox("Sure?", () => called += "ok", () => called += "no");
-		Assert.Equal("Sure?", Text(box + "m_strContentFrame/m_strContent"));
-		Do("click " + box + "m_btnExitFrame/m_btnExit");
-		Assert.True(Active(box));
-		Do("click " + box + "m_btbCancelFrame/m_btbCancel");
+		Assert.Equal("Sure?", Text(Message));
+		Do("click " + Box + "m_btnExitFrame/m_btnExit");
+		Assert.True(Active(Box));
+		Do("click " + Box + "m_btbCancelFrame/m_btbCancel");
 		Assert.Equal("no", called);
-		Assert.False(Active(box));
+		Assert.False(Active(Box));
 		GameLobby.Instance.ShowOneButtonMessagebox("Done", () => called += "ok");
-		Assert.False(Active(box + "m_btbCancelFrame/m_btbCancel"));
-		Do("click " + box + "m_btnCenterOKFrame/m_btnCenterOK");
+		Assert.False(Active(Box + "m_btbCancelFrame/m_btbCancel"));
+		Do("click " + Box + "m_btnCenterOKFrame/m_btnCenterOK");
 		Assert.Equal("nook", called);
 		GameLobby.Instance.ShowNoticMessagebox("Note");
-		Assert.False(Active(box + "m_btnCenterOKFrame/m_btnCenterOK"));
-		Do("click " + box + "m_btnExitFrame/m_btnExit");
+		Assert.False(Active(Box + "m_btnCenterOKFrame/m_btnCenterOK"));
+		Do("click " + Box + "m_btnExitFrame/m_btnExit");
 		Assert.False(GameLobby.Instance.isPanelEnable("PanelMessagebox"));
 	}
 
@@ -364,9 +322,9 @@ public class LobbyTests
 			fake.SetValue(boxed, 99);
 			typeof(iSkill).GetField("MaxLv").SetValue(skill, boxed);
 			Tab("Skill");
-			Assert.Equal(Localization.Get("eErrorCode_DetectedHack"), Text("UI/PanelMessagebox(Clone)/m_strContentFrame/m_strContent"));
+			Assert.Equal(Localization.Get("eErrorCode_DetectedHack"), Text(Message));
 			Assert.False(EngineHost.QuitRequested);
-			Do("click UI/PanelMessagebox(Clone)/m_btnCenterOKFrame/m_btnCenterOK");
+			Do("click " + Box + "m_btnCenterOKFrame/m_btnCenterOK");
 			Assert.True(EngineHost.QuitRequested);
 		}
 		finally

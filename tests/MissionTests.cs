@@ -5,52 +5,20 @@ using Xunit;
 
 /// <summary>Missions and the daily word (issue 6), driven like example/.</summary>
 [Collection("Game")]
-public class MissionTests
+public class MissionTests : GameDriver
 {
-	const string L = "UI/m_panelLobbyFrame/m_panelLobby/";
 	const string Rows = L + "m_panelMissionFrame/m_panelMission/m_obContentFrame/";
-	const string Weapon = L + "m_panelWeaponFrame/m_panelWeapon/m_obContentFrame/00/";
 	const string W = "UI/PanelWordMission(Clone)/";
-
-	public MissionTests()
-	{
-		Host.Setup();
-		EngineHost.Reset();
-		PlayerPrefs.DeleteAll();
-		EngineHost.LoadScene("GameTitle");
-		EngineHost.Step();
-	}
-
-	static string Do(params string[] lines)
-	{
-		string printed = "";
-		foreach(string line in lines)
-			printed += Host.Execute(line);
-		return printed;
-	}
-
-	static string Text(string path)
-	{
-		GameObject go = EngineHost.Find(path);
-		Assert.True(go != null, "no active object " + path);
-		return go.GetComponent<UILabel>().text;
-	}
-
-	static void ToLobby()
-	{
-		Do("click UI/UIPanelTitle/m_btnNextFrame/m_btnNext", "wait 2");
-		Assert.Equal("GameLobby", EngineHost.CurrentSceneName);
-	}
 
 	// The word as the panel shows it, opened with the lobby's button.
 	static string OpenWord()
 	{
-		Do("click " + L + "m_btnWordMissionFrame/m_btnWordMission");
+		Tab("WordMission");
 		string word = "";
 		for(int i = 0; i < 5; i++)
 		{
-			GameObject on = EngineHost.Find(W + "m_strTodayWordEnable" + i + "Frame/m_strTodayWordEnable" + i);
-			word += Text(W + (on != null ? "m_strTodayWordEnable" : "m_strTodayWordDisable") + i + "Frame/m_strTodayWord" + (on != null ? "Enable" : "Disable") + i);
+			string state = Active(W + "m_strTodayWordEnable" + i + "Frame/m_strTodayWordEnable" + i) ? "Enable" : "Disable";
+			word += Text(W + "m_strTodayWord" + state + i + "Frame/m_strTodayWord" + state + i);
 		}
 		return word;
 	}
@@ -69,16 +37,17 @@ public class MissionTests
 		Define._materialCount.SetAt(0, 5);
 		Define._coin = 100000;
 		ToLobby();
-		Do("click " + L + "m_btnWeaponFrame/m_btnWeapon", "click " + Weapon + "m_btnEvolutionFrame/m_btnEvolution", "wait 4");
+		Tab("Weapon");
+		Do("click " + Weapon + "00/m_btnEvolutionFrame/m_btnEvolution", "wait 4");
 		Do("click UI/PanelMakingDone(Clone)/m_btnFacebookFrame/m_btnFacebook");
-		Assert.Equal(Localization.Get("WarningMsg03"), Text("UI/PanelMessagebox(Clone)/m_strContentFrame/m_strContent"));
+		Assert.Equal(Localization.Get("WarningMsg03"), Text(Message));
 		Do("click UI/PanelMakingDone(Clone)/m_btnTwitterFrame/m_btnTwitter", "wait 1");
-		Assert.Equal("Shared!", Text("UI/PanelMessagebox(Clone)/m_strContentFrame/m_strContent"));
+		Assert.Equal("Shared!", Text(Message));
 		Random.InitState(7);
 		for(int i = 0; i < 40 && iWeapon.GetLv(0) == 0; i++)
-			Do("click " + Weapon + "m_btnReinforceFrame/m_btnReinforce");
+			Do("click " + Weapon + "00/m_btnReinforceFrame/m_btnReinforce");
 
-		Do("click " + L + "m_btnMissionFrame/m_btnMission");
+		Tab("Mission");
 		Assert.Equal("1/1", Text(Rows + "01/m_strCountFrame/m_strCount"));
 		Assert.Equal("1/5", Text(Rows + "02/m_strCountFrame/m_strCount"));
 		Assert.Equal("In progress", Text(Rows + "02/m_strStateFrame/m_strState"));
@@ -107,8 +76,8 @@ public class MissionTests
 		Define.Instance.load_information();
 		Assert.Equal(word, OpenWord());
 		Assert.Equal("1/5 letters", Text(W + "m_strGoingPointFrame/m_strGoingPoint"));
-		Assert.True(EngineHost.Find(W + "m_strTodayWordEnable0Frame/m_strTodayWordEnable0") != null);
-		Assert.True(EngineHost.Find(W + "m_strTodayWordDisable0Frame/m_strTodayWordDisable0") == null);
+		Assert.True(Active(W + "m_strTodayWordEnable0Frame/m_strTodayWordEnable0"));
+		Assert.False(Active(W + "m_strTodayWordDisable0Frame/m_strTodayWordDisable0"));
 		Assert.Equal(1, WordMission.Instance.GetCurrentWordEnableCount());
 	}
 

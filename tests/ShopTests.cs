@@ -5,21 +5,11 @@ using Xunit;
 
 /// <summary>The shop tab (videos, gem buys, buffs, purchases) and the ad managers, driven like example/.</summary>
 [Collection("Game")]
-public class ShopTests : IDisposable
+public class ShopTests : GameDriver, IDisposable
 {
-	const string Row = "UI/m_panelLobbyFrame/m_panelLobby/m_panelShopFrame/m_panelShop/m_obContentFrame/";
-	const string Box = "UI/PanelMessagebox(Clone)/";
-	const string Gems = "UI/m_panelLobbyFrame/m_panelLobby/m_strGemFrame/m_strGem";
+	const string Row = L + "m_panelShopFrame/m_panelShop/m_obContentFrame/";
+	const string Gems = L + "m_strGemFrame/m_strGem";
 	const string Tool = "cn.maocai.gamekiller";
-
-	public ShopTests()
-	{
-		Host.Setup();
-		EngineHost.Reset();
-		PlayerPrefs.DeleteAll();
-		EngineHost.LoadScene("GameTitle");
-		EngineHost.Step();
-	}
 
 	public void Dispose()
 	{
@@ -27,25 +17,12 @@ public class ShopTests : IDisposable
 		NativeBinding.Uninstall(Tool);
 	}
 
-	static void Do(params string[] lines)
-	{
-		foreach(string line in lines)
-			Host.Execute(line);
-	}
-
-	static string Text(string path)
-	{
-		GameObject go = EngineHost.Find(path);
-		Assert.True(go != null, "no active object " + path);
-		return go.GetComponent<UILabel>().text;
-	}
-
 	// The lobby's shop tab with this many gems.
 	static void ToShop(int gems)
 	{
-		Do("click UI/UIPanelTitle/m_btnNextFrame/m_btnNext", "wait 2");
+		ToLobby();
 		Define._gemCount.Int = gems;
-		Do("click UI/m_panelLobbyFrame/m_panelLobby/m_btnShopFrame/m_btnShop");
+		Tab("Shop");
 	}
 
 	static void Click(int row, string button)
@@ -64,7 +41,7 @@ public class ShopTests : IDisposable
 		ToShop(0);
 		Click(0, "FreeVideo");
 		Assert.InRange(Define._gemCount.Int, 10, 15);
-		Assert.Equal(Localization.Get("ReceiveVideo"), Text(Box + "m_strContentFrame/m_strContent"));
+		Assert.Equal(Localization.Get("ReceiveVideo"), Text(Message));
 		string timer = Row + "00/m_strRemainVideoTimeFrame/m_strRemainVideoTime";
 		Do("wait 1.1");
 		Assert.Matches("^(10:00|09:5[0-9])$", Text(timer));
@@ -102,7 +79,7 @@ public class ShopTests : IDisposable
 			Do("click " + Box + "m_btnOKFrame/m_btnOK");
 			// The OK callback's own message stays on screen.
 			if(row == 3)
-				Assert.Equal(Localization.Get("VideoStoneGet"), Text(Box + "m_strContentFrame/m_strContent"));
+				Assert.Equal(Localization.Get("VideoStoneGet"), Text(Message));
 		}
 		Assert.Equal(0, Define._gemCount.Int);
 		Do("wait 0.5");
@@ -129,12 +106,12 @@ public class ShopTests : IDisposable
 		GamePlay.Instance.Initialize(0);
 		EngineHost.Step();
 		string icon = "UI/m_panelPlayFrame/m_panelPlay/m_buff";
-		Assert.True(EngineHost.Find(icon + "0Frame/m_buff0") != null);
-		Assert.True(EngineHost.Find(icon + "1Frame/m_buff1") == null);
+		Assert.True(Active(icon + "0Frame/m_buff0"));
+		Assert.False(Active(icon + "1Frame/m_buff1"));
 		Define._paidBufLastTime.SetAt(0, Ago(length + 1));
 		EngineHost.Step();
 		EngineHost.Step();
-		Assert.True(EngineHost.Find(icon + "0Frame/m_buff0") == null);
+		Assert.False(Active(icon + "0Frame/m_buff0"));
 		Define.Instance.load_information();
 		Assert.Equal(0L, Define._paidBufLastTime.At(0));
 	}
@@ -146,10 +123,10 @@ public class ShopTests : IDisposable
 		Click(6, "BuyDollar");
 		Do("click UI/PanelShopPackage(Clone)/m_btnBuyFrame/m_btnBuy");
 		string unpaid = Localization.Get("PurchaseFailed", Prime31.GoogleIAB.UnpaidMessage);
-		Assert.Equal(unpaid, Text(Box + "m_strContentFrame/m_strContent"));
+		Assert.Equal(unpaid, Text(Message));
 		Do("click " + Box + "m_btnExitFrame/m_btnExit");
 		Click(8, "BuyDollar");
-		Assert.Equal(unpaid, Text(Box + "m_strContentFrame/m_strContent"));
+		Assert.Equal(unpaid, Text(Message));
 		Assert.Equal(0, Define._gemCount.Int);
 		Assert.Equal(0, Define._isPurchase);
 	}
@@ -176,7 +153,7 @@ public class ShopTests : IDisposable
 		Assert.Equal((BigInteger)100000, Define._coin);
 		Assert.Equal(1, Define._buyPackageItem.At(0));
 		Assert.Equal(1, Define._isPurchase);
-		Assert.Equal(Localization.Get("PurchaseSuccess"), Text(Box + "m_strContentFrame/m_strContent"));
+		Assert.Equal(Localization.Get("PurchaseSuccess"), Text(Message));
 		Assert.False(EngineHost.Find(Row + "06/m_btnBuyDollarFrame/m_btnBuyDollar").GetComponent<UIButton>().isEnabled);
 	}
 
@@ -186,8 +163,8 @@ public class ShopTests : IDisposable
 		NativeBinding.Install(Tool);
 		ToShop(0);
 		Click(8, "BuyDollar");
-		Assert.Equal("Hacking tools are found!", Text(Box + "m_strContentFrame/m_strContent"));
-		Assert.True(EngineHost.Find("UI/PanelShopPackage(Clone)") == null);
+		Assert.Equal("Hacking tools are found!", Text(Message));
+		Assert.False(Active("UI/PanelShopPackage(Clone)"));
 	}
 
 	[Fact]

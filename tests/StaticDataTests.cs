@@ -50,15 +50,12 @@ public class StaticDataTests
 	{
 		int saved = GameDefine.Define._relicLv.At(0);
 		iRelic relic = RelicTable.Instance.GetInfo[0];
+		// The level clamp itself is PlayerDataTests.PlayerData_RelicAndSkillBounds.
 		try
 		{
-			GameDefine.Define._relicLv.SetAt(0, 0);
-			Assert.Equal(0, RelicTable.Instance.GetPoint(0));
 			GameDefine.Define._relicLv.SetAt(0, 1);
 			Assert.Equal(relic.Point.At(0), RelicTable.Instance.GetPoint(0));
 			Assert.True(RelicTable.Instance.GetPoint(0) > 0);
-			GameDefine.Define._relicLv.SetAt(0, relic.MaxLv + 5);
-			Assert.Equal(relic.Point.At(relic.MaxLv - 1), RelicTable.Instance.GetPoint(0));
 		}
 		finally
 		{
