@@ -26,6 +26,8 @@ public static class Scenes
 			typeof(OnceAnimation).GetField("m_lifetime", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(eff, 0.5f);
 			eff.gameObject.AddComponent<UISprite>().spriteName = name.Substring(5);
 		}
+		// The main tab's stage-reward notice is a sprite, so `show` prints it while it is on.
+		Field<GameObject>(Field<UIPanelMain>(lobby, "m_panelMain"), "m_obNoticReward").AddComponent<UISprite>().spriteName = "lobby_notice";
 	}
 
 	static T Field<T>(Component c, string name)

@@ -67,7 +67,15 @@ public class LobbyTests : GameDriver
 	[Fact]
 	public void Main_WeaponCellOpensAndClosesTheInfoPopup()
 	{
+		// Stage 10's reward is passed and unclaimed: the main tab shows the notice until it is claimed.
+		const string notice = L + "m_panelMainFrame/m_panelMain/m_obNoticRewardFrame/m_obNoticReward";
+		Define._stageNo.Int = 10;
+		Define.Instance.save_information("Bi");
 		ToLobby();
+		Assert.True(Active(notice));
+		RewardTable.Instance.EnableReceived(0);
+		Tab("Main");
+		Assert.False(Active(notice));
 		Do("click " + L + "m_panelMainFrame/m_panelMain/m_obContentFrame/00");
 		Assert.Equal("Wooden Sword", Text("UI/PanelWeaponInfo(Clone)/m_strNameFrame/m_strName"));
 		Assert.Equal("ATK 10", Text("UI/PanelWeaponInfo(Clone)/m_strAttPointFrame/m_strAttPoint"));
