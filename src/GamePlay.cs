@@ -20,6 +20,7 @@ public class GamePlay : GameBasic
 	private float			m_timerAutoBattle;
 	private int				m_killMobCount;
 	private GameDefine.BigInteger	m_coin;
+	private HashSet<GSword>	m_rushSwords = new HashSet<GSword>();
 	
 	//	Inspector
 	[SerializeField] private	UIPanelPlay		m_panelPlay;
@@ -96,6 +97,7 @@ public class GamePlay : GameBasic
 			m_arrClient[i].Kill();
 		}
 		m_arrClient.Clear();
+		m_rushSwords.Clear();
 		
 		// Swords stand in rows of five along the bottom of the screen, one per owned weapon slot
 		// (the 2D camera maps screen pixels to world units).
@@ -150,9 +152,16 @@ public class GamePlay : GameBasic
 		long att = (weapon == null) ? 0 : weapon.GetAttPoint(StaticData.iWeapon.GetLv(slot));
 		
 		GameDefine.BigInteger damage = CommonDefine.GetLastAttPoint(att, a, pa, b, pb);
-		if(Random.Range(0, 100) < CommonDefine.GetLastCriticalProb(isSkillEnable(3), a, pa, b, pb)) {
-			damage = (GameDefine.BigInteger)((double)damage * CommonDefine.GetLastCriticalDamagePoint(isSkillEnable(4), a, pa, b, pb));
+		if(m_rushSwords.Remove(sword) == true) {
+			damage += GetSkillPoint(0);
 		}
+		if(isSkillEnable(1, StaticData.iWeapon.eMagic.AuraBladeTime, a, pa, b, pb)) {
+			damage += damage * GetSkillPoint(1) / 100;
+		}
+		if(Random.Range(0, 100) < CommonDefine.GetLastCriticalProb(isSkillEnable(3, StaticData.iWeapon.eMagic.EagleEyeTime, a, pa, b, pb), a, pa, b, pb)) {
+			damage = (GameDefine.BigInteger)((double)damage * CommonDefine.GetLastCriticalDamagePoint(isSkillEnable(4, StaticData.iWeapon.eMagic.MotalBladeTime, a, pa, b, pb), a, pa, b, pb));
+		}
+		damage += GetStrike(2, damage, a, pa, b, pb) + GetStrike(5, damage, a, pa, b, pb);
 		
 		if(m_enemy.Damage(damage) == true) {
 			OnEnemyKilled(a, pa, b, pb);
@@ -160,9 +169,46 @@ public class GamePlay : GameBasic
 	}
 	
 	//============================================================
-	private bool isSkillEnable (int ix)
+	// A timed ability counts for a hit while the time since its click is under its keep time,
+	// longer by the hitting sword's time enchantment.
+	private bool isSkillEnable (int ix, StaticData.iWeapon.eMagic keep, int a, int pa, int b, int pb)
 	{
-		return StaticData.SkillTable.Instance.GetLv(ix) > 0 && m_panelPlay.GetAbilityButton(ix).isRunning;
+		UIAbility ability = m_panelPlay.GetAbilityButton(ix);
+		return StaticData.SkillTable.Instance.GetLv(ix) > 0 && ability.isRunning &&
+			ability.runTime < CommonDefine.GetLastAbilityKeeptime(keep, a, pa, b, pb);
+	}
+	
+	private int GetSkillPoint (int ix)
+	{
+		return StaticData.SkillTable.Instance.GetInfo[ix].Point.At(StaticData.SkillTable.Instance.GetLv(ix) - 1);
+	}
+	
+	// Lightning Storm (2) and Meteor (5): while running, each hit rolls their chance at the number
+	// of hits since the click; a strike adds the skill's Point percent of the hit's damage.
+	private GameDefine.BigInteger GetStrike (int ix, GameDefine.BigInteger damage, int a, int pa, int b, int pb)
+	{
+		UIAbility ability = m_panelPlay.GetAbilityButton(ix);
+		if(ability.isRunning == false) {
+			return 0;
+		}
+		int count = ++ability.attCount;
+		int prob = (ix == 2) ? CommonDefine.GetLastLightningStormProb(count, a, pa, b, pb) : CommonDefine.GetLastMeteoProb(count, a, pa, b, pb);
+		return (Random.Range(0, 100) < prob) ? damage * GetSkillPoint(ix) / 100 : 0;
+	}
+	
+	//============================================================
+	/// <summary>
+	/// Sword Rush: every Ready sword attacks at once, and those hits deal the skill's Point more.
+	/// </summary>
+	public void SwordRush ()
+	{
+		foreach(GClient client in m_arrClient) {
+			GSword sword = client as GSword;
+			if(sword != null && sword.GetState == GSword.eState.Ready) {
+				sword.BeginAttack();
+				m_rushSwords.Add(sword);
+			}
+		}
 	}
 	
 	//============================================================

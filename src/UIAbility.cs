@@ -7,6 +7,8 @@ using UnityEngine;
 public class UIAbility : MonoBehaviour
 {
 	private float	m_timerRun;
+	// Sword hits since the click (Lightning Storm and Meteor roll at this count).
+	public int		attCount;
 	
 	//	Inspector
 	[SerializeField] private	int			m_index;
@@ -15,6 +17,11 @@ public class UIAbility : MonoBehaviour
 	
 	public bool isRunning {
 		get { return m_timerRun > 0.0f; }
+	}
+	
+	// Seconds since the click while running.
+	public float runTime {
+		get { return StaticData.SkillTable.Instance.GetInfo[m_index].Cooltime - m_timerRun; }
 	}
 	
 	void Awake ()
@@ -58,9 +65,13 @@ public class UIAbility : MonoBehaviour
 		GameDefine.Define._manaPoint.Int -= mana;
 		GameDefine.Define.Instance.save_information("Bk", false);
 		m_timerRun = StaticData.SkillTable.Instance.GetInfo[m_index].Cooltime;
+		attCount = 0;
 		m_sprRunTime.fillAmount = 1.0f;
 		GamePlay.Instance.play_wave("skill", 1.0f);
 		MissionManager.Instance.IncreaseEventCount((int)StaticData.MissionTable.EventType.ABILITY);
 		GamePlay.Instance.panelPlay.ActivityAbilityButton();
+		if(m_index == 0) {
+			GamePlay.Instance.SwordRush();
+		}
 	}
 }

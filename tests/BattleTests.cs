@@ -177,6 +177,52 @@ public class BattleTests : GameDriver
 		Assert.Equal(1, StaticData.MissionTable.Instance.GetInfo[(int)StaticData.MissionTable.EventType.ABILITY].GetCount());
 	}
 
+	// One hit of the sword on the enemy, as GSword sends it; returns the HP it took.
+	static double Hit(GSword sword)
+	{
+		BigInteger hp = GamePlay.Instance.enemy.hp;
+		GamePlay.Instance.OnSwordHit(sword);
+		return (double)(hp - GamePlay.Instance.enemy.hp);
+	}
+
+	[Fact]
+	public void Battle_AbilitiesRushStrikeAndKeepTime()
+	{
+		Random.InitState(3);
+		Define._stageNo.Int = 99;
+		Arm(1, 2);
+		iWeapon.SetMagicTypeA(0, (int)iWeapon.eMagic.AuraBladeTime);
+		iWeapon.SetMagicPointA(0, 25);
+		for(int i = 0; i < 6; i++)
+			SkillTable.Instance.SetLv(i, 10);
+		Define._manaPoint.Int = 100;
+		ToBattle();
+		Start(9);
+		GSword sword0 = (GSword)GamePlay.Instance.arrClient[0], sword1 = (GSword)GamePlay.Instance.arrClient[1];
+		System.Func<int, string> ability = i => "click " + Hud + "m_obAbility" + i + "Frame/m_obAbility" + i + "/m_btnAbilityFrame/m_btnAbility";
+
+		// Sword Rush sends every ready sword; each of those hits deals 10 + Point 100.
+		BigInteger hp = GamePlay.Instance.enemy.hp;
+		Do(ability(0));
+		Assert.Equal(GSword.eState.Attack, sword1.GetState);
+		Do("wait 0.5");
+		Assert.True(hp - GamePlay.Instance.enemy.hp == 220);
+		Assert.Equal(10, Hit(sword0));
+
+		// Lightning Storm strikes only at a multiple of ten hits since its click (110: certain).
+		Do(ability(2));
+		GamePlay.Instance.panelPlay.GetAbilityButton(2).attCount = 108;
+		Assert.Equal(10, Hit(sword1));
+		Assert.Equal(20, Hit(sword1));
+
+		// Aura Blade (+100%) stays on 20 s, 25 s for sword 0 with its 25% time enchantment.
+		Do(ability(1), "wait 22");
+		Assert.Equal(10, Hit(sword1));
+		Assert.Equal(20, Hit(sword0));
+		Do("wait 4");
+		Assert.Equal(10, Hit(sword0));
+	}
+
 	[Fact]
 	public void Battle_FlyingLetterCaughtIntoWord()
 	{
