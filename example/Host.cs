@@ -31,6 +31,11 @@ public static class Host
 		Type panel = path.StartsWith("Prefabs/UI/") ? game.GetType("UI" + last) : null;
 		if(panel != null && typeof(Component).IsAssignableFrom(panel))
 			Fill(go.AddComponent(panel));
+		if(last == "PanelMakingDone") // the prefab's share buttons sit inside its share board
+		{
+			Func<string, Transform> field = n => ((GameObject)panel.GetField(n, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(go.GetComponent(panel))).transform;
+			field("m_btnFacebook").parent.parent = field("m_btnTwitter").parent.parent = field("m_shareBoard");
+		}
 		return go;
 	}
 

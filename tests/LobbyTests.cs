@@ -169,6 +169,7 @@ public class LobbyTests : GameDriver
 		Tab("Weapon");
 		Do("click " + Weapon + "01/m_btnProductionFrame/m_btnProduction", "wait 4");
 		Assert.Equal("Wooden Sword", Text("UI/PanelMakingDone(Clone)/m_strNameFrame/m_strName"));
+		Assert.False(Active("UI/PanelMakingDone(Clone)/m_shareBoardFrame/m_shareBoard/m_btnTwitterFrame/m_btnTwitter"));
 		Assert.Equal("Wooden Sword", Text(Weapon + "01/m_strNameFrame/m_strName"));
 		Assert.Equal("Wooden Sword (craft)", Text(Weapon + "02/m_strNameFrame/m_strName"));
 

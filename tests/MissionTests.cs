@@ -39,9 +39,9 @@ public class MissionTests : GameDriver
 		ToLobby();
 		Tab("Weapon");
 		Do("click " + Weapon + "00/m_btnEvolutionFrame/m_btnEvolution", "wait 4");
-		Do("click UI/PanelMakingDone(Clone)/m_btnFacebookFrame/m_btnFacebook");
+		Do("click UI/PanelMakingDone(Clone)/m_shareBoardFrame/m_shareBoard/m_btnFacebookFrame/m_btnFacebook");
 		Assert.Equal(Localization.Get("WarningMsg03"), Text(Message));
-		Do("click UI/PanelMakingDone(Clone)/m_btnTwitterFrame/m_btnTwitter", "wait 1");
+		Do("click UI/PanelMakingDone(Clone)/m_shareBoardFrame/m_shareBoard/m_btnTwitterFrame/m_btnTwitter", "wait 1");
 		Assert.Equal("Shared!", Text(Message));
 		Random.InitState(7);
 		for(int i = 0; i < 40 && iWeapon.GetLv(0) == 0; i++)
