@@ -1,8 +1,6 @@
 using System;
 using System.Globalization;
-using System.IO;
 using System.Reflection;
-using System.Text;
 using UnityEngine;
 
 /// <summary>
@@ -130,27 +128,11 @@ public static class Host
 		return c;
 	}
 
-	/// <summary>Runs one command and returns what it printed (game output during it included):
-	/// click PATH (an NGUI click, then 1 frame), tap X Y (pressed for 1 frame, released for 1),
-	/// wait SECONDS (frames of 1/30 s), show (active labels and sprites with their paths), quit.</summary>
-	public static string Execute(string line)
+	/// <summary>Runs one command: click PATH (an NGUI click, then 1 frame), tap X Y (pressed for 1 frame,
+	/// released for 1), wait SECONDS (frames of 1/30 s), show (active labels and sprites with their paths), quit.</summary>
+	public static void Execute(string line)
 	{
-		TextWriter original = Console.Out;
-		StringWriter captured = new StringWriter();
-		Console.SetOut(new Tee(original, captured));
-		try
-		{
-			Run(line.Trim());
-		}
-		finally
-		{
-			Console.SetOut(original);
-		}
-		return captured.ToString();
-	}
-
-	static void Run(string line)
-	{
+		line = line.Trim();
 		string[] parts = line.Split(new[] { ' ' }, 2);
 		string arg = parts.Length > 1 ? parts[1].Trim() : "";
 		switch(parts[0])
@@ -207,15 +189,5 @@ public static class Host
 			Console.WriteLine(path + ": [" + s.spriteName + " " + s.fillAmount.ToString("0.###", CultureInfo.InvariantCulture) + "]");
 		foreach(Transform t in go.transform)
 			Show(t.gameObject, path + "/" + t.name);
-	}
-
-	class Tee : TextWriter
-	{
-		readonly TextWriter a, b;
-		public Tee(TextWriter a, TextWriter b) { this.a = a; this.b = b; }
-		public override Encoding Encoding { get { return a.Encoding; } }
-		public override void Write(char value) { a.Write(value); b.Write(value); }
-		public override void Write(string value) { a.Write(value); b.Write(value); }
-		public override void WriteLine(string value) { a.WriteLine(value); b.WriteLine(value); }
 	}
 }

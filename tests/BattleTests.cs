@@ -256,7 +256,7 @@ public class BattleTests : GameDriver
 		Do("click " + Hud + "m_btnExitFrame/m_btnExit");
 		Assert.Equal("Leave the battle?", Text(Message));
 		Do("click " + Box + "m_btnOKFrame/m_btnOK", "wait 2");
-		Assert.Equal("GameLobby", EngineHost.CurrentSceneName);
+		Assert.True(Active(L));
 	}
 
 	[Fact]
@@ -271,19 +271,19 @@ public class BattleTests : GameDriver
 		Attack(5);
 		Attack(5);
 		Assert.Equal(100, GamePlay.Instance.stageNo);
-		Do("wait 31");
+		string shown = Do("wait 31");
 		Assert.False(GamePlay.Instance.isStarted);
 		Assert.Equal("100", Text(Result + "m_strLastStageFrame/m_strLastStage"));
 		Assert.Equal("10", Text(Result + "m_strKillMobCountFrame/m_strKillMobCount"));
 		Assert.Equal(100, Define._stageNo.Int);
 		Assert.Equal(100, PlayerPrefs.GetInt("Bi"));
-		Assert.Equal(100, Prime31.PlayGameServices.LastSubmittedScore);
+		Assert.Contains("PlayGameServices: score 100 to", shown);
 		string[] sent = System.IO.Directory.GetFiles(".", "ServerSave_*_guest.txt");
 		Assert.Single(sent);
 		Assert.Equal(Define.GetCompressed(UIPanelOption.onDataSaveToServe()), System.IO.File.ReadAllText(sent[0]));
 		Assert.Contains("Bi=100", UIPanelOption.onDataSaveToServe());
 
 		Do("click " + Result + "m_btnExitFrame/m_btnExit", "wait 2");
-		Assert.Equal("GameLobby", EngineHost.CurrentSceneName);
+		Assert.True(Active(L));
 	}
 }

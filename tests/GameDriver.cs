@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -9,8 +11,15 @@ public abstract class GameDriver
 	protected const string Box = "UI/PanelMessagebox(Clone)/";
 	protected const string Message = Box + "m_strContentFrame/m_strContent";
 
+	static StringWriter output;
+	// What the game printed since the test began.
+	protected static string Output { get { return output.ToString(); } }
+
 	protected GameDriver()
 	{
+		output = new StringWriter();
+		Console.SetOut(output);
+		Console.SetError(output);
 		Host.Setup();
 		EngineHost.Reset();
 		PlayerPrefs.DeleteAll();
@@ -18,12 +27,14 @@ public abstract class GameDriver
 		EngineHost.Step();
 	}
 
-	// Runs the lines as typed at the console; no script may fail.
-	protected static void Do(params string[] lines)
+	// Runs the lines as typed at the console and returns what they printed; no script may fail.
+	protected static string Do(params string[] lines)
 	{
+		int from = output.GetStringBuilder().Length;
 		foreach(string line in lines)
 			Host.Execute(line);
-		Assert.Empty(EngineHost.Errors);
+		Assert.DoesNotContain("Exception: ", output.ToString());
+		return output.ToString().Substring(from);
 	}
 
 	protected static string Text(string path)
@@ -41,7 +52,7 @@ public abstract class GameDriver
 	protected static void ToLobby()
 	{
 		Do("click UI/UIPanelTitle/m_btnNextFrame/m_btnNext", "wait 2");
-		Assert.Equal("GameLobby", EngineHost.CurrentSceneName);
+		Assert.True(Active(L));
 	}
 
 	protected static void Tab(string name)

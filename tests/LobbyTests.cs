@@ -22,7 +22,7 @@ public class LobbyTests : GameDriver
 	[Fact]
 	public void Title_PromptBlinksAndNextFadesToLobby()
 	{
-		Assert.Equal("GameTitle", EngineHost.CurrentSceneName);
+		Assert.True(Active("UI/UIPanelTitle"));
 		string prompt = "UI/UIPanelTitle/m_obPressTabFrame/m_obPressTab";
 		Assert.True(Active(prompt));
 		Do("wait 0.75");
@@ -30,9 +30,9 @@ public class LobbyTests : GameDriver
 		Assert.True(WeaponTable.Instance.GetInfo.Count > 0 && TableLoader.PolyExp != null);
 
 		Do("click UI/UIPanelTitle/m_btnNextFrame/m_btnNext", "wait 0.5");
-		Assert.Equal("GameTitle", EngineHost.CurrentSceneName);
+		Assert.True(Active("UI/UIPanelTitle"));
 		Do("wait 1.5");
-		Assert.Equal("GameLobby", EngineHost.CurrentSceneName);
+		Assert.True(Active(L));
 		Assert.Equal("10/10", Text(L + "m_strEnergyFrame/m_strEnergy"));
 		Assert.Equal("ATK 100%", Text(L + "m_panelMainFrame/m_panelMain/m_strPoint0Frame/m_strPoint0"));
 		foreach(string manager in new[] { "AudioManager", "AntiCheatManager", "AdMobManager", "GoogleIABEventListener", "UnityAdsManager" })
@@ -190,7 +190,7 @@ public class LobbyTests : GameDriver
 		Assert.Equal("100", Text(L + "m_strCoinFrame/m_strCoin"));
 		Assert.StartsWith("Weapon slot Lv1", Text(Weapon + "02/m_strNameFrame/m_strName"));
 		// Too little coin for the next one: the button ignores the click.
-		Assert.Contains("ignored", Host.Execute("click " + Weapon + "02/m_btnAddWeaponFrame/m_btnAddWeapon"));
+		Assert.Contains("ignored", Do("click " + Weapon + "02/m_btnAddWeaponFrame/m_btnAddWeapon"));
 
 		Restart();
 		Assert.Equal(2, Define._weaponCount.Int);
@@ -215,7 +215,7 @@ public class LobbyTests : GameDriver
 		Assert.NotEqual("", Text(confirm + "m_strMagPoint2Frame/m_strMagPoint2"));
 		Assert.Equal(Text(confirm + "m_strMagPoint1Frame/m_strMagPoint1"), Text(row + "m_strMagPoint1Frame/m_strMagPoint1"));
 		// No stone left: the apply button is off.
-		Assert.Contains("ignored", Host.Execute("click " + row + "m_btnApplyMagicFrame/m_btnApplyMagic"));
+		Assert.Contains("ignored", Do("click " + row + "m_btnApplyMagicFrame/m_btnApplyMagic"));
 		Do("click " + confirm + "m_btnOKFrame/m_btnOK");
 		Assert.False(Active(confirm));
 

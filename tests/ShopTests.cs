@@ -171,9 +171,9 @@ public class ShopTests : GameDriver, IDisposable
 	public void AdManagers_StartAtTitle()
 	{
 		Assert.True(AdMobManager.Instance != null && UnityAdsManager.Instance != null);
-		Assert.True(GoogleMobileAds.Api.InterstitialAd.Last.IsLoaded());
+		Assert.Contains("AdMob: interstitial  loaded", Output);
 		// The first commit keeps the banner forced off.
-		Assert.False(GoogleMobileAds.Api.BannerView.Last.IsShown);
+		Assert.Contains("AdMob: banner  hidden", Output);
 		Assert.True(UnityEngine.Advertisements.Advertisement.isInitialized);
 	}
 }

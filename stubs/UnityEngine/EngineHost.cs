@@ -22,11 +22,7 @@ namespace UnityEngine
 
 		public static Func<string, Type, Object> PrefabResolver;
 		public static bool QuitRequested;
-		public static int CurrentSceneIndex = -1;
-		public static string CurrentSceneName { get { return CurrentSceneIndex < 0 ? null : scenes[CurrentSceneIndex].Key; } }
 		internal static int FrameCount;
-		/// <summary>Exceptions thrown by the scripts' messages (logged like Unity does, then kept here).</summary>
-		public static readonly List<Exception> Errors = new List<Exception>();
 		public static IEnumerable<GameObject> Roots { get { return roots.FindAll(g => !g.destroyed); } }
 
 		public static void RegisterScene(string name, Action build)
@@ -49,7 +45,6 @@ namespace UnityEngine
 			if (inFrame) { pendingScene = index; return; }
 			pendingScene = -1;
 			foreach (GameObject g in roots.ToArray()) if (!g.dontDestroy) DestroyNow(g);
-			CurrentSceneIndex = index;
 			building = true;
 			try { scenes[index].Value(); }
 			finally { building = false; }
@@ -62,11 +57,10 @@ namespace UnityEngine
 		{
 			foreach (GameObject g in roots.ToArray()) DestroyNow(g);
 			roots.Clear(); pendingDestroy.Clear(); invokes.Clear(); coroutines.Clear(); pendingAwake.Clear();
-			pendingScene = -1; CurrentSceneIndex = -1; QuitRequested = false; FrameCount = 0;
+			pendingScene = -1; QuitRequested = false; FrameCount = 0;
 			Time.time = 0; Time.deltaTime = 1f / 30f;
 			Input.pressed = false;
 			Resources.cache.Clear();
-			Errors.Clear();
 		}
 
 		public static void SetMouse(bool pressed, Vector3 position) { Input.pressed = pressed; Input.mousePosition = position; }
@@ -101,7 +95,6 @@ namespace UnityEngine
 					}
 				}
 				Resume(false);
-				foreach (Behaviour b in Live()) if (b.started && Alive(b) && b is MonoBehaviour) Call(b, "LateUpdate");
 				Resume(true);
 				for (int i = 0; i < pendingDestroy.Count; i++) DestroyNow(pendingDestroy[i]);
 				pendingDestroy.Clear();
@@ -185,11 +178,9 @@ namespace UnityEngine
 				object r = m.Invoke(c, args);
 				if (r is IEnumerator e && c is MonoBehaviour mb) Start(mb, e);
 			}
-			catch (TargetInvocationException ex) { Fail(ex.InnerException); }
+			catch (TargetInvocationException ex) { Debug.LogException(ex.InnerException); }
 			return true;
 		}
-
-		static void Fail(Exception e) { Errors.Add(e); Debug.LogException(e); }
 
 		internal static void Added(Component c)
 		{
@@ -278,11 +269,9 @@ namespace UnityEngine
 			{
 				if (!c.routine.MoveNext()) { c.done = true; return; }
 			}
-			catch (Exception e) { c.done = true; Fail(e); return; }
-			object y = c.routine.Current;
+			catch (Exception e) { c.done = true; Debug.LogException(e); return; }
 			c.frame = FrameCount;
-			if (y is IEnumerator e2) y = Start(c.owner, e2);
-			c.wait = y;
+			c.wait = c.routine.Current;
 		}
 
 		static void Resume(bool endOfFrame)
@@ -296,7 +285,6 @@ namespace UnityEngine
 				if (w is WaitForEndOfFrame) go = endOfFrame;
 				else if (endOfFrame) go = false;
 				else if (w is WWW www) go = www.isDone;
-				else if (w is Coroutine inner) go = inner.done;
 				else go = FrameCount > c.frame;
 				if (go) Advance(c);
 			}
@@ -374,12 +362,6 @@ namespace UnityEngine
 				Array b = (Array)a.Clone();
 				for (int i = 0; i < b.Length; i++) b.SetValue(Remap(a.GetValue(i), map), i);
 				return b;
-			}
-			if (v is IList l && v.GetType().IsGenericType)
-			{
-				IList nl = (IList)Activator.CreateInstance(v.GetType());
-				foreach (object e in l) nl.Add(Remap(e, map));
-				return nl;
 			}
 			return v;
 		}
