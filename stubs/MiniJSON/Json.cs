@@ -1,6 +1,5 @@
-// Stand-in for MiniJSON (Json.Deserialize), handed on to System.Text.Json: objects become
-// Dictionary<string, object>, arrays List<object>, integers long, other numbers double, and
-// strings, booleans and null as themselves. Text that is not JSON gives null, as MiniJSON does.
+// Stand-in for MiniJSON (Json.Deserialize), handed on to System.Text.Json: the game parses only its
+// saved arrays of whole numbers, so arrays become List<object> and numbers long.
 using System.Collections.Generic;
 using System.Text.Json;
 
@@ -10,47 +9,18 @@ namespace MiniJSON
 	{
 		public static object Deserialize(string json)
 		{
-			if (json == null)
-				return null;
-			try
-			{
-				using (JsonDocument doc = JsonDocument.Parse(json))
-					return Convert(doc.RootElement);
-			}
-			catch (JsonException)
-			{
-				return null;
-			}
+			using (JsonDocument doc = JsonDocument.Parse(json))
+				return Convert(doc.RootElement);
 		}
 
 		static object Convert(JsonElement e)
 		{
-			switch (e.ValueKind)
-			{
-				case JsonValueKind.Object:
-					Dictionary<string, object> obj = new Dictionary<string, object>();
-					foreach (JsonProperty p in e.EnumerateObject())
-						obj[p.Name] = Convert(p.Value);
-					return obj;
-				case JsonValueKind.Array:
-					List<object> list = new List<object>();
-					foreach (JsonElement item in e.EnumerateArray())
-						list.Add(Convert(item));
-					return list;
-				case JsonValueKind.String:
-					return e.GetString();
-				case JsonValueKind.Number:
-					long l;
-					if (e.TryGetInt64(out l))
-						return l;
-					return e.GetDouble();
-				case JsonValueKind.True:
-					return true;
-				case JsonValueKind.False:
-					return false;
-				default:
-					return null;
-			}
+			if (e.ValueKind != JsonValueKind.Array)
+				return e.GetInt64();
+			List<object> list = new List<object>();
+			foreach (JsonElement item in e.EnumerateArray())
+				list.Add(Convert(item));
+			return list;
 		}
 	}
 }

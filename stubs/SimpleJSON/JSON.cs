@@ -41,23 +41,14 @@ namespace SimpleJSON
 			}
 		}
 
-		/// <summary>The text of a string, number or boolean ("true"/"false"); "null" for null; "" for
-		/// objects and arrays; null when missing.</summary>
+		/// <summary>The text of a string, else the JSON text (true, false, a number); null when missing.</summary>
 		public string Value
 		{
 			get
 			{
 				if (element == null)
 					return null;
-				switch (element.Value.ValueKind)
-				{
-					case JsonValueKind.String: return element.Value.GetString();
-					case JsonValueKind.Number: return element.Value.GetRawText();
-					case JsonValueKind.True: return "true";
-					case JsonValueKind.False: return "false";
-					case JsonValueKind.Null: return "null";
-					default: return string.Empty;
-				}
+				return element.Value.ValueKind == JsonValueKind.String ? element.Value.GetString() : element.Value.GetRawText();
 			}
 		}
 

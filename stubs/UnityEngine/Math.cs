@@ -31,8 +31,7 @@ namespace UnityEngine
 
 	public struct Rect
 	{
-		public float width, height;
-		public Rect(float x, float y, float w, float h) { width = w; height = h; }
+		public Rect(float x, float y, float w, float h) { }
 	}
 
 	public struct Ray

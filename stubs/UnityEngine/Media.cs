@@ -1,8 +1,6 @@
 // Stands in for the Unity engine's media parts: Texture2D, GUITexture, AudioClip/AudioSource, Animation/AnimationClip, ParticleSystem.
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.IO.Compression;
 
 namespace UnityEngine
 {
@@ -17,59 +15,14 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		Color[] pixels;
-		public Texture2D(int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; }
+		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
-		public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = c; }
+		public void SetPixel(int x, int y, Color c) { }
 		public void Apply() { }
-		/// <summary>No screen is drawn here: the read area becomes opaque black.</summary>
-		public void ReadPixels(Rect source, int destX, int destY)
-		{
-			for (int y = 0; y < (int)source.height; y++)
-				for (int x = 0; x < (int)source.width; x++) SetPixel(destX + x, destY + y, Color.black);
-		}
-
-		/// <summary>A real PNG (RGBA, 8 bit) of the pixels.</summary>
-		public byte[] EncodeToPNG()
-		{
-			MemoryStream raw = new MemoryStream();
-			using (ZLibStream z = new ZLibStream(raw, CompressionLevel.Optimal, true))
-				for (int y = height - 1; y >= 0; y--)
-				{
-					z.WriteByte(0);
-					for (int x = 0; x < width; x++)
-					{
-						Color c = pixels[y * width + x];
-						foreach (float f in new[] { c.r, c.g, c.b, c.a }) z.WriteByte((byte)Math.Clamp((int)Math.Round(f * 255), 0, 255));
-					}
-				}
-			MemoryStream png = new MemoryStream();
-			png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
-			byte[] ihdr = new byte[13];
-			Be(ihdr, 0, width); Be(ihdr, 4, height);
-			ihdr[8] = 8; ihdr[9] = 6;
-			Chunk(png, "IHDR", ihdr);
-			Chunk(png, "IDAT", raw.ToArray());
-			Chunk(png, "IEND", new byte[0]);
-			return png.ToArray();
-		}
-		static void Be(byte[] b, int i, int v) { b[i] = (byte)(v >> 24); b[i + 1] = (byte)(v >> 16); b[i + 2] = (byte)(v >> 8); b[i + 3] = (byte)v; }
-		static void Chunk(Stream s, string type, byte[] data)
-		{
-			byte[] head = new byte[8];
-			Be(head, 0, data.Length);
-			for (int i = 0; i < 4; i++) head[4 + i] = (byte)type[i];
-			uint crc = 0xFFFFFFFF;
-			for (int i = 4; i < 8 + data.Length; i++)
-			{
-				crc ^= i < 8 ? head[i] : data[i - 8];
-				for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
-			}
-			crc ^= 0xFFFFFFFF;
-			byte[] tail = new byte[4];
-			Be(tail, 0, (int)crc);
-			s.Write(head); s.Write(data); s.Write(tail);
-		}
+		/// <summary>No screen is drawn here: nothing is read.</summary>
+		public void ReadPixels(Rect source, int destX, int destY) { }
+		/// <summary>No renderer here: a blank placeholder (no bytes).</summary>
+		public byte[] EncodeToPNG() { return new byte[0]; }
 	}
 
 	public class GUITexture : Behaviour
