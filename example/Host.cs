@@ -30,10 +30,8 @@ public static class Host
 		if(panel != null && typeof(Component).IsAssignableFrom(panel))
 			Fill(go.AddComponent(panel));
 		if(last == "PanelMakingDone") // the prefab's share buttons sit inside its share board
-		{
-			Func<string, Transform> field = n => ((GameObject)panel.GetField(n, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(go.GetComponent(panel))).transform;
-			field("m_btnFacebook").parent.parent = field("m_btnTwitter").parent.parent = field("m_shareBoard");
-		}
+			foreach(string b in new[] { "m_btnFacebook", "m_btnTwitter" })
+				Scenes.Field<GameObject>(go.GetComponent(panel), b).transform.parent.parent = Scenes.Field<GameObject>(go.GetComponent(panel), "m_shareBoard").transform;
 		return go;
 	}
 

@@ -30,7 +30,7 @@ public static class Scenes
 		Field<GameObject>(Field<UIPanelMain>(lobby, "m_panelMain"), "m_obNoticReward").AddComponent<UISprite>().spriteName = "lobby_notice";
 	}
 
-	static T Field<T>(Component c, string name)
+	internal static T Field<T>(Component c, string name)
 	{
 		return (T)c.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(c);
 	}

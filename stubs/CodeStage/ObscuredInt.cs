@@ -29,8 +29,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
 		public static implicit operator ObscuredInt(int v) { return new ObscuredInt(v); }
 		public static implicit operator int(ObscuredInt o) { return o.Value; }
-		public override bool Equals(object o) { return o is ObscuredInt x ? x.Value == Value : o is int i && i == Value; }
-		public override int GetHashCode() { return Value.GetHashCode(); }
 		public override string ToString() { return Value.ToString(); }
 	}
 

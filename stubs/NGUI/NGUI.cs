@@ -73,19 +73,16 @@ public static class Localization
 	public static string Get(string key, params object[] args)
 	{
 		if (texts == null) Load();
-		if (key == null) return null;
 		string s;
 		if (!texts.TryGetValue(key, out s)) return key;
 		if (args == null || args.Length == 0) return s;
-		try { return string.Format(s, args); }
-		catch (FormatException) { return s; }
+		return string.Format(s, args);
 	}
 
 	static void Load()
 	{
 		texts = new Dictionary<string, string>();
 		TextAsset t = Resources.Load("Localization", typeof(TextAsset)) as TextAsset;
-		if (t == null) return;
 		foreach (string raw in t.text.Split('\n'))
 		{
 			string line = raw.TrimEnd('\r');

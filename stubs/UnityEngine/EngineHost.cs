@@ -297,8 +297,7 @@ namespace UnityEngine
 		internal static Object Copy(Object original)
 		{
 			if (ReferenceEquals(original, null)) throw new ArgumentException("The Object you want to instantiate is null.");
-			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
-			if (src == null) { Object o = original.CloneShallow(); o.name = original.name + "(Clone)"; return o; }
+			GameObject src = (GameObject)original;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 			List<Component> pairs = new List<Component>();
 			GameObject root = Clone(src, map, pairs);

@@ -29,7 +29,6 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Copier.Copy(original); }
 		public static Object Instantiate(Object original) { return Copier.Copy(original); }
-		internal Object CloneShallow() { Object o = (Object)MemberwiseClone(); o.destroyed = false; o.dontDestroy = false; return o; }
 
 		public static void Destroy(Object obj) { if (!IsNull(obj)) EngineHost.pendingDestroy.Add(obj); }
 		public static void DestroyImmediate(Object obj) { EngineHost.DestroyNow(obj); }
@@ -89,22 +88,20 @@ namespace UnityEngine
 			foreach (Component c in components) if (!c.destroyed && c.GetType().Name == type) return c;
 			return null;
 		}
-		public T[] GetComponents<T>() { List<T> l = new List<T>(); Collect(l, false, true); return l.ToArray(); }
-		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-		public T GetComponentInChildren<T>(bool includeInactive)
+		public T[] GetComponents<T>() { List<T> l = new List<T>(); Collect(l, true); return l.ToArray(); }
+		public T GetComponentInChildren<T>()
 		{
-			List<T> l = new List<T>(); Collect(l, includeInactive, false);
+			List<T> l = new List<T>(); Collect(l, false);
 			return l.Count > 0 ? l[0] : default(T);
 		}
-		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { List<T> l = new List<T>(); Collect(l, includeInactive, false); return l.ToArray(); }
-		// The object itself is searched whatever its state; children only while active (unless includeInactive).
-		void Collect<T>(List<T> l, bool inactive, bool selfOnly)
+		public T[] GetComponentsInChildren<T>() { List<T> l = new List<T>(); Collect(l, false); return l.ToArray(); }
+		// The object itself is searched whatever its state; children only while active.
+		void Collect<T>(List<T> l, bool selfOnly)
 		{
 			foreach (Component c in components) if (!c.destroyed && c is T tc) l.Add(tc);
 			if (selfOnly) return;
 			foreach (Transform ch in transform.children.ToArray())
-				if (inactive || ch.gameObject.activeSelf) ch.gameObject.Collect(l, inactive, false);
+				if (ch.gameObject.activeSelf) ch.gameObject.Collect(l, false);
 		}
 
 		public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
@@ -175,7 +172,6 @@ namespace UnityEngine
 		void SetParent(Transform p)
 		{
 			if (p == parentT) return;
-			for (Transform t = p; t != null; t = t.parentT) if (t == this) throw new InvalidOperationException("cyclic parent");
 			bool was = gameObject.activeInHierarchy;
 			if (parentT != null) parentT.children.Remove(this); else EngineHost.roots.Remove(gameObject);
 			parentT = p;
