@@ -8,10 +8,6 @@ public class GEnemy : GClient
 	private GameDefine.BigInteger	m_hp;
 	private UILabel	m_strHP;
 	
-	public GameDefine.BigInteger hp {
-		get { return m_hp; }
-	}
-	
 	public void Initialize(int stage)
 	{
 		m_type = eType.Enemy;

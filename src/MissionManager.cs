@@ -3,14 +3,14 @@
 /// </summary>
 public class MissionManager
 {
-	private static MissionManager _instance;
+	private static MissionManager m_instance;
 	public static MissionManager Instance
 	{
 		get
 		{
-			if (_instance == null)
-				_instance = new MissionManager();
-			return _instance;
+			if (m_instance == null)
+				m_instance = new MissionManager();
+			return m_instance;
 		}
 	}
 

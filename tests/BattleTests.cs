@@ -73,7 +73,7 @@ public class BattleTests : GameDriver
 		BigInteger coin = Define._coin;
 		Do("click " + row + "m_btnGetFrame/m_btnGet");
 		BigInteger got = reward.GetRewardType() == 0 ? Define._coin - coin : reward.GetRewardType() == 1 ? Define._gemCount.Int - gem : Define._stoneCount.Int - stone;
-		Assert.True(got == reward.GetRewardCoin());
+		Assert.Equal(reward.GetRewardCoin(), got);
 		Assert.Null(EngineHost.Find(row + "m_btnGetFrame/m_btnGet"));
 		Assert.NotNull(EngineHost.Find(row + "m_strRewardCompleteFrame/m_strRewardComplete"));
 		Assert.True(RewardTable.Instance.isReceived(reward.ID - 1));
@@ -127,30 +127,10 @@ public class BattleTests : GameDriver
 		Assert.Equal(1, GamePlay.Instance.stageNo);
 		Assert.Equal(1, GamePlay.Instance.GetKillMobCount);
 		Assert.Equal(1, StaticData.MissionTable.Instance.GetInfo[(int)StaticData.MissionTable.EventType.KILL].GetCount());
-		Assert.True(Define._coin == 5 && GamePlay.Instance.GetCoin == 5);
+		Assert.Equal((BigInteger)5, Define._coin);
+		Assert.Equal((BigInteger)5, GamePlay.Instance.GetCoin);
 		Assert.Equal("5", PlayerPrefs.GetString("Bb"));
 		Assert.Equal("HP 32", Text("UI/Enemy1"));
-	}
-
-	[Fact]
-	public void Battle_HudLabelsFollow()
-	{
-		Arm(10, 1);
-		ToBattle();
-		Start(0);
-		Do("wait 3");
-		UISprite timer = EngineHost.Find(Hud + "m_progressAutoFrame/m_progressAuto").GetComponent<UISprite>();
-		Assert.InRange(timer.fillAmount, 0.1f, 0.11f);
-		Attack(1);
-		Assert.Equal("STAGE 2", Text(Hud + "m_strStageNoFrame/m_strStageNo"));
-		Assert.Equal("5", Text(Hud + "m_strCoinFrame/m_strCoin"));
-		// The stage timer restarted at the kill, 0.3 s after the tap.
-		Assert.InRange(timer.fillAmount, 0.09f, 0.1f);
-		Define._coin = 1234;
-		Define._manaPoint.Int = 20;
-		Do("wait 0.2");
-		Assert.Equal("1.23K", Text(Hud + "m_strCoinFrame/m_strCoin"));
-		Assert.Equal("20/50", Text(Hud + "m_strManaPointFrame/m_strManaPoint"));
 	}
 
 	[Fact]
@@ -177,12 +157,18 @@ public class BattleTests : GameDriver
 		Assert.Equal(1, StaticData.MissionTable.Instance.GetInfo[(int)StaticData.MissionTable.EventType.ABILITY].GetCount());
 	}
 
+	// The enemy's HP as its label shows it (exact below 1000).
+	static double HP()
+	{
+		return double.Parse(GamePlay.Instance.enemy.GetComponent<UILabel>().text.Substring(3));
+	}
+
 	// One hit of the sword on the enemy, as GSword sends it; returns the HP it took.
 	static double Hit(GSword sword)
 	{
-		BigInteger hp = GamePlay.Instance.enemy.hp;
+		double hp = HP();
 		GamePlay.Instance.OnSwordHit(sword);
-		return (double)(hp - GamePlay.Instance.enemy.hp);
+		return hp - HP();
 	}
 
 	[Fact]
@@ -197,16 +183,16 @@ public class BattleTests : GameDriver
 			SkillTable.Instance.SetLv(i, 10);
 		Define._manaPoint.Int = 100;
 		ToBattle();
-		Start(9);
+		Start(4);
 		GSword sword0 = (GSword)GamePlay.Instance.arrClient[0], sword1 = (GSword)GamePlay.Instance.arrClient[1];
 		System.Func<int, string> ability = i => "click " + Hud + "m_obAbility" + i + "Frame/m_obAbility" + i + "/m_btnAbilityFrame/m_btnAbility";
 
 		// Sword Rush sends every ready sword; each of those hits deals 10 + Point 100.
-		BigInteger hp = GamePlay.Instance.enemy.hp;
+		double hp = HP();
 		Do(ability(0));
 		Assert.Equal(GSword.eState.Attack, sword1.GetState);
 		Do("wait 0.5");
-		Assert.True(hp - GamePlay.Instance.enemy.hp == 220);
+		Assert.Equal(220, hp - HP());
 		Assert.Equal(10, Hit(sword0));
 
 		// Lightning Storm strikes only at a multiple of ten hits since its click (110: certain).

@@ -124,7 +124,7 @@ public class LobbyTests : GameDriver
 		BigInteger left = Define._coin;
 		Restart();
 		Assert.Equal(fails, iWeapon.GetReinforceFailCount(0));
-		Assert.True(Define._coin == left);
+		Assert.Equal(left, Define._coin);
 	}
 
 	[Fact]

@@ -3,7 +3,7 @@ using StaticData;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Missions and the daily word (issue 6), driven like example/.</summary>
+/// <summary>Missions and the daily word, driven like example/.</summary>
 [Collection("Game")]
 public class MissionTests : GameDriver
 {

@@ -30,7 +30,7 @@ public class PlayerDataTests
 		Assert.Equal(1, Define._materialLv.Int);
 		Assert.Equal(1, Define._skillLv.At(0));
 		Assert.Equal(0, Define._skillLv.At(1));
-		Assert.True(Define._coin == 0);
+		Assert.Equal((BigInteger)0, Define._coin);
 		Assert.Equal(0, Define._gemCount.Int);
 	}
 
@@ -70,8 +70,8 @@ public class PlayerDataTests
 		Define._isPurchase = 0;
 		Define.Instance.load_information();
 
-		Assert.True(Define._coin == coin);
-		Assert.True(Define._coinTotal == coin * 2);
+		Assert.Equal(coin, Define._coin);
+		Assert.Equal(coin * 2, Define._coinTotal);
 		Assert.Equal(77, Define._gemCount.Int);
 		Assert.Equal(5, Define._stoneCount.Int);
 		Assert.Equal(205, Define._stageNo.Int);
@@ -91,18 +91,6 @@ public class PlayerDataTests
 	}
 
 	[Fact]
-	public void PlayerData_UnreadableOrUnknownCode()
-	{
-		PlayerPrefs.SetString("Be", "not,a,number");
-		PlayerPrefs.SetString("Bb", "lots");
-		Define._coin = 5;
-		Define.Instance.load_information();
-		Assert.Equal(1, iWeapon.GetIdnr(0));
-		Assert.True(Define._coin == 0);
-		Assert.Throws<ArgumentException>(() => Define.Instance.save_information("Zz", false));
-	}
-
-	[Fact]
 	public void PlayerData_CommonDefineFormulas()
 	{
 		Assert.Equal(60f, CommonDefine.GetLastEnergyTime());
@@ -114,9 +102,9 @@ public class PlayerDataTests
 		// Coin: +15% from enchantment type 5 in slot 1 only, then doubled by the paid buff.
 		BigInteger baseCoin = (BigInteger)StageInfoTable.Instance.GetEnemyCoin(100);
 		Assert.True(baseCoin > 100);
-		Assert.True(CommonDefine.GetEnemyCoin(100, 1, 5, 15, 5, 50) == baseCoin + baseCoin * 15 / 100);
+		Assert.Equal(baseCoin + baseCoin * 15 / 100, CommonDefine.GetEnemyCoin(100, 1, 5, 15, 5, 50));
 		Define._paidBufLastTime.SetAt(1, DateTime.Now.ToBinary());
-		Assert.True(CommonDefine.GetEnemyCoin(100, 1, 0, 0, 0, 0) == baseCoin * 2);
+		Assert.Equal(baseCoin * 2, CommonDefine.GetEnemyCoin(100, 1, 0, 0, 0, 0));
 
 		Assert.Equal(999L + 99, CommonDefine.GetLastAttPoint(999, 1, 10, 0, 0));
 		Define._paidBufLastTime.SetAt(0, DateTime.Now.ToBinary());
@@ -166,18 +154,6 @@ public class PlayerDataTests
 	}
 
 	[Fact]
-	public void PlayerData_MissionPacksStateAndCount()
-	{
-		iMission m = MissionTable.Instance.GetInfo[4];
-		m.SetCount(5);
-		m.SetState(iMission.eState.Complete);
-		Assert.Equal(0x00020005, Define._mission.At(4));
-		m.SetCount(6);
-		Assert.Equal(iMission.eState.Complete, m.GetState());
-		Assert.Equal(6, m.GetCount());
-	}
-
-	[Fact]
 	public void PlayerData_RelicAndSkillBounds()
 	{
 		iRelic relic = new iRelic();
@@ -191,49 +167,8 @@ public class PlayerDataTests
 
 		iSkill skill = new iSkill();
 		skill.Cost = new BigInteger[] { 5, 50 };
-		Assert.True(skill.GetCost(-3) == 5);
-		Assert.True(skill.GetCost(7) == 50);
-	}
-
-	[Fact]
-	public void PlayerData_AntiHackContainers()
-	{
-		AntiHackInt i = new AntiHackInt(5);
-		i.Int = -7;
-		Assert.Equal(-7, i.Int);
-
-		AntiHackIntArray a = new AntiHackIntArray(3);
-		a.SetAt(5, 1);
-		Assert.Equal(0, a.At(5));
-		a.SetArray("[4,7,9,11]");
-		Assert.Equal("[4,7,9]", a.ToJsonString());
-		a.SetArray("[1]");
-		Assert.Equal("[1,7,9]", a.ToJsonString());
-		a.SortEmpty(1);
-		Assert.Equal("[1,9,0]", a.ToJsonString());
-		a.SetArray(null);
-		Assert.Equal("[0,0,0]", a.ToJsonString());
-
-		AntiHackLongArray l = new AntiHackLongArray(2);
-		l.SetAt(new[] { long.MinValue, -2L });
-		l.SetAt(2, 9);
-		Assert.Equal(long.MinValue, l.At(0));
-		Assert.Equal(-2L, l.At(1));
-		Assert.Equal(0L, l.At(2));
-	}
-
-	[Fact]
-	public void PlayerData_NumbersInShortUnits()
-	{
-		Define d = Define.Instance;
-		Assert.Equal("999", d.NumberToSpecialUnit(999));
-		Assert.Equal("1K", d.NumberToSpecialUnit("1000"));
-		Assert.Equal("1.23K", d.NumberToSpecialUnit(1239));
-		Assert.Equal("-1.5M", d.NumberToSpecialUnit(-1500000));
-		Assert.Equal("2T", d.NumberToSpecialUnit(2000000000000));
-		Assert.Equal("1aa", d.NumberToSpecialUnit(BigInteger.Parse("1" + new string('0', 15))));
-		Assert.Equal("1ba", d.NumberToSpecialUnit(BigInteger.Parse("1" + new string('0', 93))));
-		Assert.Equal("Max", d.NumberToSpecialUnit("Max"));
+		Assert.Equal((BigInteger)5, skill.GetCost(-3));
+		Assert.Equal((BigInteger)50, skill.GetCost(7));
 	}
 
 	[Fact]

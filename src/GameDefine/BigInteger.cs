@@ -5,7 +5,7 @@ namespace GameDefine
 	/// int and long convert implicitly, so the operators below also take them; a double (the
 	/// tables' values) needs an explicit cast and drops its fraction.
 	/// </summary>
-	public struct BigInteger : System.IComparable<BigInteger>
+	public struct BigInteger
 	{
 		private System.Numerics.BigInteger m_value;
 
@@ -27,12 +27,7 @@ namespace GameDefine
 		public static bool operator >(BigInteger a, BigInteger b) { return a.m_value > b.m_value; }
 		public static bool operator <=(BigInteger a, BigInteger b) { return a.m_value <= b.m_value; }
 		public static bool operator >=(BigInteger a, BigInteger b) { return a.m_value >= b.m_value; }
-		public static bool operator ==(BigInteger a, BigInteger b) { return a.m_value == b.m_value; }
-		public static bool operator !=(BigInteger a, BigInteger b) { return a.m_value != b.m_value; }
 
-		public int CompareTo(BigInteger other) { return m_value.CompareTo(other.m_value); }
-		public override bool Equals(object obj) { return obj is BigInteger && ((BigInteger)obj).m_value == m_value; }
-		public override int GetHashCode() { return m_value.GetHashCode(); }
 		public override string ToString() { return m_value.ToString(); }
 
 		/// <summary>Reads the decimal text that ToString writes; throws on anything else.</summary>

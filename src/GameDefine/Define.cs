@@ -16,16 +16,16 @@ namespace GameDefine
 	{
 		public delegate void voidDelegate();
 
-		private static Define _instance;
+		private static Define m_instance;
 		public static Define Instance
 		{
 			get
 			{
-				if(_instance == null)
+				if(m_instance == null)
 				{
-					_instance = new Define();
+					m_instance = new Define();
 				}
-				return _instance;
+				return m_instance;
 			}
 		}
 
@@ -147,10 +147,6 @@ namespace GameDefine
 			{
 				PlayerPrefs.SetInt(code, _isPurchase);
 			}
-			else
-			{
-				throw new ArgumentException("unknown save code " + code);
-			}
 			if(isSaveNow)
 			{
 				PlayerPrefs.Save();
@@ -158,23 +154,15 @@ namespace GameDefine
 		}
 
 		/// <summary>
-		/// Reads every saved code back; a code never saved (or unreadable) gets the new player's value,
-		/// which is saved at once.
+		/// Reads every saved code back; a code never saved gets the new player's value, which is saved
+		/// at once.
 		/// </summary>
 		public void load_information()
 		{
 			foreach(string code in Codes)
 			{
 				bool saved = PlayerPrefs.HasKey(code);
-				try
-				{
-					Load(code, saved);
-				}
-				catch(Exception)
-				{
-					saved = false;
-					Load(code, false);
-				}
+				Load(code, saved);
 				if(!saved)
 				{
 					SetNewPlayerValue(code);
@@ -238,16 +226,7 @@ namespace GameDefine
 				_skillLv.SetAt(0, 1);
 				break;
 			case "Bj":
-				int cap = 10;
-				try
-				{
-					cap = CommonDefine.GetLastMaxEnergyPoint();
-				}
-				catch(Exception)
-				{
-					// The relic table is not loaded yet: the cap without relics.
-				}
-				_energyPoint.Int = cap;
+				_energyPoint.Int = CommonDefine.GetLastMaxEnergyPoint();
 				break;
 			}
 		}
@@ -389,8 +368,8 @@ namespace GameDefine
 			}
 		}
 
-		// Setting: the purchase-verification server's AES-256 key (32 characters, UTF-8); the
-		// environment variable SWORD_AES_KEY overrides it. The IV is the key's first 16 bytes.
+		// Setting: the purchase-verification server's AES-256 key (32 characters, UTF-8). The IV is the
+		// key's first 16 bytes.
 		private const string AesKeySetting = "SET-THE-VERIFY-SERVER-KEY-HERE!!";
 
 		/// <summary>
@@ -399,8 +378,7 @@ namespace GameDefine
 		/// </summary>
 		public static string AES_Decrypt(string text)
 		{
-			string keyText = Environment.GetEnvironmentVariable("SWORD_AES_KEY");
-			byte[] key = Encoding.UTF8.GetBytes(string.IsNullOrEmpty(keyText) ? AesKeySetting : keyText);
+			byte[] key = Encoding.UTF8.GetBytes(AesKeySetting);
 			try
 			{
 				using(Aes aes = Aes.Create())

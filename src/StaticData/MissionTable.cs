@@ -3,7 +3,7 @@ using System;
 
 namespace StaticData
 {
-	//! 미션 정보 테이블 (ID = row index = event type = slot in Define._mission)
+	//! 미션 정보 테이블 (ID = 행 번호 = 이벤트 종류 = Define._mission 의 칸)
 	public class MissionTable
 	{
 		public enum EventType : int

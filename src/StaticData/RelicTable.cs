@@ -3,7 +3,7 @@ using System;
 
 namespace StaticData
 {
-	//! 유물 정보 테이블 (row k = relic slot k of Define._relicLv)
+	//! 유물 정보 테이블 (k 번째 행 = Define._relicLv 의 유물 슬롯 k)
 	public class RelicTable
 	{
 		public static RelicTable Instance = new RelicTable();
@@ -31,13 +31,9 @@ namespace StaticData
 			}
 		}
 
-		//! 유물 k의 현재 레벨 효과 (없는 유물은 0)
+		//! 유물 k의 현재 레벨 효과
 		public int GetPoint(int k)
 		{
-			if (k < 0 || k >= m_arrInfo.Count)
-			{
-				return 0;
-			}
 			return m_arrInfo[k].GetPoint(GameDefine.Define._relicLv.At(k));
 		}
 	}

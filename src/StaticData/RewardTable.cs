@@ -3,7 +3,7 @@ using System;
 
 namespace StaticData
 {
-	//! 스테이지 보상 테이블 (rows sorted by StageNo; flag ID - 1 in Define._stageReward)
+	//! 스테이지 보상 테이블 (행은 StageNo 순; 플래그는 Define._stageReward 의 ID - 1 번)
 	public class RewardTable
 	{
 		public static RewardTable Instance = new RewardTable();
@@ -30,7 +30,7 @@ namespace StaticData
 			m_arrInfo.Sort((a, b) => ((int)a.StageNo).CompareTo((int)b.StageNo));
 		}
 
-		//! 스테이지의 보상 (없으면 false, data unchanged)
+		//! 스테이지의 보상 (없으면 false, data 는 그대로)
 		public bool GetReward(int stage, ref iReward data)
 		{
 			for (int i = 0; i < m_arrInfo.Count; i++)

@@ -3,7 +3,7 @@ using System;
 
 namespace StaticData
 {
-	//! 상점 정보 테이블 (ID = row index; CostType 0 video, 1 gems, 2 money; Cost in hundredths)
+	//! 상점 정보 테이블 (ID = 행 번호; CostType 0 동영상, 1 젬, 2 현금; Cost 는 1/100 단위)
 	public class ShopTable
 	{
 		public static ShopTable Instance = new ShopTable();

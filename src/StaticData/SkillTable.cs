@@ -3,7 +3,7 @@ using System;
 
 namespace StaticData
 {
-	//! 스킬 정보 테이블 (levels kept in Define._skillLv, saved under Bq)
+	//! 스킬 정보 테이블 (레벨은 Define._skillLv 에 두고 Bq 로 저장)
 	public class SkillTable
 	{
 		public static SkillTable Instance = new SkillTable();

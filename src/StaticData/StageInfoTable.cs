@@ -9,7 +9,6 @@ namespace StaticData
 		public static StageInfoTable Instance = new StageInfoTable();
 
 		List<iStageInfo> m_arrInfo = new List<iStageInfo>();
-		public List<iStageInfo> GetInfo { get { return m_arrInfo; } }
 
 		public void Load()
 		{
@@ -29,8 +28,8 @@ namespace StaticData
 			m_arrInfo.Sort((a, b) => a.No.CompareTo(b.No));
 		}
 
-		//! Stage x reads the last row whose No <= x; its array {a, r} gives a * r^(x - No),
-		//! rounded down (rows are sorted by No; no row gives 0).
+		//! 스테이지 x 는 No <= x 인 마지막 행을 읽고, 그 배열 {a, r} 로 a * r^(x - No) 를 내림한다
+		//! (행은 No 순으로 정렬; 행이 없으면 0).
 		static double Calc(List<iStageInfo> rows, int x, bool hp)
 		{
 			double retn = 0.0;

@@ -11,7 +11,7 @@ namespace StaticData
 	{
 		public static PolyExpTable PolyExp = new PolyExpTable();
 
-		//! The title scene calls this once at start; each table loads its rows only once.
+		//! 타이틀 씬이 시작할 때 한 번 부른다. 각 테이블은 행을 한 번만 읽는다.
 		public static void LoadAll()
 		{
 			PolyExp.LoadSchemaData("Tables/PolyExp");
@@ -24,23 +24,13 @@ namespace StaticData
 			MissionTable.Instance.Load();
 		}
 
-		//! Loads a table resource the way PolyExpTable does; a missing resource gives no rows.
+		//! PolyExpTable 과 같은 방식으로 테이블 리소스를 읽는다. <Table1> 요소 하나가 한 행이며, 그 안의
+		//! 각 필드 텍스트를 필드 이름으로 보관한다 (행 밖의 필드는 무시한다).
 		public static List<Dictionary<string, string>> Read(string strPath)
 		{
 			TextAsset schema = (TextAsset)Resources.Load(strPath, typeof(TextAsset));
-			if (schema == null)
-			{
-				return new List<Dictionary<string, string>>();
-			}
-			return Parse(PushEncryptor.Decrypt(schema.text));
-		}
-
-		//! Each <Table1> element is one row, keeping the text of each field inside it by field
-		//! name. Fields outside a row are ignored.
-		public static List<Dictionary<string, string>> Parse(string xml)
-		{
 			List<Dictionary<string, string>> rows = new List<Dictionary<string, string>>();
-			XmlReader xmlReader = XmlReader.Create(new MemoryStream(Encoding.UTF8.GetBytes(xml)));
+			XmlReader xmlReader = XmlReader.Create(new MemoryStream(Encoding.UTF8.GetBytes(PushEncryptor.Decrypt(schema.text))));
 			Dictionary<string, string> row = null;
 			while (xmlReader.Read())
 			{

@@ -27,7 +27,7 @@ namespace StaticData
 		List<iWeapon> m_arrInfo = new List<iWeapon>();
 		public List<iWeapon> GetInfo { get { return m_arrInfo; } }
 
-		//! 슬롯 추가 비용: the cost at index (slot count - 1)
+		//! 슬롯 추가 비용: (슬롯 수 - 1) 번째 값
 		public GameDefine.BigInteger[] m_costAddWeapon = new GameDefine.BigInteger[0];
 
 		public void Load()

@@ -4,14 +4,14 @@ using GameDefine;
 
 namespace StaticData
 {
-	//! 오늘의 단어: _wordMission entry 0 is the word index, 1-5 the collected letters, 6 the day it was drawn.
+	//! 오늘의 단어: _wordMission 의 0 번은 단어 번호, 1-5 번은 모은 글자, 6 번은 뽑은 날.
 	public class WordMission
 	{
 		public static WordMission Instance = new WordMission();
 
 		List<string> m_arrWord = new List<string>();
 
-		//! <Table1><Word>SWORD</Word></Table1> rows, read once on first use.
+		//! <Table1><Word>SWORD</Word></Table1> 행들, 처음 쓸 때 한 번 읽는다.
 		public void Load()
 		{
 			if (m_arrWord.Count > 0)
