@@ -57,9 +57,6 @@ public class GSword : GClient
 	
 	public void BeginAttack()
 	{
-		if(m_state != eState.Ready) {
-			return;
-		}
 		m_state = eState.Attack;
 		m_timer = 0.0f;
 		m_sprite.fillAmount = 0.0f;
@@ -79,10 +76,7 @@ public class GSword : GClient
 			// The move speed bonus is a percent: 50 makes the flight 1.5 times as fast.
 			m_timer += dt * (1.0f + CommonDefine.GetLastSwordMoveSpeed(a, pa, b, pb) * 0.01f);
 			
-			var enemy = GamePlay.Instance.enemy;
-			if(enemy != null) {
-				transform.position = Vector3.Lerp(m_home, enemy.transform.position, Mathf.Min(m_timer / FlyTime, 1.0f));
-			}
+			transform.position = Vector3.Lerp(m_home, GamePlay.Instance.enemy.transform.position, Mathf.Min(m_timer / FlyTime, 1.0f));
 			if(m_timer >= FlyTime) {
 				GamePlay.Instance.OnSwordHit(this);
 				m_state = eState.Wait;

@@ -66,9 +66,6 @@ public class GameLobby : GameBasic
 	/// <summary>Buys shop row index (6-12) through the store; the billing events answer.</summary>
 	public void SendPurchaseEvent(int index)
 	{
-		if(index < 6 || index > 12)
-			return;
-
 		GoogleIABEventListener._ProductID = m_productIDs[index - 6];
 		ShowLoadingBar(true);
 		Prime31.GoogleIAB.purchaseProduct(GoogleIABEventListener._ProductID);
@@ -89,9 +86,6 @@ public class GameLobby : GameBasic
 	{
 		ShowLoadingBar(false);
 		int index = System.Array.IndexOf(m_productIDs, purchase.productId) + 6;
-		if(index < 6)
-			return;
-
 		if(index <= 7)
 		{
 			// The bundles give what UIPanelShopPackage shows, once each.

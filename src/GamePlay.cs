@@ -141,15 +141,14 @@ public class GamePlay : GameBasic
 	/// </summary>
 	public void OnSwordHit (GSword sword)
 	{
-		if(m_isStarted == false || m_enemy == null) {
+		if(m_isStarted == false) {
 			return;
 		}
 		
 		int slot = sword.slot;
 		int a = StaticData.iWeapon.GetMagicTypeA(slot), pa = StaticData.iWeapon.GetMagicPointA(slot);
 		int b = StaticData.iWeapon.GetMagicTypeB(slot), pb = StaticData.iWeapon.GetMagicPointB(slot);
-		var weapon = StaticData.WeaponTable.Instance.GetWeapon(StaticData.iWeapon.GetIdnr(slot));
-		long att = (weapon == null) ? 0 : weapon.GetAttPoint(StaticData.iWeapon.GetLv(slot));
+		long att = StaticData.WeaponTable.Instance.GetWeapon(StaticData.iWeapon.GetIdnr(slot)).GetAttPoint(StaticData.iWeapon.GetLv(slot));
 		
 		GameDefine.BigInteger damage = CommonDefine.GetLastAttPoint(att, a, pa, b, pb);
 		if(m_rushSwords.Remove(sword) == true) {

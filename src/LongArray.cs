@@ -12,11 +12,7 @@ public class LongArray
 
 	public void SetAt(int index, long val)
 	{
-		// Writes past the end are ignored, as in AntiHackLongArray.
-		if(index < m_array.Length)
-		{
-			m_array[index] = val;
-		}
+		m_array[index] = val;
 	}
 
 	/// <summary>Returns the internal array itself, not a copy.</summary>

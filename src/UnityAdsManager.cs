@@ -48,8 +48,7 @@ public class UnityAdsManager : MonoBehaviour
 	{
 		if (!Advertisement.IsReady(m_strPlacementID))
 		{
-			if (failed != null)
-				failed();
+			failed();
 			return;
 		}
 
@@ -60,9 +59,7 @@ public class UnityAdsManager : MonoBehaviour
 			// video resumes it here.
 			if (result == ShowResult.Finished && AudioManager.Instance != null)
 				AudioManager.Instance.ResumeBGA();
-			System.Action callback = result == ShowResult.Finished ? success : failed;
-			if (callback != null)
-				callback();
+			(result == ShowResult.Finished ? success : failed)();
 		};
 		Advertisement.Show(m_strPlacementID, options);
 	}

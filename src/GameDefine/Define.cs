@@ -237,15 +237,10 @@ namespace GameDefine
 			UIEventListener.Get(go).onClick = callback;
 		}
 
-		/// <summary>A disabled NGUI button takes no click; an object without one gets one.</summary>
+		/// <summary>A disabled NGUI button takes no click.</summary>
 		public void SetButtonEnable(GameObject go, bool isEnable)
 		{
-			UIButton button = go.GetComponent<UIButton>();
-			if(button == null)
-			{
-				button = go.AddComponent<UIButton>();
-			}
-			button.isEnabled = isEnable;
+			go.GetComponent<UIButton>().isEnabled = isEnable;
 		}
 
 		public void UpdateButtonEnable(GameObject go, bool isEnable)
@@ -262,15 +257,11 @@ namespace GameDefine
 		/// <summary>
 		/// Whole numbers below 1000 stay as they are; larger ones get a unit for each 1000:
 		/// K, M, B, T, then aa, ab … az, ba … with up to two decimals cut (not rounded), so
-		/// 1234 gives "1.23K", 1500000 "1.5M" and 10^15 "1aa". Text that is no number comes back unchanged.
+		/// 1234 gives "1.23K", 1500000 "1.5M" and 10^15 "1aa".
 		/// </summary>
 		public string NumberToSpecialUnit(string number)
 		{
-			System.Numerics.BigInteger value;
-			if(number == null || !System.Numerics.BigInteger.TryParse(number, out value))
-			{
-				return number;
-			}
+			System.Numerics.BigInteger value = System.Numerics.BigInteger.Parse(number);
 			string digits = System.Numerics.BigInteger.Abs(value).ToString();
 			int unit = (digits.Length - 1) / 3;
 			if(unit == 0)
@@ -337,10 +328,7 @@ namespace GameDefine
 			texture.Apply();
 			File.WriteAllBytes(Path.Combine(dataPath, fileName), texture.EncodeToPNG());
 			yield return null;
-			if(callback != null)
-			{
-				callback(null);
-			}
+			callback(null);
 		}
 
 		public void ConnectReviewPage_Android(string package)

@@ -57,13 +57,9 @@ namespace StaticData
 			m_costAddWeapon = costs.ToArray();
 		}
 
-		//! ID의 무기 (없으면 null)
+		//! ID의 무기
 		public iWeapon GetWeapon(int id)
 		{
-			if (id < 1 || id > m_arrInfo.Count)
-			{
-				return null;
-			}
 			return m_arrInfo[id - 1];
 		}
 
