@@ -30,8 +30,12 @@ public static class Host
 		if(panel != null && typeof(Component).IsAssignableFrom(panel))
 			Fill(go.AddComponent(panel));
 		if(last == "PanelMakingDone") // the prefab's share buttons sit inside its share board
+		{
+			Component done = go.GetComponent(panel);
+			Transform board = Scenes.Field<GameObject>(done, "m_shareBoard").transform;
 			foreach(string b in new[] { "m_btnFacebook", "m_btnTwitter" })
-				Scenes.Field<GameObject>(go.GetComponent(panel), b).transform.parent.parent = Scenes.Field<GameObject>(go.GetComponent(panel), "m_shareBoard").transform;
+				Scenes.Field<GameObject>(done, b).transform.parent.parent = board;
+		}
 		return go;
 	}
 
