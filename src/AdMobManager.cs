@@ -10,6 +10,13 @@ public class AdMobManager : MonoBehaviour {
 	public string m_strAndroidBannerID;
 	public string m_strAndroidFullPageID;	
 	public string m_strIOSFullPageID;
+#if UNITY_IPHONE
+	string BannerID { get { return m_strIOSBannerID; } }
+	string FullPageID { get { return m_strIOSFullPageID; } }
+#else
+	string BannerID { get { return m_strAndroidBannerID; } }
+	string FullPageID { get { return m_strAndroidFullPageID; } }
+#endif
 	BannerView m_bannerView;		
 	InterstitialAd m_interstitial;
 
@@ -43,9 +50,9 @@ public class AdMobManager : MonoBehaviour {
 		if (m_bannerView == null) 
 			{
 				// Create a full page view with a specific ad unit ID.
-				m_interstitial = new InterstitialAd(m_strAndroidFullPageID);
+				m_interstitial = new InterstitialAd(FullPageID);
 				
-				m_bannerView = new BannerView (m_strAndroidBannerID, AdSize.Banner, AdPosition.Top);
+				m_bannerView = new BannerView (BannerID, AdSize.Banner, AdPosition.Top);
 				
 				// Create an empty ad request.
 				AdRequest request = new AdRequest.Builder().Build();
@@ -99,6 +106,12 @@ public class AdMobManager : MonoBehaviour {
 				if(m_interstitial.IsLoaded() )
 				{
 					m_interstitial.Show();
+					
+					m_interstitial.OnAdClosed += ( object sender , System.EventArgs args) => {
+						m_interstitial.Destroy();
+						m_interstitial = new InterstitialAd(FullPageID);
+						m_interstitial.LoadAd(new AdRequest.Builder().Build());
+					};
 				}
 			}
 		}
@@ -129,7 +142,7 @@ public class AdMobManager : MonoBehaviour {
 					AdmobAdsVideoCompleted(true);
 				}
 				
-				m_interstitial = new InterstitialAd(m_strAndroidFullPageID);
+				m_interstitial = new InterstitialAd(FullPageID);
 				m_interstitial.LoadAd(new AdRequest.Builder().Build());
 			};
 		}

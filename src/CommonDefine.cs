@@ -249,7 +249,7 @@ public class CommonDefine
             num3++;
             if (num2 >= 65f)
             {
-                num3 = 65f;
+                num2 = 65f;
             }
         }
         int idnr = StaticData.iWeapon.GetIdnr(index);

@@ -58,7 +58,7 @@ public class UIPanelMagicContent : MonoBehaviour
         m_strMagPoint2.text = StaticData.iWeapon.GetMagicDesc(index, 1);
 
         // Below level 9 the preview shows the next level; at level 9 it shows level 0 stats of the
-        // same table entry, and only while idnr is below the table count.
+        // next weapon id, and only while idnr is below the table count.
         if ( level < 9 )
         {
             m_strAttPoint.text += " -> " + Define.Instance.NumberToSpecialUnit(data.GetAttPoint(level + 1));
@@ -66,8 +66,9 @@ public class UIPanelMagicContent : MonoBehaviour
         }
         else if ( idnr < StaticData.WeaponTable.Instance.GetInfo.Count )
         {
-            m_strAttPoint.text += " -> " + Define.Instance.NumberToSpecialUnit(data.GetAttPoint(0));
-            m_strDefPoint.text += " -> " + Define.Instance.NumberToSpecialUnit(data.GetDefPoint(0));
+            StaticData.iWeapon next = StaticData.WeaponTable.Instance.GetWeapon( idnr + 1 );
+            m_strAttPoint.text += " -> " + Define.Instance.NumberToSpecialUnit(next.GetAttPoint(0));
+            m_strDefPoint.text += " -> " + Define.Instance.NumberToSpecialUnit(next.GetDefPoint(0));
         }
 
         // The apply button is enabled only while at least one stone is owned.

@@ -51,17 +51,16 @@ public class UIPanelMain : MonoBehaviour
     
         for (int i = 0; i < Define._weapon.GetSize(); ++i)
         {
-            // Despite the name, this is the weapon id of the slot; slots with id 0 are treated as
-            // empty.
+            // Despite the names, lv is the weapon id of the slot and arrLv keeps the owned slots'
+            // indices; slots with id 0 are treated as empty.
             int lv = StaticData.iWeapon.GetIdnr(i);
             if (lv > 0)
             {
-                arrLv.Add(lv);
+                arrLv.Add(i);
             }
         }
         m_obContent.SetActive(arrLv.Count > 0);
-        // Cells are only ever added, never removed, so the list can hold more cells than owned
-        // weapons after a weapon is lost.
+        // Cells are only ever added, never removed; cells past the owned count are hidden below.
         if (m_arrContent.Count < arrLv.Count)
         {
             // 모자른 오브젝트는 생성
@@ -80,10 +79,12 @@ public class UIPanelMain : MonoBehaviour
         }
 
         
-        // Every cell is initialised, including any beyond the current owned count.
+        // Cell i shows the i-th owned slot.
         for (int i = 0; i < m_arrContent.Count; ++i)
         {
-            m_arrContent[i].GetComponent<UIPanelMainContent>().Initialize(i);
+            m_arrContent[i].SetActive(i < arrLv.Count);
+            if (i < arrLv.Count)
+                m_arrContent[i].GetComponent<UIPanelMainContent>().Initialize(arrLv[i]);
         }
 
         // 디바이스 width만큼 컨텐츠의 간격을 재설정한다.

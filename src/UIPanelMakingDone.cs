@@ -60,6 +60,7 @@ public class UIPanelMakingDone : UIPanelBasic
     {
         m_shareBoard.SetActive(false);
         m_strTitle.gameObject.SetActive(false);
+        m_obReinforceBonusTxt.SetActive(false);
 
         StaticData.iWeapon infrm = StaticData.WeaponTable.Instance.GetWeapon(idnr);
         m_strName.text = Localization.Get( "WeaponName" + idnr.ToString("D2") );

@@ -91,7 +91,7 @@ public class UIPanelSelectStage : UIPanelBasic
 		
 		// The button list only grows. Buttons already made are reused.
 		if(m_arrContent.Count < iMaxKey) {
-			int iKey = 0;
+			int iKey = m_arrContent.Count < 10 ? m_arrContent.Count * 10 : 100 + (m_arrContent.Count - 10) * 20;
 			for(int i = m_arrContent.Count; i < iMaxKey; i++) {
 				var obSelect = (i == 0) ? m_obContent : (GameObject)Instantiate(m_obContent);
 				

@@ -129,6 +129,8 @@ public class UIPanelWeaponContent : MonoBehaviour {
 	public void InitializeProduction(int index)
 	{
 		m_index = index;
+		m_matIdnr.SetAt(new int[3]);
+		m_matNum.SetAt(new int[3]);
 
 		///////////////////////////////////////////////////////////////////
 		m_btnEvolution.SetActive(false);
@@ -205,6 +207,8 @@ public class UIPanelWeaponContent : MonoBehaviour {
 	public void Initialize(int index)
 	{
 		m_index = index;
+		m_matIdnr.SetAt(new int[3]);
+		m_matNum.SetAt(new int[3]);
 
 		int id = StaticData.iWeapon.GetIdnr(index);
 		if(id < 1)

@@ -71,6 +71,10 @@ public class LobbyTests : GameDriver
 		const string notice = L + "m_panelMainFrame/m_panelMain/m_obNoticRewardFrame/m_obNoticReward";
 		Define._stageNo.Int = 10;
 		Define.Instance.save_information("Bi");
+		// The sword sits in the second slot, behind an empty one.
+		iWeapon.SetIdnr(0, 0);
+		iWeapon.SetIdnr(1, 1);
+		Define.Instance.save_information("Be");
 		ToLobby();
 		Assert.True(Active(notice));
 		RewardTable.Instance.EnableReceived(0);
@@ -125,17 +129,26 @@ public class LobbyTests : GameDriver
 		Restart();
 		Assert.Equal(fails, iWeapon.GetReinforceFailCount(0));
 		Assert.Equal(left, Define._coin);
+
+		// The failures' bonus stops at 65: 20 at +8, plus 65.
+		iWeapon.SetLv(0, 8);
+		iWeapon.SetReinforceFailCount(0, 12);
+		Tab("Weapon");
+		Assert.Equal("Success 85%", Text(Weapon + "00/m_strReinforceFrame/m_strReinforce"));
 	}
 
 	[Fact]
 	public void Weapon_EvolveAtPlus9ThroughMakingAndNewMaterialNotice()
 	{
-		iWeapon.SetIdnr(0, 2);
+		// The card showed a two-material recipe first; the one-material recipe after it asks for no more.
+		iWeapon.SetIdnr(0, 4);
 		iWeapon.SetLv(0, 9);
 		Define._materialCount.SetAt(0, 5);
 		Define.Instance.save_information("Be");
 		Define.Instance.save_information("Bg");
 		ToLobby();
+		Tab("Weapon");
+		iWeapon.SetIdnr(0, 2);
 		Tab("Weapon");
 		Do("click " + Weapon + "00/m_btnEvolutionFrame/m_btnEvolution", "wait 1");
 		Assert.StartsWith("Crafting.", Text("UI/PanelMaking(Clone)/m_strRunFrame/m_strRun"));
@@ -224,6 +237,11 @@ public class LobbyTests : GameDriver
 		Assert.True(type > 0);
 		Assert.Equal(type, iWeapon.GetMagicTypeA(0));
 		Assert.Equal(0, Define._stoneCount.Int);
+
+		// At +9 the preview is the next weapon's level 0.
+		iWeapon.SetLv(0, 9);
+		Tab("Magic");
+		Assert.Equal("ATK 28 -> 30", Text(row + "m_strAttPointFrame/m_strAttPoint"));
 	}
 
 	[Fact]
