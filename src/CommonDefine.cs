@@ -13,8 +13,8 @@ public class CommonDefine
 
     public static GameDefine.BigInteger GetEnemyCoin(int x, int enemyCount, int magType1, int magPoint1, int magType2, int magPoint2)
     {
-        GameDefine.BigInteger integer = (GameDefine.BigInteger)StaticData.StageInfoTable.Instance.GetEnemyCoin(x);
-        // The relic point is divided by 100 with integer division, so values below 100 add
+        GameDefine.BigInteger coin = (GameDefine.BigInteger)StaticData.StageInfoTable.Instance.GetEnemyCoin(x);
+        // The relic point is divided by 100 with coin division, so values below 100 add
         // nothing. Example: 250 adds 2%.
         int point = StaticData.RelicTable.Instance.GetPoint(4) / 100;
         // Only one enchantment slot counts. If slot 1 has type 5, slot 2 is ignored even if it
@@ -29,30 +29,30 @@ public class CommonDefine
         }
         if (point > 0)
         {
-            // The bonus is applied as a percent in integer math. Example: 1000 coins with point 15
+            // The bonus is applied as a percent in coin math. Example: 1000 coins with point 15
             // gives 1000 + 150 = 1150.
-            integer += (integer * (GameDefine.BigInteger)point) / (GameDefine.BigInteger)100;
+            coin += (coin * (GameDefine.BigInteger)point) / (GameDefine.BigInteger)100;
         }
         // A paid boost doubles the coins after the percent bonus. A non-zero remaining time marks
         // it active.
         if (GameDefine.Define._paidBufLastTime.At(1) != 0L)
         {
-            integer *= (GameDefine.BigInteger)2;
+            coin *= (GameDefine.BigInteger)2;
         }
-        return integer;
+        return coin;
     }
 
     public static void UpdateEnergyTime()
     {
-        int num = GameDefine.Define._energyPoint.Int;
+        int energy = GameDefine.Define._energyPoint.Int;
         int lastMaxEnergyPoint = CommonDefine.GetLastMaxEnergyPoint();
         // Regeneration only runs below the cap and while a timer is active (non-zero
         // _materialTime).
-        if ((num < lastMaxEnergyPoint) && (GameDefine.Define._materialTime != 0L))
+        if ((energy < lastMaxEnergyPoint) && (GameDefine.Define._materialTime != 0L))
         {
-            long dateData = System.DateTime.Now.ToBinary();
+            long now = System.DateTime.Now.ToBinary();
             float lastEnergyTime = CommonDefine.GetLastEnergyTime();
-            double totalSeconds = GameDefine.Define.Instance.DeltaTime(GameDefine.Define._materialTime, dateData).TotalSeconds;
+            double totalSeconds = GameDefine.Define.Instance.DeltaTime(GameDefine.Define._materialTime, now).TotalSeconds;
             if (totalSeconds >= lastEnergyTime)
             {
                 // Each loop pass turns one full regen interval into one energy point. The loop
@@ -61,18 +61,18 @@ public class CommonDefine
                 while (totalSeconds >= lastEnergyTime)
                 {
                     totalSeconds -= lastEnergyTime;
-                    num++;
-                    if (num >= lastMaxEnergyPoint)
+                    energy++;
+                    if (energy >= lastMaxEnergyPoint)
                     {
-                        num = lastMaxEnergyPoint;
+                        energy = lastMaxEnergyPoint;
                         break;
                     }
                 }
                 // The leftover seconds are kept by moving the timestamp back, so partial progress
                 // toward the next point survives. A zero timestamp means energy is full and no
                 // timer runs.
-                GameDefine.Define._materialTime = (num >= lastMaxEnergyPoint) ? 0L : System.DateTime.Now.AddSeconds(-totalSeconds).ToBinary();
-                GameDefine.Define._energyPoint.Int = num;
+                GameDefine.Define._materialTime = (energy >= lastMaxEnergyPoint) ? 0L : System.DateTime.Now.AddSeconds(-totalSeconds).ToBinary();
+                GameDefine.Define._energyPoint.Int = energy;
                 GameDefine.Define.Instance.save_information("Bj", false);
             }
             // This save runs whenever the timer is active, even if no point was gained this call.
@@ -82,27 +82,27 @@ public class CommonDefine
 
     public static float GetLastEnergyTime()
     {
-        float num = 60f;
+        float time = 60f;
         int point = 0;
         point += StaticData.RelicTable.Instance.GetPoint(5);
         if (point > 0)
         {
             // Each relic point cuts the interval by 1ms. Example: 5000 points gives 55s. Nothing
             // clamps the result, so a large enough point can drive it to zero or below.
-            num -= point * 0.001f;
+            time -= point * 0.001f;
         }
-        return num;
+        return time;
     }
 
     public static int GetLastMaxEnergyPoint()
     {
-        int num = 10;
+        int maxPoint = 10;
         int point = StaticData.RelicTable.Instance.GetPoint(7);
         if (point > 0)
         {
-            num += point;
+            maxPoint += point;
         }
-        return num;
+        return maxPoint;
     }
 
     public static int GetLastMaxRepairCount()
@@ -112,26 +112,26 @@ public class CommonDefine
 
     public static int GetLastAttProb(int magType1, int magPoint1, int magType2, int magPoint2)
     {
-        int num = StaticData.RelicTable.Instance.GetPoint(0) / 100;
+        int prob = StaticData.RelicTable.Instance.GetPoint(0) / 100;
         if (magType1 == 1)
         {
-            num += magPoint1;
+            prob += magPoint1;
         }
         else if (magType2 == 1)
         {
-            num += magPoint2;
+            prob += magPoint2;
         }
-        return num;
+        return prob;
     }
 
     public static long GetLastAttPoint(long p, int magType1, int magPoint1, int magType2, int magPoint2)
     {
-        int num = CommonDefine.GetLastAttProb(magType1, magPoint1, magType2, magPoint2);
-        if (num > 0)
+        int prob = CommonDefine.GetLastAttProb(magType1, magPoint1, magType2, magPoint2);
+        if (prob > 0)
         {
             // The percent bonus is truncated toward zero by the long cast. Example: p=999 with 10%
             // gives 999 + 99.
-            p += (long)(p * (num * 0.01));
+            p += (long)(p * (prob * 0.01));
         }
         if (GameDefine.Define._paidBufLastTime.At(0) != 0L)
         {
@@ -142,129 +142,129 @@ public class CommonDefine
 
     public static int GetLastCriticalProb(bool isEnableSkill, int magType1, int magPoint1, int magType2, int magPoint2)
     {
-        int num = 5;
-        num += StaticData.RelicTable.Instance.GetPoint(1) / 100;
+        int prob = 5;
+        prob += StaticData.RelicTable.Instance.GetPoint(1) / 100;
         if (isEnableSkill)
         {
             // The skill table is indexed by level - 1, so level 1 reads entry 0.
-            num += StaticData.SkillTable.Instance.GetInfo[3].Point.At(StaticData.SkillTable.Instance.GetLv(3) - 1);
+            prob += StaticData.SkillTable.Instance.GetInfo[3].Point.At(StaticData.SkillTable.Instance.GetLv(3) - 1);
         }
         if (magType1 == 2)
         {
-            num += magPoint1;
+            prob += magPoint1;
         }
         else if (magType2 == 2)
         {
-            num += magPoint2;
+            prob += magPoint2;
         }
-        return num;
+        return prob;
     }
 
     public static float GetLastCriticalDamagePoint(bool isSkillEnable, int magType1, int magPoint1, int magType2, int magPoint2)
     {
-        float num = 200f;
-        num += StaticData.RelicTable.Instance.GetPoint(2) / 100;
+        float percent = 200f;
+        percent += StaticData.RelicTable.Instance.GetPoint(2) / 100;
         if (isSkillEnable)
         {
-            num += StaticData.SkillTable.Instance.GetInfo[4].Point.At(StaticData.SkillTable.Instance.GetLv(4) - 1);
+            percent += StaticData.SkillTable.Instance.GetInfo[4].Point.At(StaticData.SkillTable.Instance.GetLv(4) - 1);
         }
         if (magType1 == 3)
         {
-            num += magPoint1;
+            percent += magPoint1;
         }
         else if (magType2 == 3)
         {
-            num += magPoint2;
+            percent += magPoint2;
         }
         // The value is returned as a multiplier. The base 200 gives 2.0x, and 250 gives 2.5x.
-        return (num * 0.01f);
+        return (percent * 0.01f);
     }
 
     public static int GetLastSwordMoveSpeed(int magType1, int magPoint1, int magType2, int magPoint2)
     {
-        int num = 0;
-        num += StaticData.RelicTable.Instance.GetPoint(3) / 100;
+        int speed = 0;
+        speed += StaticData.RelicTable.Instance.GetPoint(3) / 100;
         if (magType1 == 4)
         {
-            num += magPoint1;
+            speed += magPoint1;
         }
         else if (magType2 == 4)
         {
-            num += magPoint2;
+            speed += magPoint2;
         }
-        return num;
+        return speed;
     }
 
     public static long GetLastDefPoint(long p, int magType1, int magPoint1, int magType2, int magPoint2)
     {
-        int num = 0;
-        if (num > 0)
+        int prob = 0;
+        if (prob > 0)
         {
-            p += (long)(p * (num * 0.01));
+            p += (long)(p * (prob * 0.01));
         }
         return p;
     }
 
     public static int GetLastMaxManaPoint()
     {
-        int num = 50;
+        int maxPoint = 50;
         int point = StaticData.RelicTable.Instance.GetPoint(9);
         if (point > 0)
         {
-            num += point;
+            maxPoint += point;
         }
-        return num;
+        return maxPoint;
     }
 
     public static float GetLastManaRestoreProb()
     {
-        float num = 10f;
+        float prob = 10f;
         int point = StaticData.RelicTable.Instance.GetPoint(10);
         if (point > 0)
         {
-            num += point * 0.01f;
+            prob += point * 0.01f;
         }
-        return num;
+        return prob;
     }
 
     public static float GetLastSwordWaitTime()
     {
-        float num = 3f;
+        float time = 3f;
         int point = StaticData.RelicTable.Instance.GetPoint(8);
         if (point > 0)
         {
-            num -= point * 0.001f;
+            time -= point * 0.001f;
         }
-        return num;
+        return time;
     }
 
     public static float GetLastReinforceProb(int index)
     {
-        float num2 = 0f;
-        float num3 = 2f;
+        float prob = 0f;
+        float step = 2f;
         int reinforceFailCount = StaticData.iWeapon.GetReinforceFailCount(index);
         for (int i = 0; i < reinforceFailCount; i++)
         {
-            num2 += num3;
-            num3++;
-            if (num2 >= 65f)
+            prob += step;
+            step++;
+            if (prob >= 65f)
             {
-                num2 = 65f;
+                prob = 65f;
             }
         }
         int idnr = StaticData.iWeapon.GetIdnr(index);
         if (idnr < GameDefine.Define._weaponOpenLv.Int)
         {
             // Weapons below the open level get +5 per level of gap.
-            num2 += (GameDefine.Define._weaponOpenLv.Int - idnr) * 5;
+            prob += (GameDefine.Define._weaponOpenLv.Int - idnr) * 5;
         }
         int point = StaticData.RelicTable.Instance.GetPoint(11);
         if (point > 0)
         {
             // Relic points add at 0.01 each, so 150 points adds 1.5.
-            num2 += point * 0.01f;
+            prob += point * 0.01f;
         }
-        return num2;
+        return prob;
     }
 
     public static int GetLastDiscountReinforceCost()
@@ -274,18 +274,18 @@ public class CommonDefine
 
     public static float GetLastMaterialDoubleHitProb()
     {
-        float num = 5f;
+        float prob = 5f;
         int point = StaticData.RelicTable.Instance.GetPoint(12);
         if (point > 0)
         {
-            num += point * 0.01f;
+            prob += point * 0.01f;
         }
-        return num;
+        return prob;
     }
 
     public static float GetLastAbilityKeeptime(StaticData.iWeapon.eMagic type, int magType1, int magPoint1, int magType2, int magPoint2)
     {
-        float num = 20f;
+        float time = 20f;
         int point = 0;
         if (magType1 == ((int)type))
         {
@@ -298,36 +298,36 @@ public class CommonDefine
         if (point > 0)
         {
             // The keep time scales by a percent of the 20s base. Example: 30 gives 26s.
-            num += num * (point * 0.01f);
+            time += time * (point * 0.01f);
         }
-        return num;
+        return time;
     }
 
     public static int GetLastLightningStormProb(int attCount, int magType1, int magPoint1, int magType2, int magPoint2)
     {
-        int num = 0;
+        int prob = 0;
         if (attCount >= 20)
         {
             // Storm and meteor chance only fire on multiples of 10 from 20 upward. Example: 20→10,
             // 30→20, 50→40. The enchantment parameters are not read.
             if ((attCount % 10) == 0)
             {
-                num += (attCount - 20) + 10;
+                prob += (attCount - 20) + 10;
             }
         }
-        return num;
+        return prob;
     }
 
     public static int GetLastMeteoProb(int attCount, int magType1, int magPoint1, int magType2, int magPoint2)
     {
-        int num = 0;
+        int prob = 0;
         if (attCount >= 20)
         {
             if ((attCount % 10) == 0)
             {
-                num += (attCount - 20) + 10;
+                prob += (attCount - 20) + 10;
             }
         }
-        return num;
+        return prob;
     }
 }

@@ -71,10 +71,10 @@ public class GSword : GClient
 		
 		float dt = Time.deltaTime;
 		if(m_state == eState.Attack) {
-			int a = StaticData.iWeapon.GetMagicTypeA(m_slot), b = StaticData.iWeapon.GetMagicTypeB(m_slot);
-			int pa = StaticData.iWeapon.GetMagicPointA(m_slot), pb = StaticData.iWeapon.GetMagicPointB(m_slot);
+			int magType1 = StaticData.iWeapon.GetMagicTypeA(m_slot), magType2 = StaticData.iWeapon.GetMagicTypeB(m_slot);
+			int magPoint1 = StaticData.iWeapon.GetMagicPointA(m_slot), magPoint2 = StaticData.iWeapon.GetMagicPointB(m_slot);
 			// The move speed bonus is a percent: 50 makes the flight 1.5 times as fast.
-			m_timer += dt * (1.0f + CommonDefine.GetLastSwordMoveSpeed(a, pa, b, pb) * 0.01f);
+			m_timer += dt * (1.0f + CommonDefine.GetLastSwordMoveSpeed(magType1, magPoint1, magType2, magPoint2) * 0.01f);
 			
 			transform.position = Vector3.Lerp(m_home, GamePlay.Instance.enemy.transform.position, Mathf.Min(m_timer / FlyTime, 1.0f));
 			if(m_timer >= FlyTime) {

@@ -146,35 +146,35 @@ public class GamePlay : GameBasic
 		}
 		
 		int slot = sword.slot;
-		int a = StaticData.iWeapon.GetMagicTypeA(slot), pa = StaticData.iWeapon.GetMagicPointA(slot);
-		int b = StaticData.iWeapon.GetMagicTypeB(slot), pb = StaticData.iWeapon.GetMagicPointB(slot);
+		int magType1 = StaticData.iWeapon.GetMagicTypeA(slot), magPoint1 = StaticData.iWeapon.GetMagicPointA(slot);
+		int magType2 = StaticData.iWeapon.GetMagicTypeB(slot), magPoint2 = StaticData.iWeapon.GetMagicPointB(slot);
 		long att = StaticData.WeaponTable.Instance.GetWeapon(StaticData.iWeapon.GetIdnr(slot)).GetAttPoint(StaticData.iWeapon.GetLv(slot));
 		
-		GameDefine.BigInteger damage = CommonDefine.GetLastAttPoint(att, a, pa, b, pb);
+		GameDefine.BigInteger damage = CommonDefine.GetLastAttPoint(att, magType1, magPoint1, magType2, magPoint2);
 		if(m_rushSwords.Remove(sword) == true) {
 			damage += GetSkillPoint(0);
 		}
-		if(isSkillEnable(1, StaticData.iWeapon.eMagic.AuraBladeTime, a, pa, b, pb)) {
+		if(isSkillEnable(1, StaticData.iWeapon.eMagic.AuraBladeTime, magType1, magPoint1, magType2, magPoint2)) {
 			damage += damage * GetSkillPoint(1) / 100;
 		}
-		if(Random.Range(0, 100) < CommonDefine.GetLastCriticalProb(isSkillEnable(3, StaticData.iWeapon.eMagic.EagleEyeTime, a, pa, b, pb), a, pa, b, pb)) {
-			damage = (GameDefine.BigInteger)((double)damage * CommonDefine.GetLastCriticalDamagePoint(isSkillEnable(4, StaticData.iWeapon.eMagic.MotalBladeTime, a, pa, b, pb), a, pa, b, pb));
+		if(Random.Range(0, 100) < CommonDefine.GetLastCriticalProb(isSkillEnable(3, StaticData.iWeapon.eMagic.EagleEyeTime, magType1, magPoint1, magType2, magPoint2), magType1, magPoint1, magType2, magPoint2)) {
+			damage = (GameDefine.BigInteger)((double)damage * CommonDefine.GetLastCriticalDamagePoint(isSkillEnable(4, StaticData.iWeapon.eMagic.MotalBladeTime, magType1, magPoint1, magType2, magPoint2), magType1, magPoint1, magType2, magPoint2));
 		}
-		damage += GetStrike(2, damage, a, pa, b, pb) + GetStrike(5, damage, a, pa, b, pb);
+		damage += GetStrike(2, damage, magType1, magPoint1, magType2, magPoint2) + GetStrike(5, damage, magType1, magPoint1, magType2, magPoint2);
 		
 		if(m_enemy.Damage(damage) == true) {
-			OnEnemyKilled(a, pa, b, pb);
+			OnEnemyKilled(magType1, magPoint1, magType2, magPoint2);
 		}
 	}
 	
 	//============================================================
 	// A timed ability counts for a hit while the time since its click is under its keep time,
 	// longer by the hitting sword's time enchantment.
-	private bool isSkillEnable (int ix, StaticData.iWeapon.eMagic keep, int a, int pa, int b, int pb)
+	private bool isSkillEnable (int ix, StaticData.iWeapon.eMagic keep, int magType1, int magPoint1, int magType2, int magPoint2)
 	{
 		UIAbility ability = m_panelPlay.GetAbilityButton(ix);
 		return StaticData.SkillTable.Instance.GetLv(ix) > 0 && ability.isRunning &&
-			ability.runTime < CommonDefine.GetLastAbilityKeeptime(keep, a, pa, b, pb);
+			ability.runTime < CommonDefine.GetLastAbilityKeeptime(keep, magType1, magPoint1, magType2, magPoint2);
 	}
 	
 	private int GetSkillPoint (int ix)
@@ -184,14 +184,14 @@ public class GamePlay : GameBasic
 	
 	// Lightning Storm (2) and Meteor (5): while running, each hit rolls their chance at the number
 	// of hits since the click; a strike adds the skill's Point percent of the hit's damage.
-	private GameDefine.BigInteger GetStrike (int ix, GameDefine.BigInteger damage, int a, int pa, int b, int pb)
+	private GameDefine.BigInteger GetStrike (int ix, GameDefine.BigInteger damage, int magType1, int magPoint1, int magType2, int magPoint2)
 	{
 		UIAbility ability = m_panelPlay.GetAbilityButton(ix);
 		if(ability.isRunning == false) {
 			return 0;
 		}
 		int count = ++ability.attCount;
-		int prob = (ix == 2) ? CommonDefine.GetLastLightningStormProb(count, a, pa, b, pb) : CommonDefine.GetLastMeteoProb(count, a, pa, b, pb);
+		int prob = (ix == 2) ? CommonDefine.GetLastLightningStormProb(count, magType1, magPoint1, magType2, magPoint2) : CommonDefine.GetLastMeteoProb(count, magType1, magPoint1, magType2, magPoint2);
 		return (Random.Range(0, 100) < prob) ? damage * GetSkillPoint(ix) / 100 : 0;
 	}
 	
@@ -211,13 +211,13 @@ public class GamePlay : GameBasic
 	}
 	
 	//============================================================
-	private void OnEnemyKilled (int a, int pa, int b, int pb)
+	private void OnEnemyKilled (int magType1, int magPoint1, int magType2, int magPoint2)
 	{
 		m_arrClient.Remove(m_enemy);
 		m_killMobCount++;
 		MissionManager.Instance.IncreaseEventCount((int)StaticData.MissionTable.EventType.KILL);
 		
-		var coin = CommonDefine.GetEnemyCoin(m_stageNo, m_killMobCount, a, pa, b, pb);
+		var coin = CommonDefine.GetEnemyCoin(m_stageNo, m_killMobCount, magType1, magPoint1, magType2, magPoint2);
 		m_coin += coin;
 		GameDefine.Define._coin += coin;
 		GameDefine.Define.Instance.save_information("Bb", false);

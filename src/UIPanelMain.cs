@@ -47,24 +47,23 @@ public class UIPanelMain : MonoBehaviour
     public void Show()
     {
         // 아이템 보유 갯수 만큼 활성화
-        List<int> arrLv = new List<int>();
+        List<int> arrOwnedSlot = new List<int>();
     
         for (int i = 0; i < Define._weapon.GetSize(); ++i)
         {
-            // Despite the names, lv is the weapon id of the slot and arrLv keeps the owned slots'
-            // indices; slots with id 0 are treated as empty.
-            int lv = StaticData.iWeapon.GetIdnr(i);
-            if (lv > 0)
+            // Slots with weapon id 0 are treated as empty.
+            int idnr = StaticData.iWeapon.GetIdnr(i);
+            if (idnr > 0)
             {
-                arrLv.Add(i);
+                arrOwnedSlot.Add(i);
             }
         }
-        m_obContent.SetActive(arrLv.Count > 0);
+        m_obContent.SetActive(arrOwnedSlot.Count > 0);
         // Cells are only ever added, never removed; cells past the owned count are hidden below.
-        if (m_arrContent.Count < arrLv.Count)
+        if (m_arrContent.Count < arrOwnedSlot.Count)
         {
             // 모자른 오브젝트는 생성
-            for (int i = m_arrContent.Count; i < arrLv.Count; ++i)
+            for (int i = m_arrContent.Count; i < arrOwnedSlot.Count; ++i)
             {
                 // The template itself becomes the first cell, so only cells from the second on are
                 // cloned.
@@ -82,9 +81,9 @@ public class UIPanelMain : MonoBehaviour
         // Cell i shows the i-th owned slot.
         for (int i = 0; i < m_arrContent.Count; ++i)
         {
-            m_arrContent[i].SetActive(i < arrLv.Count);
-            if (i < arrLv.Count)
-                m_arrContent[i].GetComponent<UIPanelMainContent>().Initialize(arrLv[i]);
+            m_arrContent[i].SetActive(i < arrOwnedSlot.Count);
+            if (i < arrOwnedSlot.Count)
+                m_arrContent[i].GetComponent<UIPanelMainContent>().Initialize(arrOwnedSlot[i]);
         }
 
         // 디바이스 width만큼 컨텐츠의 간격을 재설정한다.

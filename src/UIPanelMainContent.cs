@@ -34,7 +34,7 @@ public class UIPanelMainContent : MonoBehaviour
 
     void onClickInfo(GameObject go)
     {
-        UIPanelWeaponInfo pann = GameLobby.Instance.GetPanel<UIPanelWeaponInfo>("PanelWeaponInfo");
-        pann.Show(m_index);
+        UIPanelWeaponInfo panel = GameLobby.Instance.GetPanel<UIPanelWeaponInfo>("PanelWeaponInfo");
+        panel.Show(m_index);
     }
 }

@@ -62,10 +62,10 @@ public class UIPanelMakingDone : UIPanelBasic
         m_strTitle.gameObject.SetActive(false);
         m_obReinforceBonusTxt.SetActive(false);
 
-        StaticData.iWeapon infrm = StaticData.WeaponTable.Instance.GetWeapon(idnr);
+        StaticData.iWeapon info = StaticData.WeaponTable.Instance.GetWeapon(idnr);
         m_strName.text = Localization.Get( "WeaponName" + idnr.ToString("D2") );
-        m_strAttPoint.text = Localization.Get( "AttPoint", Define.Instance.NumberToSpecialUnit(infrm.AttPoint.At(0).ToString())  );
-        m_strDefPoint.text = Localization.Get( "DefPoint", Define.Instance.NumberToSpecialUnit(infrm.DefPoint.At(0).ToString())  );
+        m_strAttPoint.text = Localization.Get( "AttPoint", Define.Instance.NumberToSpecialUnit(info.AttPoint.At(0).ToString())  );
+        m_strDefPoint.text = Localization.Get( "DefPoint", Define.Instance.NumberToSpecialUnit(info.DefPoint.At(0).ToString())  );
         m_portrait.spriteName = string.Format( "weapon_{0:00}_00", (idnr - 1) );
         m_portrait.MakePixelPerfect();
 
@@ -84,8 +84,8 @@ public class UIPanelMakingDone : UIPanelBasic
         {
             _isNewMaterial = false;
             // The notice names the material one below the current material level.
-            int materialLvA = Define._materialLv.Int - 1;
-            string strMaterial = Localization.Get("Material" + (materialLvA).ToString("D2"));
+            int newMaterial = Define._materialLv.Int - 1;
+            string strMaterial = Localization.Get("Material" + newMaterial.ToString("D2"));
             GameLobby.Instance.ShowNoticMessagebox(Localization.Get("NewFieldMaterial", strMaterial));
         }
     }
@@ -97,21 +97,21 @@ public class UIPanelMakingDone : UIPanelBasic
     {
         m_strTitle.gameObject.SetActive(true);
 
-        int maxLevelA = Define._weaponOpenLv.Int;
+        int weaponOpenLv = Define._weaponOpenLv.Int;
 
         int idnr = 0;
         db.CompleteMaking(ref idnr);
 
         // The reinforce bonus text shows only when the crafted id is above the open level read
         // before crafting.
-        m_obReinforceBonusTxt.SetActive(idnr > maxLevelA);
+        m_obReinforceBonusTxt.SetActive(idnr > weaponOpenLv);
         
         // Sharing is offered only for weapons past the first id.
         m_shareBoard.SetActive(idnr > 1);
-        StaticData.iWeapon infrm = StaticData.WeaponTable.Instance.GetWeapon(idnr);
+        StaticData.iWeapon info = StaticData.WeaponTable.Instance.GetWeapon(idnr);
         m_strName.text = Localization.Get( "WeaponName" + idnr.ToString("D2") );
-        m_strAttPoint.text = Localization.Get( "AttPoint", Define.Instance.NumberToSpecialUnit(infrm.AttPoint.At(0).ToString())  );
-        m_strDefPoint.text = Localization.Get( "DefPoint", Define.Instance.NumberToSpecialUnit(infrm.DefPoint.At(0).ToString())  );
+        m_strAttPoint.text = Localization.Get( "AttPoint", Define.Instance.NumberToSpecialUnit(info.AttPoint.At(0).ToString())  );
+        m_strDefPoint.text = Localization.Get( "DefPoint", Define.Instance.NumberToSpecialUnit(info.DefPoint.At(0).ToString())  );
         m_portrait.spriteName = string.Format( "weapon_{0:00}_00", (idnr - 1) );
         m_portrait.MakePixelPerfect();
 
@@ -227,12 +227,12 @@ public class UIPanelMakingDone : UIPanelBasic
     {
         TwitterKit.Unity.Twitter.Init();
 
-        TwitterSession sessionA = TwitterKit.Unity.Twitter.Session;
+        TwitterSession session = TwitterKit.Unity.Twitter.Session;
         // A session missing an id or either token is treated as logged out and goes through login
         // first.
-        if ( sessionA == null || sessionA.id == 0
-            || sessionA.authToken == null
-            || string.IsNullOrEmpty(sessionA.authToken.secret) || string.IsNullOrEmpty(sessionA.authToken.token))
+        if ( session == null || session.id == 0
+            || session.authToken == null
+            || string.IsNullOrEmpty(session.authToken.secret) || string.IsNullOrEmpty(session.authToken.token))
         {
             TwitterKit.Unity.Twitter.LogIn( LoginCompleteWithCompose, (TwitterKit.Unity.ApiError error) => 
                 {
@@ -243,7 +243,7 @@ public class UIPanelMakingDone : UIPanelBasic
         }
         else
         {
-            ShareTwitter( sessionA );
+            ShareTwitter( session );
         }
     }
 

@@ -88,7 +88,7 @@ public class UIPanelPlay : UIPanelBasic
 			m_btnSkillHide, new UIEventListener.VoidDelegate(onClickButton));
 		
 		GameDefine.Define.Instance.AddClickEventListener(
-			m_animFlyWord.gameObject, new UIEventListener.VoidDelegate(onClickFlyWorld));
+			m_animFlyWord.gameObject, new UIEventListener.VoidDelegate(onClickFlyWord));
 	}
 	//	Use this for initialization
 	void Start ()
@@ -103,8 +103,8 @@ public class UIPanelPlay : UIPanelBasic
 		
 		// The default of 1 means ability buttons start visible. 0 shows the "show" button and
 		// hides the abilities.
-		int sdk_ver = PlayerPrefs.GetInt("isShowAbility", 1);
-		m_btnSkillShow.SetActive(sdk_ver == 0);
+		int isShowAbility = PlayerPrefs.GetInt("isShowAbility", 1);
+		m_btnSkillShow.SetActive(isShowAbility == 0);
 		m_btnSkillHide.SetActive(!m_btnSkillShow.activeSelf);
 		
 		// The quest panel is hidden once all five letters of the current word are collected.
@@ -379,7 +379,7 @@ public class UIPanelPlay : UIPanelBasic
 	}
 	
 	//============================================================
-	private void onClickFlyWorld(GameObject go)
+	private void onClickFlyWord(GameObject go)
 	{
 		// Ignores repeat taps while the catch clip is already playing.
 		if(m_animFlyWord.IsPlaying("FlyWordMission01") == true) {

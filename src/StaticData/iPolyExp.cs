@@ -64,9 +64,9 @@ namespace StaticData
 				bool bLoadOK = false;
 			
 				// Resources are stored encrypted and have to be decrypted before XML parsing.
-				string EncryptedXML = PushEncryptor.Decrypt(schema.text);
+				string strXML = PushEncryptor.Decrypt(schema.text);
 				
-				MemoryStream stream = new MemoryStream(Encoding.UTF8.GetBytes(EncryptedXML));
+				MemoryStream stream = new MemoryStream(Encoding.UTF8.GetBytes(strXML));
 				XmlReader xmlReader = XmlReader.Create(stream);
 				while (xmlReader.Read())
 				{
