@@ -30,8 +30,7 @@ public class AntiHackIntArray
 
 	public void AddValue(int index, int val)
 	{
-		int temp = At(index);
-		SetAt(index, temp + val);
+		SetAt(index, At(index) + val);
 	}
 
 	public void SetAt(int index, int val)

@@ -31,13 +31,13 @@ public class CommonDefine
         {
             // The bonus is applied as a percent in coin math. Example: 1000 coins with point 15
             // gives 1000 + 150 = 1150.
-            coin += (coin * (GameDefine.BigInteger)point) / (GameDefine.BigInteger)100;
+            coin += (coin * point) / 100;
         }
         // A paid boost doubles the coins after the percent bonus. A non-zero remaining time marks
         // it active.
         if (GameDefine.Define._paidBufLastTime.At(1) != 0L)
         {
-            coin *= (GameDefine.BigInteger)2;
+            coin *= 2;
         }
         return coin;
     }

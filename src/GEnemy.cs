@@ -32,7 +32,7 @@ public class GEnemy : GClient
 		
 		m_hp -= point;
 		UpdateLabel();
-		if(m_hp <= (GameDefine.BigInteger)0) {
+		if(m_hp <= 0) {
 			Kill();
 			return true;
 		}

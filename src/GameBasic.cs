@@ -26,7 +26,7 @@ public class GameBasic : MonoBehaviour
 		if(!m_panels.TryGetValue(strName, out go) || go == null)
 		{
 			GameObject prefab = (GameObject)Resources.Load("Prefabs/UI/" + strName);
-			go = (GameObject)Instantiate(prefab);
+			go = Instantiate(prefab);
 			go.transform.parent = transform;
 			go.transform.localScale = Vector3.one;
 			go.transform.localPosition = Vector3.zero;

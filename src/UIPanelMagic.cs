@@ -15,7 +15,7 @@ public class UIPanelMagic : MonoBehaviour
 		int owned = StaticData.WeaponTable.Instance.GetWeaponCount();
 		for(int i = m_arrContent.Count; i < owned; ++i)
 		{
-			GameObject t = i == 0 ? m_obContent : (GameObject)Instantiate(m_obContent);
+			GameObject t = i == 0 ? m_obContent : Instantiate(m_obContent);
 			t.name = i.ToString("D2");
 			t.transform.parent = m_obContent.transform.parent;
 			t.transform.localScale = Vector3.one;

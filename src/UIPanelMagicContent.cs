@@ -150,7 +150,6 @@ public class UIPanelMagicContent : MonoBehaviour
             
             UIPanelMagicRun dialog = GameLobby.Instance.GetPanel<UIPanelMagicRun>("PanelMagicRun");
             dialog.Show( m_index, this);
-            rand = null;
         }
     }
 }

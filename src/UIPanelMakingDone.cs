@@ -284,7 +284,7 @@ public class UIPanelMakingDone : UIPanelBasic
 
     void CallbackShareTwitter(string result)
     {
-        SuccessShareTwitter(result == "true" ? true : false);
+        SuccessShareTwitter(result == "true");
     }
 
     #endregion

@@ -139,7 +139,7 @@ public class UIPanelPlay : UIPanelBasic
 			return;
 		}
 		
-		m_progressAuto.fillAmount = (float)GamePlay.Instance.timerAutoBattle / GamePlay.Instance.autoBattleMaxTime;
+		m_progressAuto.fillAmount = GamePlay.Instance.timerAutoBattle / GamePlay.Instance.autoBattleMaxTime;
 		
 		// Edge detection: a held press attacks once, and the next attack needs a release first.
 		if(InputHelper.IsPress == true) {

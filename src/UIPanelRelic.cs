@@ -43,7 +43,7 @@ public class UIPanelRelic : MonoBehaviour
 		// only refresh the existing rows.
 		if(m_arrContent.Count <= 0) {
 			for(int i = 0; i < StaticData.RelicTable.Instance.GetInfo.Count; i++) {
-				var obRelic = (i == 0) ? m_obContent : (GameObject)Instantiate(m_obContent);
+				var obRelic = (i == 0) ? m_obContent : Instantiate(m_obContent);
 
 				// Zero-padded names ("00", "01", ...) keep alphabetical order the same as table
 				// order.

@@ -93,7 +93,7 @@ public class UIPanelSelectStage : UIPanelBasic
 		if(m_arrContent.Count < iMaxKey) {
 			int iKey = m_arrContent.Count < 10 ? m_arrContent.Count * 10 : 100 + (m_arrContent.Count - 10) * 20;
 			for(int i = m_arrContent.Count; i < iMaxKey; i++) {
-				var obSelect = (i == 0) ? m_obContent : (GameObject)Instantiate(m_obContent);
+				var obSelect = (i == 0) ? m_obContent : Instantiate(m_obContent);
 				
 				obSelect.name = i.ToString("D4");
 				obSelect.transform.parent = m_obContent.transform.parent;

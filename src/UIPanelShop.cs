@@ -33,7 +33,7 @@ public class UIPanelShop : MonoBehaviour
             {
                 // The template object becomes row 0, so the template must sit under the grid's
                 // parent and carry a UIPanelShopContent.
-                GameObject t = i == 0 ? m_obContent : (GameObject)Instantiate(m_obContent);
+                GameObject t = i == 0 ? m_obContent : Instantiate(m_obContent);
                 // Two-digit names keep the grid's name-based ordering in table order past nine
                 // rows.
                 t.name = i.ToString("D2");

@@ -29,7 +29,7 @@ public class UIPanelSkill : MonoBehaviour
             for (int i = 0; i < StaticData.SkillTable.Instance.GetInfo.Count; ++i)
             {
                 // The template object is reused as row 0, so it must carry a UIPanelSkillContent.
-                GameObject t = i == 0 ? m_obContent : (GameObject)Instantiate(m_obContent);
+                GameObject t = i == 0 ? m_obContent : Instantiate(m_obContent);
                 t.name = i.ToString("D2");
                 t.transform.parent = m_obContent.transform.parent;
                 t.transform.localScale = Vector3.one;

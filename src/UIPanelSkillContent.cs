@@ -72,7 +72,7 @@ public class UIPanelSkillContent : MonoBehaviour
             GameDefine.BigInteger gold = info.GetCost(lv - 1);
             // A max-level skill stays visible with the button disabled and the cost shown as
             // "MAX".
-            bool check = (GameDefine.Define._coin >= gold && lv > 0 && lv < (int)info.MaxLv);
+            bool check = (GameDefine.Define._coin >= gold && lv > 0 && lv < info.MaxLv);
             GameDefine.Define.Instance.SetButtonEnable(m_btnReinforce, check);
             m_strCost.text = (lv >= info.MaxLv) ? "MAX" : GameDefine.Define.Instance.NumberToSpecialUnit(gold.ToString());
         }

@@ -18,7 +18,7 @@ public class UIPanelWeapon : MonoBehaviour
 		for(int i = m_arrContent.Count; i < count; ++i)
 		{
 			// The template object is reused as card 0, as UIPanelSkill does.
-			GameObject t = i == 0 ? m_obContent : (GameObject)Instantiate(m_obContent);
+			GameObject t = i == 0 ? m_obContent : Instantiate(m_obContent);
 			t.name = i.ToString("D2");
 			t.transform.parent = m_obContent.transform.parent;
 			t.transform.localScale = Vector3.one;

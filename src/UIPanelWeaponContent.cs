@@ -224,7 +224,7 @@ public class UIPanelWeaponContent : MonoBehaviour {
 		
 		if(magic > 0)
 		{
-			m_sprMagicStamina.fillAmount = (float)StaticData.iWeapon.GetMagicStamina(index) / 100f;
+			m_sprMagicStamina.fillAmount = StaticData.iWeapon.GetMagicStamina(index) / 100f;
 		}
 
 		///////////////////////////////////////////////////////////////////

@@ -46,7 +46,7 @@ public class UIPanelWeaponInfo : UIPanelBasic {
 		m_sprMagicStamina.transform.parent.gameObject.SetActive(magic > 0);
 		if(magic > 0)
 		{
-			m_sprMagicStamina.fillAmount = (float)StaticData.iWeapon.GetMagicStamina(index) / 100f;
+			m_sprMagicStamina.fillAmount = StaticData.iWeapon.GetMagicStamina(index) / 100f;
 		}
 
 		OnIn();

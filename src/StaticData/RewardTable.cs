@@ -24,7 +24,7 @@ namespace StaticData
 				info.ID = TableLoader.GetInt(row, "ID");
 				info.StageNo = TableLoader.GetInt(row, "StageNo");
 				info.WrdRType = TableLoader.GetInt(row, "WrdRType");
-				info.WrdReward = (GameDefine.BigInteger)long.Parse(TableLoader.Get(row, "WrdReward"));
+				info.WrdReward = long.Parse(TableLoader.Get(row, "WrdReward"));
 				m_arrInfo.Add(info);
 			}
 			m_arrInfo.Sort((a, b) => ((int)a.StageNo).CompareTo((int)b.StageNo));
@@ -35,7 +35,7 @@ namespace StaticData
 		{
 			for (int i = 0; i < m_arrInfo.Count; i++)
 			{
-				if ((int)m_arrInfo[i].StageNo == stage)
+				if (m_arrInfo[i].StageNo == stage)
 				{
 					data = m_arrInfo[i];
 					return true;

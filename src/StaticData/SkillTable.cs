@@ -33,7 +33,7 @@ namespace StaticData
 				info.Cost = new GameDefine.BigInteger[cost.Length];
 				for (int i = 0; i < cost.Length; i++)
 				{
-					info.Cost[i] = (GameDefine.BigInteger)cost[i];
+					info.Cost[i] = cost[i];
 				}
 				m_arrInfo.Add(info);
 			}

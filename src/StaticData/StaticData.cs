@@ -139,7 +139,7 @@ namespace StaticData
 
         public int GetCount()
         {
-            return (int)(GameDefine.Define._mission.At(ID) & 0x0000FFFF);
+            return GameDefine.Define._mission.At(ID) & 0x0000FFFF;
         }
 
         /// <summary>

@@ -52,7 +52,7 @@ namespace StaticData
 			List<GameDefine.BigInteger> costs = new List<GameDefine.BigInteger>();
 			foreach (Dictionary<string, string> row in TableLoader.Read("Tables/AddWeapon"))
 			{
-				costs.Add((GameDefine.BigInteger)long.Parse(TableLoader.Get(row, "Cost")));
+				costs.Add(long.Parse(TableLoader.Get(row, "Cost")));
 			}
 			m_costAddWeapon = costs.ToArray();
 		}

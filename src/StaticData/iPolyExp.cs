@@ -32,7 +32,7 @@ namespace StaticData
 			// 1.5 = 64.5, which truncates to 64.
 			if (Correction > 0.0)
 			{
-				retn = (long)((double)retn * Correction);
+				retn = (long)(retn * Correction);
 			}
 
 			return retn;

@@ -38,7 +38,7 @@ namespace StaticData
 		public long GetReinforceCost(int lv)
 		{
 			// Levels at or beyond MaxLv reuse the last cost entry.
-			if ((int)lv >= (int)MaxLv)									
+			if (lv >= MaxLv)									
 			{																			
 				return Cost.At(MaxLv - 1);												
 			}
@@ -53,7 +53,7 @@ namespace StaticData
 				return 0;
 			}
 			// 최대 레벨 이상이면 배열의 마지막 값을 사용
-			if ((int)lv >= (int)MaxLv)
+			if (lv >= MaxLv)
 			{
 				lv = MaxLv;
 			}

@@ -40,13 +40,11 @@ namespace StaticData
 		//! 공격력, 방어력 얻어오기
 		public long GetAttPoint(int lv)
 		{
-			long retn = (long)(AttPoint.At(lv));
-			return retn;
+			return AttPoint.At(lv);
 		}
 		public long GetDefPoint(int lv)
 		{
-			long retn = (long)(DefPoint.At(lv));
-			return retn;
+			return DefPoint.At(lv);
 		}
 
 		////////////////////////////////////////////////////////////////////////////////////
@@ -60,7 +58,7 @@ namespace StaticData
 			int discount = CommonDefine.GetLastDiscountReinforceCost();
 			if (discount > 0)
 			{
-				retn -= (long)((double)retn * ((double)discount * 0.01) + 0.5);
+				retn -= (long)(retn * (discount * 0.01) + 0.5);
 			}
 
 			if (retn < 0)
@@ -137,8 +135,7 @@ namespace StaticData
 		{
 			// Each weapon is packed into one 64-bit value, from high byte to low: idnr, lv, magic
 			// type A, point A, type B, point B, stamina, fail count.
-			int retn = (int)((ulong)(GameDefine.Define._weapon.At(index) & unchecked((Int64)0xFF00000000000000uL)) >> 56);
-			return retn;
+			return (int)((ulong)(GameDefine.Define._weapon.At(index) & unchecked((Int64)0xFF00000000000000uL)) >> 56);
 		}
 
 		public static void SetIdnr( int index,  long idnr)
@@ -146,21 +143,18 @@ namespace StaticData
 			UInt64 tempOriginBit = 0x00FFFFFFFFFFFFFFuL;
 			// The argument is not masked to 8 bits, so a wider value would spill into neighbouring
 			// fields. This holds for every setter below.
-			Int64 chk = (GameDefine.Define._weapon.At(index) & (Int64)tempOriginBit) | (idnr << 56);
-			GameDefine.Define._weapon.SetAt(index, chk);
+			GameDefine.Define._weapon.SetAt(index, (GameDefine.Define._weapon.At(index) & (Int64)tempOriginBit) | (idnr << 56));
 		}
 		// LV
 		public static int GetLv(int index)
 		{
-			int retn = (int)((GameDefine.Define._weapon.At(index) & 0xFF000000000000) >> 48);
-			return retn;
+			return (int)((GameDefine.Define._weapon.At(index) & 0xFF000000000000) >> 48);
 		}
 		
 		public static void SetLv(int index, long lv)
 		{
 			UInt64 tempOriginBit = 0xFF00FFFFFFFFFFFFuL;		
-			Int64 chk = (GameDefine.Define._weapon.At(index) & (Int64)tempOriginBit) | (lv << 48);
-			GameDefine.Define._weapon.SetAt(index, chk);
+			GameDefine.Define._weapon.SetAt(index, (GameDefine.Define._weapon.At(index) & (Int64)tempOriginBit) | (lv << 48));
 		}
 		
 
@@ -183,67 +177,56 @@ namespace StaticData
 		// Magic Type A
 		public static int GetMagicTypeA(int index)
 		{
-			int retn = (int)((GameDefine.Define._weapon.At(index) & 0xFF0000000000) >> 40);
-			return retn;
+			return (int)((GameDefine.Define._weapon.At(index) & 0xFF0000000000) >> 40);
 		}
 		public static void SetMagicTypeA(int index, long magic)
 		{
 			UInt64 tempOriginBit = 0xFFFF00FFFFFFFFFFuL;		
-			Int64 chk = (GameDefine.Define._weapon.At(index) & (Int64)tempOriginBit) | (magic << 40);
-			GameDefine.Define._weapon.SetAt(index, chk);
+			GameDefine.Define._weapon.SetAt(index, (GameDefine.Define._weapon.At(index) & (Int64)tempOriginBit) | (magic << 40));
 		}
 		public static int GetMagicPointA(int index)
 		{
-			int retn = (int)((GameDefine.Define._weapon.At(index) & 0xFF00000000) >> 32);
-			return retn;
+			return (int)((GameDefine.Define._weapon.At(index) & 0xFF00000000) >> 32);
 		}
 		public static void SetMagicPointA(int index, long magic)
 		{
 			UInt64 tempOriginBit = 0xFFFFFF00FFFFFFFFuL;
-			Int64 chk = (GameDefine.Define._weapon.At(index) & (Int64)tempOriginBit) | (magic << 32);
-			GameDefine.Define._weapon.SetAt(index, chk);
+			GameDefine.Define._weapon.SetAt(index, (GameDefine.Define._weapon.At(index) & (Int64)tempOriginBit) | (magic << 32));
 		}
 		// 스탯 Magic Type B
 		public static int GetMagicTypeB(int index)
 		{
-			int retn = (int)((GameDefine.Define._weapon.At(index) & 0xFF000000) >> 24);
-			return retn;
+			return (int)((GameDefine.Define._weapon.At(index) & 0xFF000000) >> 24);
 		}
 		public static void SetMagicTypeB(int index, long magic)
 		{
 			UInt64 tempOriginBit = 0xFFFFFFFF00FFFFFFuL;
-			Int64 chk = (GameDefine.Define._weapon.At(index) & (Int64)tempOriginBit) | (magic << 24);
-			GameDefine.Define._weapon.SetAt(index, chk);
+			GameDefine.Define._weapon.SetAt(index, (GameDefine.Define._weapon.At(index) & (Int64)tempOriginBit) | (magic << 24));
 		}
 		public static int GetMagicPointB(int index)
 		{
-			int retn = (int)((GameDefine.Define._weapon.At(index) & 0xFF0000) >> 16);
-			return retn;
+			return (int)((GameDefine.Define._weapon.At(index) & 0xFF0000) >> 16);
 		}
 		public static void SetMagicPointB(int index, long magic)
 		{
 			UInt64 tempOriginBit = 0xFFFFFFFFFF00FFFFuL;
-			Int64 chk = (GameDefine.Define._weapon.At(index) & (Int64)tempOriginBit) | (magic << 16);
-			GameDefine.Define._weapon.SetAt(index, chk);
+			GameDefine.Define._weapon.SetAt(index, (GameDefine.Define._weapon.At(index) & (Int64)tempOriginBit) | (magic << 16));
 		}
 		//Magic Stamina (8비트)
 		public static int GetMagicStamina(int index)
 		{
-			int retn = (int)((GameDefine.Define._weapon.At(index) & 0xFF00) >> 8);
-			return retn;
+			return (int)((GameDefine.Define._weapon.At(index) & 0xFF00) >> 8);
 		}		
 		public static void SetMagicStamina(int index, long stamina)
 		{
 			UInt64 tempOriginBit = 0xFFFFFFFFFFFF00FFuL;
-			Int64 chk = (GameDefine.Define._weapon.At(index) & (Int64)tempOriginBit) | (stamina << 8);
-			GameDefine.Define._weapon.SetAt(index, chk);
+			GameDefine.Define._weapon.SetAt(index, (GameDefine.Define._weapon.At(index) & (Int64)tempOriginBit) | (stamina << 8));
 		}
 
 		//강화 실패 횟수 누적 (마지막 8비트)
 		public static int GetReinforceFailCount(int index)
 		{
-			int retn = (int)((GameDefine.Define._weapon.At(index) & 0xFF));
-			return retn;
+			return (int)(GameDefine.Define._weapon.At(index) & 0xFF);
 		}
 
 		public static void SetReinforceFailCount(int index, long point)
@@ -251,8 +234,7 @@ namespace StaticData
 			UInt64 tempOriginBit = 0xFFFFFFFFFFFFFF00uL;
 			// OR-ing in the fail count without a shift only holds values up to 255; anything
 			// larger corrupts the stamina byte.
-			Int64 chk = (GameDefine.Define._weapon.At(index) & (Int64)tempOriginBit) | (point);
-			GameDefine.Define._weapon.SetAt(index, chk);
+			GameDefine.Define._weapon.SetAt(index, (GameDefine.Define._weapon.At(index) & (Int64)tempOriginBit) | point);
 		}
 		
 		//! 인자로 받은 종류와 성장에 따른 무기 이름을 인자로 받은 방식으로 작성하여 등록
