@@ -17,13 +17,13 @@ public class CommonDefine
         // The relic point is divided by 100 with coin division, so values below 100 add
         // nothing. Example: 250 adds 2%.
         int point = StaticData.RelicTable.Instance.GetPoint(4) / 100;
-        // Only one enchantment slot counts. If slot 1 has type 5, slot 2 is ignored even if it
-        // also has type 5. The same rule holds for every magType check in this class.
-        if (magType1 == 5)
+        // Only one enchantment slot counts. If slot 1 has EnemyCoin, slot 2 is ignored even if it
+        // also has EnemyCoin. The same rule holds for every magType check in this class.
+        if (magType1 == (int)StaticData.iWeapon.eMagic.EnemyCoin)
         {
             point += magPoint1;
         }
-        else if (magType2 == 5)
+        else if (magType2 == (int)StaticData.iWeapon.eMagic.EnemyCoin)
         {
             point += magPoint2;
         }
@@ -113,11 +113,11 @@ public class CommonDefine
     public static int GetLastAttProb(int magType1, int magPoint1, int magType2, int magPoint2)
     {
         int prob = StaticData.RelicTable.Instance.GetPoint(0) / 100;
-        if (magType1 == 1)
+        if (magType1 == (int)StaticData.iWeapon.eMagic.AttPoint)
         {
             prob += magPoint1;
         }
-        else if (magType2 == 1)
+        else if (magType2 == (int)StaticData.iWeapon.eMagic.AttPoint)
         {
             prob += magPoint2;
         }
@@ -149,11 +149,11 @@ public class CommonDefine
             // The skill table is indexed by level - 1, so level 1 reads entry 0.
             prob += StaticData.SkillTable.Instance.GetInfo[3].Point.At(StaticData.SkillTable.Instance.GetLv(3) - 1);
         }
-        if (magType1 == 2)
+        if (magType1 == (int)StaticData.iWeapon.eMagic.Critical)
         {
             prob += magPoint1;
         }
-        else if (magType2 == 2)
+        else if (magType2 == (int)StaticData.iWeapon.eMagic.Critical)
         {
             prob += magPoint2;
         }
@@ -168,11 +168,11 @@ public class CommonDefine
         {
             percent += StaticData.SkillTable.Instance.GetInfo[4].Point.At(StaticData.SkillTable.Instance.GetLv(4) - 1);
         }
-        if (magType1 == 3)
+        if (magType1 == (int)StaticData.iWeapon.eMagic.CriticalDmg)
         {
             percent += magPoint1;
         }
-        else if (magType2 == 3)
+        else if (magType2 == (int)StaticData.iWeapon.eMagic.CriticalDmg)
         {
             percent += magPoint2;
         }
@@ -184,11 +184,11 @@ public class CommonDefine
     {
         int speed = 0;
         speed += StaticData.RelicTable.Instance.GetPoint(3) / 100;
-        if (magType1 == 4)
+        if (magType1 == (int)StaticData.iWeapon.eMagic.Speed)
         {
             speed += magPoint1;
         }
-        else if (magType2 == 4)
+        else if (magType2 == (int)StaticData.iWeapon.eMagic.Speed)
         {
             speed += magPoint2;
         }

@@ -7,7 +7,7 @@ using GameDefine;
 /// </summary>
 public class UIPanelLobby : MonoBehaviour
 {
-	// The order is the index of GetPanel; UIPanelSkillContent asks GetPanel(1) for the skill list.
+	// The order is the index of GetPanel; UIPanelSkillContent asks GetPanel for the skill list.
 	public enum eTab
 	{
 		Weapon,

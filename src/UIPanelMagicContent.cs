@@ -48,7 +48,7 @@ public class UIPanelMagicContent : MonoBehaviour
         if ( magicType > 0 ) m_sprMagicStamina.fillAmount = StaticData.iWeapon.GetMagicStamina( index ) / 100.0f;
         // Portrait sprite uses the zero-based table id plus an enchanted flag, e.g. ID 3 with
         // magic gives "weapon_02_01".
-        m_portrait.spriteName = string.Format( "weapon_{0:00}_{1:00}", (data.ID - 1), (magicType > 0) ? 1 : 0 );
+        m_portrait.spriteName = string.Format( "weapon_{0:00}_{1:00}", (data.ID - 1), (magicType > 0) ? (int)StaticData.GlobalDefine.eWeaponSpecial.Magical : (int)StaticData.GlobalDefine.eWeaponSpecial.Normal );
         m_portrait.MakePixelPerfect();
         StaticData.iWeapon.SetName( m_strName, idnr, level, magicType );
 
@@ -110,17 +110,17 @@ public class UIPanelMagicContent : MonoBehaviour
             List<int> rand = new List<int>();
             // Candidate types are 1 to 10; types 6 to 10 join the pool only when their matching
             // skill is above level 0.
-            for (int i = 1; i < 11; ++i)
+            for (int i = 1; i < (int)StaticData.iWeapon.eMagic.MaxCount; ++i)
             {
-                if (i == 7 && StaticData.SkillTable.Instance.GetLv(1) == 0)
+                if (i == (int)StaticData.iWeapon.eMagic.AuraBladeTime && StaticData.SkillTable.Instance.GetLv(1) == 0)
                     continue;
-                if (i == 10 && StaticData.SkillTable.Instance.GetLv(2) == 0)
+                if (i == (int)StaticData.iWeapon.eMagic.LightningStormWhenAttack && StaticData.SkillTable.Instance.GetLv(2) == 0)
                     continue;
-                if (i == 8 && StaticData.SkillTable.Instance.GetLv(3) == 0)
+                if (i == (int)StaticData.iWeapon.eMagic.EagleEyeTime && StaticData.SkillTable.Instance.GetLv(3) == 0)
                     continue;
-                if (i == 9 && StaticData.SkillTable.Instance.GetLv(4) == 0)
+                if (i == (int)StaticData.iWeapon.eMagic.MotalBladeTime && StaticData.SkillTable.Instance.GetLv(4) == 0)
                     continue;
-                if (i == 6 && StaticData.SkillTable.Instance.GetLv(5) == 0)
+                if (i == (int)StaticData.iWeapon.eMagic.MeteoWhenAttack && StaticData.SkillTable.Instance.GetLv(5) == 0)
                     continue;
 
                 rand.Add(i);

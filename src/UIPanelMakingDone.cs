@@ -107,7 +107,7 @@ public class UIPanelMakingDone : UIPanelBasic
         m_obReinforceBonusTxt.SetActive(idnr > weaponOpenLv);
         
         // Sharing is offered only for weapons past the first id.
-        m_shareBoard.SetActive(idnr > 1);
+        m_shareBoard.SetActive(idnr > (int)StaticData.WeaponNo.Wooden_Sword);
         StaticData.iWeapon info = StaticData.WeaponTable.Instance.GetWeapon(idnr);
         m_strName.text = Localization.Get( "WeaponName" + idnr.ToString("D2") );
         m_strAttPoint.text = Localization.Get( "AttPoint", Define.Instance.NumberToSpecialUnit(info.AttPoint.At(0).ToString())  );
@@ -134,8 +134,8 @@ public class UIPanelMakingDone : UIPanelBasic
 
         if ( isSuccess )
         {
-            // A successful share counts toward mission event 5.
-            MissionManager.Instance.IncreaseEventCount(5);
+            // A successful share counts toward the SHARE missions.
+            MissionManager.Instance.IncreaseEventCount((int)StaticData.MissionTable.EventType.SHARE);
 
             GameLobby.Instance.ShowNoticMessagebox( Localization.Get("SuccessShareSNS") );
         }
@@ -170,7 +170,7 @@ public class UIPanelMakingDone : UIPanelBasic
         if ( result == "true" )  
         {
             // 미션처리
-            MissionManager.Instance.IncreaseEventCount(5);
+            MissionManager.Instance.IncreaseEventCount((int)StaticData.MissionTable.EventType.SHARE);
 
             GameLobby.Instance.ShowNoticMessagebox( Localization.Get("SuccessShareSNS") );
         }

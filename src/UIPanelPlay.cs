@@ -322,7 +322,7 @@ public class UIPanelPlay : UIPanelBasic
 	{
 		// Six ability slots, so m_obAbility needs at least six entries. A slot shows only while
 		// abilities are toggled visible and its skill level is above 0.
-		for(int i = 0; i < 6; i++) {
+		for(int i = 0; i < GameDefine.Define.SkillMax; i++) {
 			if(m_btnSkillHide.activeSelf == true) {
 				m_obAbility[i].gameObject.SetActive(StaticData.SkillTable.Instance.GetLv(i) > 0);
 			}
@@ -342,7 +342,7 @@ public class UIPanelPlay : UIPanelBasic
 	//============================================================
 	public void ActivityAbilityButton()
 	{
-		for(int i = 0; i < 6; i++) {
+		for(int i = 0; i < GameDefine.Define.SkillMax; i++) {
 			if(m_obAbility[i].gameObject.activeSelf == true) {
 				m_obAbility[i].ActivityAbilityButton();
 			}

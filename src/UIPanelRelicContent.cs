@@ -179,11 +179,11 @@ public class UIPanelRelicContent : MonoBehaviour
 		GameDefine.Define._relicLv.AddValue(m_index, 1);
 		GameDefine.Define.Instance.save_information("Bl", false);
 		
-		// Relic ID 6 sets every weapon slot with id 0 to id 1 at level 0.
+		// Relic ID 6 sets every weapon slot with id 0 to a Wooden_Sword at level 0.
 		if(iRelic.ID == 6) {
 			for(int i = 0; i < GameDefine.Define._weaponCount.Int; i++) {
 				if(StaticData.iWeapon.GetIdnr(i) == 0) {
-					StaticData.iWeapon.SetIdnr(i, 1);
+					StaticData.iWeapon.SetIdnr(i, (int)StaticData.WeaponNo.Wooden_Sword);
 					StaticData.iWeapon.SetLv(i, 0);
 				}
 			}

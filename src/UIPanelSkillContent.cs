@@ -104,7 +104,7 @@ public class UIPanelSkillContent : MonoBehaviour
                     StaticData.SkillTable.Instance.SetLv(m_index + 1, 1);
                     GameDefine.Define.Instance.save_information("Bq");
 
-                    GameObject go = GameLobby.Instance.panelLobby.GetPanel(1);
+                    GameObject go = GameLobby.Instance.panelLobby.GetPanel((int)UIPanelLobby.eTab.Skill);
                     // The skill list is reshown so the newly unlocked row redraws.
                     go.GetComponent<UIPanelSkill>().Show();
                 }

@@ -216,7 +216,7 @@ namespace GameDefine
 			switch(code)
 			{
 			case "Be":
-				StaticData.iWeapon.SetIdnr(0, 1);
+				StaticData.iWeapon.SetIdnr(0, (int)StaticData.WeaponNo.Wooden_Sword);
 				break;
 			case "Cd":
 			case "Br":
