@@ -172,7 +172,7 @@ public class ShopTests : GameDriver, IDisposable
 	{
 		Assert.True(AdMobManager.Instance != null && UnityAdsManager.Instance != null);
 		Assert.Contains("AdMob: interstitial  loaded", Output);
-		// The first commit keeps the banner forced off.
+		// AdMobManager._isForceDisableBanner keeps the banner off.
 		Assert.Contains("AdMob: banner  hidden", Output);
 		Assert.True(UnityEngine.Advertisements.Advertisement.isInitialized);
 	}
