@@ -56,7 +56,7 @@ public class UIPanelMakingDone : UIPanelBasic
     /// <summary>
     /// Preview by table id: no title and no share board, and stats are those of level 0.
     /// </summary>
-    public  void Show( int idnr, bool isShowBonusMent = true )
+    public  void Show( int idnr, bool isShowBonusComment = true )
     {
         m_shareBoard.SetActive(false);
         m_strTitle.gameObject.SetActive(false);
@@ -69,7 +69,7 @@ public class UIPanelMakingDone : UIPanelBasic
         m_portrait.spriteName = string.Format( "weapon_{0:00}_00", (idnr - 1) );
         m_portrait.MakePixelPerfect();
 
-        m_obBonusComment.SetActive(isShowBonusMent);
+        m_obBonusComment.SetActive(isShowBonusComment);
 
         OnIn();
     }
