@@ -14,7 +14,7 @@ public class CommonDefine
     public static GameDefine.BigInteger GetEnemyCoin(int x, int enemyCount, int magType1, int magPoint1, int magType2, int magPoint2)
     {
         GameDefine.BigInteger coin = (GameDefine.BigInteger)StaticData.StageInfoTable.Instance.GetEnemyCoin(x);
-        // The relic point is divided by 100 with coin division, so values below 100 add
+        // The relic point is divided by 100 with integer division, so values below 100 add
         // nothing. Example: 250 adds 2%.
         int point = StaticData.RelicTable.Instance.GetPoint(4) / 100;
         // Only one enchantment slot counts. If slot 1 has EnemyCoin, slot 2 is ignored even if it
@@ -29,7 +29,7 @@ public class CommonDefine
         }
         if (point > 0)
         {
-            // The bonus is applied as a percent in coin math. Example: 1000 coins with point 15
+            // The bonus is applied as a percent in integer math. Example: 1000 coins with point 15
             // gives 1000 + 150 = 1150.
             coin += (coin * point) / 100;
         }
